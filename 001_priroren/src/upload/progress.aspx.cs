@@ -1,0 +1,9 @@
+namespace priroren.upload
+{
+	public enum UploadState
+	{
+		ReceivingData,
+		Complete,
+		Error
+	}
+}

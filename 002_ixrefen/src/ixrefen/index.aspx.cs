@@ -1,0 +1,50 @@
+using System;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace ixrefen
+{
+	/// <summary>
+	/// index 的摘要说明。
+	/// </summary>
+	public class index : System.Web.UI.Page
+	{
+		public string navtype="";
+		protected void Page_Load(object sender, System.EventArgs e)
+		{
+			try
+			{
+				if(!(bool)Session["login"])
+				{
+					Response.Write("<script language=javascript>parent.location.href='login.aspx';</script>");
+					return;
+				}	
+			}
+			catch
+			{
+				Response.Write("<script language=javascript>parent.location.href='login.aspx';</script>");
+				return;
+			}
+
+            if (Request["navtype"] != null && !Request["navtype"].Equals(""))
+            {
+                navtype = Request["navtype"].ToString();
+            }
+
+            switch (navtype)
+            {
+                case "home":
+
+                    break;
+
+                case "sysmanager":
+
+                    break;
+
+            }
+		}
+	}
+}
