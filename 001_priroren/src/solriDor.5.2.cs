@@ -5,8 +5,8 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using valneTra;
-using zaltaRia;
+using larkReg;
+using larkLic;
 using System.Text;
 using System.Security;
 

@@ -9,7 +9,7 @@ namespace priroren{
 	/// <summary>
 	/// DataGrid分页及查询控制类
 	/// </summary>
-	public class solriDor{
+	public partial class solriDor{
 		string searchText="";
 		#region 默认构造函数
 		/// <summary>

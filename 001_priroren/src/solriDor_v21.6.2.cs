@@ -1,14 +1,11 @@
 using System;
 using System.Web;
-using larkC2000;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.SessionState;
 using System.Text;
 using System.Configuration;
-using LCRNotice;
 using System.Collections;
-using larkSchedule;
 using System.Data;
 using System.Data.Sql;
 using System.Data.SqlClient;

@@ -15,7 +15,7 @@ namespace priroren
 	/// <summary>
 	/// solriDor 的摘要说明。
 	/// </summary>
-	public class solriDor_v21
+	public partial class solriDor_v21
 	{
 		#region Javascript
 

@@ -8,7 +8,7 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace priroren
 {
-    public class solriDor_v21
+    public partial class solriDor_v21
     {
 
         string searchText = "";

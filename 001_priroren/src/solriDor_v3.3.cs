@@ -8,7 +8,6 @@ using System.Collections;
 using System.Data.SqlClient;
 using System.Configuration;
 using ICSharpCode.SharpZipLib.Zip;
-using telvaRa;
 
 
 namespace priroren

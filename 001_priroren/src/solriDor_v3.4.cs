@@ -8,7 +8,7 @@ namespace priroren
     /// <summary>
     /// solriDor 的摘要说明。
     /// </summary>
-    public class solriDor_v3
+    public partial class solriDor_v3
     {
         /// <summary>
         /// 高级搜索

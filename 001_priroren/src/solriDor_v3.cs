@@ -3,7 +3,7 @@ namespace priroren
     using System;
     using System.Text;
 
-    public class solriDor_v3
+    public partial class solriDor_v3
     {
         String searchText = "";
 

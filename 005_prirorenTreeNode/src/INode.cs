@@ -31,5 +31,5 @@ namespace priroren.Tree.Node
     /// <summary>
     /// The numeric values are emitted into page script calls, so the order must stay fixed.
     /// </summary>
-    public enum NodeType { Department,Group,User,Area,ProductType,Product}
+    public enum NodeType { Department,Group,User,Area,ProductType,Product,ALL,Company,Node = Department,Key = User,Buffer = Company}
 }

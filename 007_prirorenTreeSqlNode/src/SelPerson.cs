@@ -82,7 +82,7 @@ namespace priroren.Tree.SqlNode
                 Nodes returnNode=new Nodes();                
                 // The root lists departments with a null level, across this level and sublevels,
                 // in ascending display order.
-                EipDepartments orgDepartments=EipDepartment.FindByKey(DeptKeyField.DepartmentLevel,FindType.Equal,null,FindScope.ThisAndSublevels,DeptKeyField.DepartmentDisplayOrder,OrderType.Ascending);
+                EipDepartments orgDepartments=EipDepartment.FindByKey(DeptKeyField.ParentDeptNo,FindType.Equal,null,FindScope.ThisAndSublevels,DeptKeyField.DepartmentDisplayOrder,OrderType.Ascending);
                           
                 for(int i=0;i<orgDepartments.Count;i++)
                 {

@@ -2,10 +2,6 @@ using System;
 
 using priroren.Tree.Node;
 using priroren.Orgnize;
-using priroren.Orgnize.Logic;
-using priroren.Orgnize.Authority;
-using priroren.Orgnize.Preference;
-using priroren.Orgnize.Schema;
 using priroren.Orgnize.Abstract;
 using priroren.Orgnize.EipUnited;
 using OrgConfiguration = priroren.Orgnize.Configuration;

@@ -9,9 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Text;
-using larkADB.Common.db;
 using alveDor;
-using lark.Orgnize;
 namespace ixrefen
 {
     public class index_kmmap : System.Web.UI.Page

@@ -77,7 +77,7 @@ namespace priroren
 
                     if (parent_area_code != "")
                     {
-                        EipUnited.EipArea area = new EipUnited.EipArea();
+                        Orgnize.EipUnited.EipArea area = new Orgnize.EipUnited.EipArea();
                         area_level = (area.FindByAreaCode(parent_area_code).AreaLevel + 1).ToString();
                         area.Dispose();
                     }
@@ -138,7 +138,7 @@ namespace priroren
                     try
                     {
 
-                        EipUnited.EipArea area = new EipUnited.EipArea();
+                        Orgnize.EipUnited.EipArea area = new Orgnize.EipUnited.EipArea();
                         area_name = area.FindByAreaCode(area_code).AreaName;
                         parent_area_code = area.FindByAreaCode(area_code).ParentAreaCode;
                         aid = area.FindByAreaCode(area_code).AreaID ;

@@ -1,6 +1,3 @@
-using lantato.Data;
-using lantato.Utility;
-using lantato.Exception;
 
 namespace priroren.Orgnize.Abstract
 {

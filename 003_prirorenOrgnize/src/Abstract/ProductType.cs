@@ -1,7 +1,6 @@
 using System.Data.Sql;
 using System.Data.SqlClient;
 using System.Security.Cryptography;
-using larkadb;
 
 namespace priroren.Orgnize.Abstract	
 {

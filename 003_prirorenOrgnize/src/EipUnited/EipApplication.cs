@@ -244,7 +244,7 @@ namespace priroren.Orgnize.EipUnited
 		public static EipApplications FindByClause(string Clause)
 		{
 			EipApplications collection;
-			SqlConnection conn=new SqlConnection(priroren.Orgnize.EipUnited.Configuration.ConnectionString);
+			SqlConnection conn=new SqlConnection(priroren.Orgnize.Configuration.ConnectionString);
 			try
 			{
 				conn.Open();
@@ -252,7 +252,7 @@ namespace priroren.Orgnize.EipUnited
 			catch
 			{
 				throw new OrgnizeException(-100000
-					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.EipUnited.Configuration.ConnectionString
+					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.Configuration.ConnectionString
 					,"FindByID()");
 			}
 			try
@@ -303,7 +303,7 @@ namespace priroren.Orgnize.EipUnited
 		public static EipApplications FindByKey(AppKeyField field,FindType fType,object keyValue)
 		{
 			EipApplications collection;
-			SqlConnection conn=new SqlConnection(priroren.Orgnize.EipUnited.Configuration.ConnectionString);
+			SqlConnection conn=new SqlConnection(priroren.Orgnize.Configuration.ConnectionString);
 			try
 			{
 				conn.Open();
@@ -311,7 +311,7 @@ namespace priroren.Orgnize.EipUnited
 			catch
 			{
 				throw new OrgnizeException(-100000
-					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.EipUnited.Configuration.ConnectionString
+					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.Configuration.ConnectionString
 					,"FindByID()");
 			}
 			try

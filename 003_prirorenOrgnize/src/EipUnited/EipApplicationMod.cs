@@ -508,7 +508,7 @@ namespace priroren.Orgnize.EipUnited {
 		public static EipApplicationMods FindByKey(SqlConnection conn,AppModKeyField field,FindType fType,Object keyValue,FindScope scope, AppModKeyField orderfield,OrderType ordertype,Properties props)
 		{
 			string sqlStr=GetCommandText(field,fType,false);
-			sqlStr=sqlStr+" Order by "+GetFieldName(orderfield)+" "+(ordertype==OrderType.Desc? "DESC":"ASC");
+			sqlStr=sqlStr+" Order by "+GetFieldName(orderfield)+" "+(ordertype==OrderType.DESC? "DESC":"ASC");
 			
 			
 			EipApplicationMods ret=new EipApplicationMods();

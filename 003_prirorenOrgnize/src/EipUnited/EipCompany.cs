@@ -108,7 +108,7 @@ namespace priroren.Orgnize.EipUnited
 		public static EipCompanies FindByClause(string Clause)
 		{
 			EipCompanies collection;
-			SqlConnection conn=new SqlConnection(priroren.Orgnize.EipUnited.Configuration.ConnectionString);
+			SqlConnection conn=new SqlConnection(priroren.Orgnize.Configuration.ConnectionString);
 			try
 			{
 				conn.Open();
@@ -116,7 +116,7 @@ namespace priroren.Orgnize.EipUnited
 			catch
 			{
 				throw new OrgnizeException(-100000
-					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.EipUnited.Configuration.ConnectionString
+					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.Configuration.ConnectionString
 					,"FindByID()");
 			}
 			try
@@ -182,7 +182,7 @@ namespace priroren.Orgnize.EipUnited
 			string _sqlText=GetCommandText(field,fType,false);
 			EipCompanies collection=null;
 
-			SqlConnection conn=new SqlConnection(priroren.Orgnize.EipUnited.Configuration.ConnectionString);
+			SqlConnection conn=new SqlConnection(priroren.Orgnize.Configuration.ConnectionString);
 			
 			
 			try
@@ -192,7 +192,7 @@ namespace priroren.Orgnize.EipUnited
 			catch
 			{
 				throw new OrgnizeException(-100000
-					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.EipUnited.Configuration.ConnectionString
+					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.Configuration.ConnectionString
 					,"FindByID()");
 			}
 			try

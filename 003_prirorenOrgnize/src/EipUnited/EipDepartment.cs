@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Data.OleDb;
 
-using lantatoADB;
 using priroren.Orgnize.Abstract;
 using System.Data.SqlTypes;
 using System.Data;
@@ -107,8 +106,8 @@ namespace priroren.Orgnize.EipUnited
             this.m_CompanyLeader = "";
             this.m_Function = DeptFuncType.Unknow;
 			//-----控制许可证生成机器码对应函数开始
-            lantatoReg.enCodeClass enCode = new lantatoReg.enCodeClass();
-            lantatoLic.LicClass lic = new lantatoLic.LicClass();			
+            larkReg.enCodeClass enCode = new larkReg.enCodeClass();
+            larkLic.LicClass lic = new larkLic.LicClass();			
 			bool bIsReg = false;
 			string drivecode = enCode.DriveSerial();
 			object objSerial = drivecode;

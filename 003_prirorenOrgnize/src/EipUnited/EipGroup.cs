@@ -1,9 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using priroren.Skins;
-using priroren.DataAccess;
-using System.Windows.Forms;
 using priroren.Orgnize.Abstract;
 
 namespace priroren.Orgnize.EipUnited

@@ -180,7 +180,7 @@ namespace priroren.Orgnize.EipUnited
             productType.ProductTypeName = (sr["name"] != System.DBNull.Value) ? sr["name"].ToString() : "";
             productType.ProductTypeLevel = (((sr["level"] != System.DBNull.Value) && (!sr["level"].ToString().Equals(""))) ? int.Parse(sr["level"].ToString()) : 0);
             productType.ParentProductTypeCode = (sr["pid"] != System.DBNull.Value) ? sr["pid"].ToString() : "";
-            lantatoADB adb = new lantatoADB();
+            telvaRa adb = new telvaRa();
             int count = 0;
             count = adb.GetRecordCount("select count(*) as total from eip_product_info_view where ptid=" + productType.ProductTypeCode);
             if (count > 0)
@@ -359,6 +359,14 @@ namespace priroren.Orgnize.EipUnited
                     {
                         strCommandText += "pid is null";
                     }
+                    break;
+
+                case ProductTypeKeyField.ProductTypeLevel://产品类别层级（null 为顶级）
+                    strCommandText += (objValue != null) ? "level = @KeyValue" : "pid is null";
+                    break;
+
+                case ProductTypeKeyField.TypeBelongs://知识类别所属
+                    strCommandText += (objValue != null) ? "type_belongs = @KeyValue" : "type_belongs is null";
                     break;
             }
 

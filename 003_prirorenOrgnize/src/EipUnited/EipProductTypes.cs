@@ -1,5 +1,4 @@
 using System;
-using lantato.Components;
 
 namespace priroren.Orgnize.EipUnited
 {

@@ -206,7 +206,7 @@ namespace priroren.Orgnize.EipUnited
 			m_Users =new EipUsers();
 			m_AppNo = -1;
 			m_App = null ;
-            Properties = new priroren.Orgnize.Properties();
+            Properties = new priroren.Orgnize.EipUnited.Properties();
 		}
 		~EipRole()
 		{

@@ -167,8 +167,8 @@ namespace priroren.Orgnize.EipUnited
             m_password = "";
             m_employee_department = "";
             m_employee_duty = "";
-            lantatoReg.enCodeClass en = new lantatoReg.enCodeClass();
-            lantatoLic.LicClass Lc = new lantatoLic.LicClass();
+            larkReg.enCodeClass en = new larkReg.enCodeClass();
+            larkLic.LicClass Lc = new larkLic.LicClass();
             bool isReg = false;
             string Mac_addr = en.DriveSerial();
             object Mac = Mac_addr;
@@ -1444,8 +1444,8 @@ namespace priroren.Orgnize.EipUnited
         /// <returns>返回员工实例</returns>
         public static EipUsers FindByKey(UserKeyField field, object keyValue, FindType fType, int start, int count, Properties props)
         {
-            lantatoReg.enCodeClass en = new lantatoReg.enCodeClass();
-            lantatoLic.LicClass Lc = new lantatoLic.LicClass();
+            larkReg.enCodeClass en = new larkReg.enCodeClass();
+            larkLic.LicClass Lc = new larkLic.LicClass();
             bool isReg = false;
             string Mac_addr = en.DriveSerial();
             object Mac = Mac_addr;

@@ -67,12 +67,14 @@ namespace priroren.Orgnize.EipUnited
 		/// </summary>
 		AllDept =1,             //本部门与所有下级部门
 		LevelDept =2,           //仅本部门
-		All = 3                 //整个公司
+		All = 3,                //整个公司
+		Current = LevelDept, CurrentLevel = LevelDept, This = LevelDept, Enabled = LevelDept, ThisAndSublevels = AllDept
 	}
 	public enum FindType
 	{
 		CompleteMatch = 1,      //完全匹配
-		InCompleteMatch =2      //不完全匹配
+		InCompleteMatch =2,     //不完全匹配
+		Equal = CompleteMatch
 	}
 
 
@@ -83,7 +85,8 @@ namespace priroren.Orgnize.EipUnited
 	public enum OrderType
 	{
 		DESC,     // 降序
-		ASC	    // 自然
+		ASC,	    // 自然
+		Ascending = ASC
 	}
 
 	/// <summary>
@@ -128,7 +131,8 @@ namespace priroren.Orgnize.EipUnited
 		DeptNo,        //Department表的主键
 		ParentDeptNo,
 		Order,
-		UserID         //DepartmentOfUser表
+		UserID,        //DepartmentOfUser表
+		DepartmentID = DeptNo, DepartmentDisplayOrder = Order
 	}
 
 	/// <summary>
@@ -167,7 +171,8 @@ namespace priroren.Orgnize.EipUnited
 		AreaCode,
 		ParentAreaCode,
 		AreaLevel,
-		AreaID
+		AreaID,
+		AreaParent = ParentAreaCode
 	}
 
 	public enum FeeTypeKeyField{
@@ -206,7 +211,8 @@ namespace priroren.Orgnize.EipUnited
 		ProductTypeName = 0,
 		ProductTypeCode,
 		ParentProductTypeCode,
-		ProductTypeLevel		
+		ProductTypeLevel,
+		Code = ProductTypeCode, PTCode = ProductTypeCode, Level = ProductTypeLevel, TypeBelongs		
 	}
 
 	public enum ProductKeyField{
