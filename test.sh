@@ -6,6 +6,9 @@ need=""
 command -v mono >/dev/null || need="$need mono-complete"
 if [ -n "$need" ]; then apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q $need; fi
 dotnet build Eip.slnx -v q -nologo
+# 在新建的数据库上启动整套服务，测试结束后停止
+trap './start.sh stop' EXIT
+EIP_NO_BUILD=1 ./start.sh fresh
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 set +e
 mono "$runner" tests/bin/Debug/net48/tests.dll -noshadow | tee run-tests.log

@@ -1,0 +1,1 @@
+<%@ Application Inherits="priroren.Tree.Global" Language="C#" %>

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="ixrefen.login_close" %>
+<html><body></body></html>

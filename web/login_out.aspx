@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="ixrefen.login_out" %>
+<html><body></body></html>
