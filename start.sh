@@ -17,8 +17,8 @@ export MONO_IOMAP=all
 stop() {
   for p in nginx fastcgi standin; do
     [ -f "$RUN/$p.pid" ] && kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true
-    rm -f "$RUN/$p.pid"
   done
+  rm -f "$RUN"/fastcgi.pid "$RUN"/standin.pid
   return 0
 }
 if [ "$1" = stop ]; then stop; exit 0; fi
@@ -54,7 +54,7 @@ echo $! > "$RUN/standin.pid"
 until grep -q listening "$RUN/standin.log"; do sleep 0.5; kill -0 "$(cat "$RUN/standin.pid")" || { cat "$RUN/standin.log"; exit 1; }; done
 
 # 站点：fastcgi-mono-server4 在 web/ 中运行，nginx 在前
-(cd web && nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:$FCGI_PORT > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid")
+(cd web && { nohup fastcgi-mono-server4 /applications=/:"$ROOT/web" /socket=tcp:127.0.0.1:$FCGI_PORT > "$RUN/fastcgi.log" 2>&1 & echo $! > "$RUN/fastcgi.pid"; })
 cat > "$RUN/nginx.conf" <<CONF
 pid $RUN/nginx.pid;
 error_log $RUN/nginx-error.log;

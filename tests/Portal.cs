@@ -33,13 +33,24 @@ namespace Eip.Tests
         }
 
         // 先打开页面取得其隐藏字段（__VIEWSTATE 使 IsPostBack 为真），再提交表单
-        public string Post(string path, IDictionary<string, string> fields, string fileField = null, string fileName = null, byte[] file = null)
+        public string Post(string path, IDictionary<string, string> fields, string fileField = null, string fileName = null, byte[] file = null, string contentType = "application/octet-stream")
+        {
+            return PostFiles(path, fields, contentType, file == null ? new Tuple<string, string, byte[]>[0] : new[] { Tuple.Create(fileField, fileName, file) });
+        }
+
+        // 文件部分如浏览器一样带 Content-Type（页面读 PostedFile.ContentType）
+        public string PostFiles(string path, IDictionary<string, string> fields, string contentType, params Tuple<string, string, byte[]>[] files)
         {
             var form = new MultipartFormDataContent();
             foreach (Match m in Regex.Matches(Get(path), "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
                 if (!fields.ContainsKey(m.Groups[1].Value)) form.Add(new StringContent(WebUtility.HtmlDecode(m.Groups[2].Value)), m.Groups[1].Value);
             foreach (var f in fields) form.Add(new StringContent(f.Value), f.Key);
-            if (file != null) form.Add(new ByteArrayContent(file), fileField, fileName);
+            foreach (var f in files)
+            {
+                var c = new ByteArrayContent(f.Item3);
+                c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(contentType);
+                form.Add(c, f.Item1, f.Item2);
+            }
             return http.PostAsync(path, form).Result.Content.ReadAsStringAsync().Result;
         }
 

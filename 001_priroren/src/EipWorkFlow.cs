@@ -341,16 +341,16 @@ namespace priroren
                 {
 
                     tmpEipWorkFlow = new EipWorkFlow();
-                    tmpEipWorkFlow.wsid = _wsid.Substring(0, _wsid.Length - 2);
-                    tmpEipWorkFlow.stepname = _stepname.Substring(0, _stepname.Length - 2);
-                    tmpEipWorkFlow.operator_roles = _operator_roles.Substring(0, _operator_roles.Length - 2);
-                    tmpEipWorkFlow.operator_rule = _operator_rule.Substring(0, _operator_rule.Length - 2);
+                    tmpEipWorkFlow.wsid = _wsid.Substring(0, _wsid.Length - 1);
+                    tmpEipWorkFlow.stepname = _stepname.Substring(0, _stepname.Length - 1);
+                    tmpEipWorkFlow.operator_roles = _operator_roles.Substring(0, _operator_roles.Length - 1);
+                    tmpEipWorkFlow.operator_rule = _operator_rule.Substring(0, _operator_rule.Length - 1);
 
                     tmpEipWorkFlow.workflowname = _workflowname;
                     tmpEipWorkFlow.workflowname_key = _workflowname_key;
                     tmpEipWorkFlow.wmid = _wmid;
-                    tmpEipWorkFlow.step_type = _step_type.Substring(0, _step_type.Length - 2);
-                    tmpEipWorkFlow.steporder = _steporder.Substring(0, _steporder.Length - 2);
+                    tmpEipWorkFlow.step_type = _step_type.Substring(0, _step_type.Length - 1);
+                    tmpEipWorkFlow.steporder = _steporder.Substring(0, _steporder.Length - 1);
                 }
 
             }
@@ -897,7 +897,7 @@ namespace priroren
             catch (Exception ex)
             {
                 Log.addErrLog("流程模型", "多人步骤任务会签完成标志,出错![" + ex.Source + "][" + ex.Message + "]billid:[" + _strBillid + "]");
-                _errmsg = " GetFlowModelMulStepFinishStatus函数错误:" + ex.Message;
+                _errmsg = " GetFlowModelMulStepIsFinish函数错误:" + ex.Message;
                 tmpStr = "1";
             }
 
@@ -1932,7 +1932,7 @@ namespace priroren
                 myCmd.Parameters.Add("@dptid", SqlDbType.Int); myCmd.Parameters["@dptid"].Value = int.Parse(_strDPTID);
                 myCmd.Parameters.Add("@dptname", SqlDbType.VarChar); myCmd.Parameters["@dptname"].Value = _strDPTNAME;
                 myCmd.Parameters.Add("@companyid", SqlDbType.Int); myCmd.Parameters["@companyid"].Value = int.Parse(_strCOMPANYID);
-                myCmd.Parameters.Add("@company_name", SqlDbType.VarChar); myCmd.Parameters["@company_name"].Value = _strCOMPANYNAME;
+                myCmd.Parameters.Add("@companyname", SqlDbType.VarChar); myCmd.Parameters["@companyname"].Value = _strCOMPANYNAME;
                 myCmd.Parameters.Add("@task_status", SqlDbType.VarChar); myCmd.Parameters["@task_status"].Value = _strTASK_STATUS;
                 myCmd.Parameters.Add("@description", SqlDbType.VarChar); myCmd.Parameters["@description"].Value = _strDESCRIPTION;
                 myCmd.Parameters.Add("@isapprove", SqlDbType.VarChar); myCmd.Parameters["@isapprove"].Value = _strISAPPROVE;
@@ -2114,7 +2114,7 @@ namespace priroren
 
                 if (tmpStr_all != "")
                 {
-                    tmpStr = tmpStr_all.Substring(0, tmpStr_all.Length - 2);
+                    tmpStr = tmpStr_all.Substring(0, tmpStr_all.Length - 1);
                 }
 
             }
@@ -2171,7 +2171,7 @@ namespace priroren
 
                 if (tmpStr_all != "")
                 {
-                    tmpStr = tmpStr_all.Substring(0, tmpStr_all.Length - 2);
+                    tmpStr = tmpStr_all.Substring(0, tmpStr_all.Length - 1);
                 }
 
             }

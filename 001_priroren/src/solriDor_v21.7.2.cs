@@ -483,6 +483,7 @@ namespace priroren
 							isNew=reader[show_Item_Value[2].ToString()].ToString() ;
 							for (int l=0;l<allItemCount;l++)
 							{
+								if (btObject[l].Length > 0)
 								isNew=isNew.Replace(btObject[l].ToString(),"<font color=red>"+btObject[l].ToString()+"</font>");
 							}
 							strItem.Append("        </TR><TR>");		

@@ -190,10 +190,10 @@ namespace priroren.Tree
 			string key = nodeID.Substring(7,nodeID.Length-7);
 			int bChecked = int.Parse((!(Request["checked"]==null||Request["checked"].Equals("")))?Request["checked"]:"0");
 			RequestProperty rp=new RequestProperty(Request);
-			INode pNode = GetNodeFromRequest(rp,NodeType.ALL,key);
+			INode pNode = GetNodeFromRequest(rp,tableid=="SpanGP_"?NodeType.Group:NodeType.Department,key);
 			DateTime d1=System.DateTime.Now;
 			string resultHtml=HtmlCreator.CreateTreeHtml(pNode,path,conf,bChecked);
-			Response.Write("<script>var NodeHTML = \""+resultHtml+"\";parent.LoadFromFrame(parent[\""+JsEncode(nodeID)+"\"],NodeHTML);parent.SendOk();</script>");
+			Response.Write("<script>var NodeHTML = \""+resultHtml.Replace("\\","\\\\")+"\";parent.LoadFromFrame(parent[\""+JsEncode(nodeID)+"\"],NodeHTML);parent.SendOk();</script>");
 			}
 		}
 		protected override void OnInit(EventArgs e)

@@ -48,7 +48,7 @@ namespace priroren.Tree.SqlNode
         }
 
         /// <summary>
-        /// Areas are searched under NodeType.ProductType, the same kind GetNodeType reports. Any
+        /// Areas are searched under NodeType.Department, the same kind GetNodeType reports. Any
         /// other type, or a null Key, returns a root node.
         /// </summary>
         public INode SearchSpecalNode(NodeType nodeType, string Key)
@@ -58,7 +58,7 @@ namespace priroren.Tree.SqlNode
             NodeType nType = nodeType;
             switch (nType)
             {
-                case NodeType.ProductType: //获得指定的地区的节点类. 
+                case NodeType.Department: //获得指定的地区的节点类. 
                     if (Key != null)
                     {
                         EipAreas eipAreaColl = EipArea.FindByKey(AreaKeyField.AreaCode, FindType.Equal, Key, FindScope.CurrentLevel);
@@ -91,7 +91,7 @@ namespace priroren.Tree.SqlNode
                     Level = ((EipUser)m_Orgnize).Departments[0].DepartmentLevel + 1;
                     return Level;
 
-                case "eipdepartment": // 当前表达式类型为部门
+                case "eiparea": // 当前表达式类型为地区
 
                     Level = ((EipArea)m_Orgnize).AreaLevel;
                     return Level;
@@ -154,7 +154,7 @@ namespace priroren.Tree.SqlNode
 
         public NodeType GetNodeType()
         {
-            return NodeType.ProductType;
+            return NodeType.Department;
         }
 
         public Nodes GetChildren()

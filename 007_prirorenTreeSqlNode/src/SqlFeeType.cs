@@ -90,12 +90,10 @@ namespace priroren.Tree.SqlNode
                     // Takes the first department's level plus one; a user with no departments
                     // throws here.
                     return ((EipUser)this.m_Orgnize).Departments[0].DepartmentLevel+1;
-                }else if(typeName!="eipdepartment")
+                }else if(typeName!="eipfeetype")
                 {return index;}
                 else
                 {
-                    // Reached only when the type name is "eipdepartment", and the cast to
-                    // EipFeeType then throws; a fee type record itself gets -1.
                     return ((EipFeeType)this.m_Orgnize).FeeTypeLevel;
                 }
             }

@@ -50,7 +50,7 @@ namespace priroren.Tree.SqlNode
         }
 
         /// <summary>
-        /// Only NodeType.ProductType is handled. Any other type, or a null Key, returns a node with
+        /// Only NodeType.Department is handled. Any other type, or a null Key, returns a node with
         /// no organisation object, which behaves as the root.
         /// </summary>
         public INode SearchSpecalNode(NodeType nodeType, string Key)
@@ -61,7 +61,7 @@ namespace priroren.Tree.SqlNode
 
             switch (nType)
             {
-                case NodeType.ProductType: //获得指定的产品类型的节点类. 
+                case NodeType.Department: //获得指定的产品类型的节点类. 
                     if (Key != null)
                     {
                         EipProductTypes eTypeColl = EipProductType.FindByKey(ProductTypeKeyField.PTCode, FindType.Equal, Key, FindScope.CurrentLevel);
@@ -95,7 +95,7 @@ namespace priroren.Tree.SqlNode
                     Level = ((EipUser)m_Orgnize).Departments[0].DepartmentLevel + 1;
                     return Level;
 
-                case "eipdepartment": // 当前表达式类型为部门
+                case "eipproducttype": // 当前表达式类型为产品类别
 
                     Level = ((EipProductType)m_Orgnize).ProductTypeLevel;
                     return Level;
@@ -164,7 +164,7 @@ namespace priroren.Tree.SqlNode
 
         public NodeType GetNodeType()
         {
-            return NodeType.ProductType;
+            return NodeType.Department;
         }
 
         public Nodes GetChildren()

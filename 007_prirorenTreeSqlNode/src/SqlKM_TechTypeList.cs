@@ -90,8 +90,7 @@ namespace priroren.Tree.SqlNode
         /// <returns>ѯķΣ</returns>
         public int CurrentLevel()
         {
-            // Checks for eipuser and eipdepartment only, so the product types this tree builds
-            // fall through and report -1. A null wrapped object throws.
+            // A null wrapped object throws.
             const int result=-1;
             string type = this.m_Orgnize.GetType().Name.ToLower();
             if (null == type)
@@ -101,7 +100,7 @@ namespace priroren.Tree.SqlNode
             {
                 case "eipuser":
                     return (this.m_Orgnize as EipUser).Departments[0].DepartmentLevel + 1;
-                case "eipdepartment":
+                case "eipproducttype":
                     return ((EipProductType)m_Orgnize).ProductTypeLevel;
             }
 

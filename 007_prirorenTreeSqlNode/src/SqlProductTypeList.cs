@@ -83,12 +83,10 @@ namespace priroren.Tree.SqlNode
                     // A user's level is its first department's level plus one; with no departments
                     // this throws.
                     return ((EipUser)this.m_Orgnize).Departments[0].DepartmentLevel+1;
-                }else if(typeName!="eipdepartment")
+                }else if(typeName!="eipproducttype")
                 {return index;}
                 else
                 {
-                    // Only reached for the type name "eipdepartment", where this cast throws; a
-                    // product type itself gets -1.
                     return ((EipProductType)this.m_Orgnize).ProductTypeLevel;
                 }
             }

@@ -75,7 +75,7 @@ namespace alveDor
                 try
                 {
                     priroren.Orgnize.EipUnited.EipDepartment eipDpt_Parent = null;
-                    if (dpt_parent_id != "-1")
+                    if (dpt_parent_id != "-1" && dpt_parent_id != "")
                     {
                         eipDpt_Parent = new priroren.Orgnize.EipUnited.EipDepartment();
 

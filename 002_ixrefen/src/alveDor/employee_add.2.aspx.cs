@@ -183,6 +183,7 @@ namespace alveDor
                 string no = "";
                 for (int i = 1; i <= int.Parse(rowc); i++)
                 {
+                    no = "";
                     if ((Request["DelMark" + i.ToString() + ""] != null) && !(Request["DelMark" + i.ToString() + ""].Equals("")))
                     {
                         no = Request["DelMark" + i.ToString() + ""].ToString();
@@ -213,11 +214,7 @@ namespace alveDor
                         }
                     }
                 }
-                if (int.Parse(rowc) > 1)
-                {
-                    employee_departmentlist = employee_departmentlist.Substring(0, employee_departmentlist.Length - 1);
-                    employee_dutylist = employee_dutylist.Substring(0, employee_dutylist.Length - 1);
-                }
+                employee_departmentlist = employee_departmentlist.TrimEnd(','); employee_dutylist = employee_dutylist.TrimEnd(',');
                 #endregion
 
                 try
@@ -239,8 +236,8 @@ namespace alveDor
                     sqlCommand.CommandType = CommandType.Text;
 
                     sqlCommand.CommandText = sql;
-                    sqlCommand.Parameters.AddWithValue("@login_name", login_name);
-                    sqlCommand.Parameters.AddWithValue("@employee_no", employee_no);
+                    sqlCommand.Parameters.AddWithValue("@login_name", login_name.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]"));
+                    sqlCommand.Parameters.AddWithValue("@employee_no", employee_no.Replace("[", "[[]").Replace("%", "[%]").Replace("_", "[_]"));
                     sqlCommand.Parameters.AddWithValue("@ue_id", ue_id);
 
                     SqlDataReader sqlDataReader = sqlCommand.ExecuteReader();

@@ -123,6 +123,7 @@ namespace alveDor
 
                         for (int j = 0; j < app_right_nos.Length; j++)
                         {
+                            if (app_right_nos[j] == "") continue;
                             string[] rights = app_right_nos[j].Split(',');
                             strSql = strSql + " exec eip_doc_kmtype_role_reader_rightInsProc '" + strFilter(rights[0].ToString()) + "','" + strFilter(approles_nos[i].ToString()) + "','" + strFilter(rights[1].ToString()) + "';  ";
 

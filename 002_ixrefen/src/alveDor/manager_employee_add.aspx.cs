@@ -93,6 +93,7 @@ namespace alveDor {
                     // All calls go to the server in one Execute.
                     kmdb.Execute();
                     kmdb.closeDB();
+                    if (kmdb._errmsg != "") { Response.Write(kmdb._errmsg); return; }
                     kmdb = null;
 
                     Response.Write("<script language=javascript>");

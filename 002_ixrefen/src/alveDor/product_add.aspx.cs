@@ -154,6 +154,7 @@ namespace alveDor {
 
                     long uuid = kmdb.Execute();
                     kmdb.closeDB();
+                    if (kmdb._errmsg != "") { Response.Write(kmdb._errmsg); return; }
                     kmdb = null;
 
                     Response.Write("<script language=javascript>");

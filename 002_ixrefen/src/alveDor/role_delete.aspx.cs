@@ -79,7 +79,7 @@ namespace alveDor
                     dr = null;
                     if (i > 0)
                     {
-                        Response.Write("{<script language=javascript>alert(\"此角色下面还有用户不能直接删除，若要删除此角色请先取消此角色的用户权限，再删除！\");</script>");
+                        Response.Write("<script language=javascript>alert(\"此角色下面还有用户不能直接删除，若要删除此角色请先取消此角色的用户权限，再删除！\");</script>");
                     }
                     else
                     {

@@ -92,7 +92,7 @@ namespace ixrefen
 				cn=null;	
 
 				Response.Write("<script language=javascript>");					
-			    Response.Write("\t window.location=\"app_mod_add.aspx?id="+HttpUtility.UrlEncode(mod_no.ToString())+"\";");	
+			    Response.Write("\t window.location=\"app_mod_add.aspx?flag=update&id="+HttpUtility.UrlEncode(mod_no.ToString())+"\";");	
 				Response.Write("</script>");
 			}
 			else

@@ -71,6 +71,7 @@ namespace ixrefen
                     //删除语句
                     galnoro.tmpSQL = "delete from eip_united_application_model_right   where amrid='" + id.ToString().Replace("'", "''") + "'";
                     galnoro.Execute();
+                    if (galnoro._errmsg != "") { Response.Write(galnoro._errmsg); return; }
 
                     Response.Write("<script language=javascript>");
                     Response.Write("\t window.location=\"app_mod_add.aspx?flag=update&id=" + mod_no.ToString() + "\";");

@@ -144,7 +144,7 @@ namespace ixrefen
                         case "notice_pub":
                             {
 
-                                Response.Redirect("index_kmnote.aspx?mod_name=notice_pub");
+                                Response.Redirect("index_kmnote.aspx?mod_name=notice_pub&app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no));
 
                                 break;
                             }
@@ -152,7 +152,7 @@ namespace ixrefen
                         case "notice_new":
                             {
 
-                                Response.Redirect("index_kmnote.aspx?mod_name=notice_new");
+                                Response.Redirect("index_kmnote.aspx?mod_name=notice_new&app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no));
 
                                 break;
                             }

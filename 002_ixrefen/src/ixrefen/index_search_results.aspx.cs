@@ -674,6 +674,7 @@ namespace ixrefen
             {
                 keyIncludeSQL_search = search_condition;
             }
+            if (keyIncludeSQL_search.Trim() == "") keyIncludeSQL_search = " 1=1 "; else if (keyIncludeSQL_search.TrimStart().StartsWith("and ")) keyIncludeSQL_search = " 1=1 " + keyIncludeSQL_search;
             int page_size = int.Parse(ConfigurationManager.AppSettings["PageSize"]);
 
             if (keyText == "")

@@ -22,7 +22,7 @@ namespace ixrefen
 		private static string strReplaceUrl(string tmpstr)
 		{
 			string tmpRelStr="";
-			string l_str=tmpstr.ToLower();
+			string l_str=tmpstr;
 			l_str=l_str.Replace("&lt;img border=0 ","&lt;img ");
 
 

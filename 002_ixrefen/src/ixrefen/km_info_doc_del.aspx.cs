@@ -58,17 +58,16 @@ namespace ixrefen
                 try
                 {                    
                     larkADB objADB = new larkADB();  
+                    sql = " declare @filename nvarchar(256); " +
+                            "select @filename=filename from eip_doc_info_files where difid ='" + id + "'; ";
                     if(edid=="")
                     {
-                        sql = " execute eip_doc_temp_filesDelProc '" + id + "';";
+                        sql = sql + " execute eip_doc_temp_filesDelProc '" + id + "';";
                     }
                     else
                     {
-                        sql = " execute eip_doc_info_filesDelProc '" + id + "';";
+                        sql = sql + " execute eip_doc_info_filesDelProc '" + id + "';";
                     }
-
-                    sql = sql + " declare @filename nvarchar(256); " +
-                            "select @filename=filename from eip_doc_info_files where difid ='" + id + "'; ";
 
                     sql = sql + "insert into eip_doc_info_reader_history (edid,readerid,reader_date,remark) values ('" + edid.ToString() + "','" + ue_id.ToString().Replace("'", "''") + "','" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','删除附件：'+@filename) ";
                     objADB.tmpSQL = sql;

@@ -68,7 +68,7 @@ namespace ixrefen
 						d_sqlstr="select c.edid  as difid,b.filename,b.mime,b.filesize,a.content ";
 						d_sqlstr+="from eip_doc_info_files_content a ";
 						d_sqlstr+="inner join   eip_doc_info_files b on a.difid=b.difid ";
-						d_sqlstr+="inner join dbo.eip_doc_info_view c on b.edid=c.edid and c.statusname like '已审核' and c.typelistname like '%,'+@typelistname+',%'";
+						d_sqlstr+="inner join dbo.eip_doc_info_view c on b.edid=c.edid and c.statusname like '已审核'";
 
 					}
 				}
@@ -79,7 +79,7 @@ namespace ixrefen
 						d_sqlstr="select c.edid  as difid,b.filename,b.mime,b.filesize,a.content ";
 						d_sqlstr+="from eip_doc_info_files_content a ";
 						d_sqlstr+="inner join   eip_doc_info_files b on a.difid=b.difid ";
-						d_sqlstr+="inner  join  eip_doc_info_view c on c.statusname like '已审核' and c.typelistname like '%,'+@typelistname+',%' ";
+						d_sqlstr+="inner  join  eip_doc_info_view c on b.edid=c.edid and c.statusname like '已审核' and c.typelistname like '%,'+@typelistname+',%' ";
 						d_sqlstr+=" and (";
 						d_sqlstr+="\t   (c.ue_id =@ue_id) or     (c.safe_level=112 and readerlist like '%,'+@ue_id+',%') or ";
 						d_sqlstr+="             (safe_level  =111 and exists ";
@@ -94,7 +94,7 @@ namespace ixrefen
 						d_sqlstr="select c.edid  as difid,b.filename,b.mime,b.filesize,a.content ";
 						d_sqlstr+="from eip_doc_info_files_content a ";
 						d_sqlstr+="inner join   eip_doc_info_files b on a.difid=b.difid ";
-						d_sqlstr+="inner  join  eip_doc_info_view c on c.statusname like '已审核'  ";
+						d_sqlstr+="inner  join  eip_doc_info_view c on b.edid=c.edid and c.statusname like '已审核'  ";
 						d_sqlstr+=" and (";
 						d_sqlstr+="\t   (c.ue_id =@ue_id) or     (c.safe_level=112 and readerlist like '%,'+@ue_id+',%') or ";
 						d_sqlstr+="             (safe_level  =111 and exists ";

@@ -127,6 +127,7 @@ namespace ixrefen {
 					myCommand.Parameters.Add("@content",SqlDbType.Image);
 					myCommand.Parameters["@content"].Value = zip_bytes;
 				}		
+				myCommand.ExecuteNonQuery();
 				//释放资源
 				myCommand.Parameters.Clear();
 				myCommand.Dispose();

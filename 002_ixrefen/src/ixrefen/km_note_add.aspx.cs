@@ -47,7 +47,7 @@ namespace ixrefen
         private static string strReplaceUrl(string tmpstr)
         {
             string strSrc = "";
-            string str = tmpstr.ToLower();
+            string str = tmpstr;
             string[] newSplitArr = System.Text.RegularExpressions.Regex.Split(str, "/uploadimage/showimgfromdatabase.aspx", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             foreach (string item in newSplitArr)
             {
@@ -157,6 +157,7 @@ namespace ixrefen
             {
                 old_ue_id = strFilter(Request["old_ue_id"].ToString()); ;
             }
+            if (Request["checkflag"] != null && !Request["checkflag"].Equals("")) checkflag = Request["checkflag"].ToString();
             if (checkflag =="1" && sId !="33")
             {
                 Response.Write("<script>alert('已经审核的不能修改！');self.close();</script>");

@@ -62,16 +62,16 @@ namespace ixrefen
 
                     larkADB db = new larkADB();
 
+                    sq = "declare @filename nvarchar(256); select @filename=filename from eip_news_info_files where difid =" + id + "; ";
                     if (edid == "")
                     {
-                        sq = "execute eip_doc_temp_filesDelProc '" + id + "' ; ";
+                        sq = sq + "execute eip_doc_temp_filesDelProc '" + id + "' ; ";
                     }
                     else
                     {
-                        sq = "execute eip_news_info_filesDelProc '" + id + "'; ";
+                        sq = sq + "execute eip_news_info_filesDelProc '" + id + "'; ";
                     }
 
-                    sq = sq + "declare @filename nvarchar(256); select @filename=filename from eip_news_info_files where difid =" + id + "; ";
                     sq = sq + "insert into eip_news_info_reader_history (edid,readerid,reader_date,remark) values ('" +
                         edid.Replace("'", "''") + "','" + branchid.ToString() + "','" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','删除附件：'+@filename) ";
 

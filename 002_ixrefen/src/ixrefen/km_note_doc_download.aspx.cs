@@ -111,7 +111,7 @@ namespace ixrefen
 							m_sqlComm.CommandText= "insert into eip_news_info_reader_history (edid,readerid,reader_date,remark) values (@edid,@readerid,@reader_date,@remark)" ;
 							m_sqlComm.Parameters.AddWithValue("@edid",d_edid.ToString());
 							m_sqlComm.Parameters.AddWithValue("@readerid",d_Login.ToString());
-							m_sqlComm.Parameters.AddWithValue("@reader_date",DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+							m_sqlComm.Parameters.AddWithValue("@reader_date",DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 							m_sqlComm.Parameters.AddWithValue("@remark","下载附件:"+filename);
 							m_sqlComm.ExecuteNonQuery();
 							m_sqlComm.Dispose();

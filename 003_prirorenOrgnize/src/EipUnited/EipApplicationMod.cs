@@ -158,7 +158,7 @@ namespace priroren.Orgnize.EipUnited {
 			
 			try
 			{
-				if(this.ApplicationID<0)
+				if(this.ApplicationModID<0)
 					throw new Exception("应用的ApplicationID没有赋植");
 
 				SqlCommand  Cmd=new SqlCommand();

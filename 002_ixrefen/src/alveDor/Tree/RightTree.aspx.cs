@@ -59,10 +59,10 @@ namespace alveDor.Tree
 					 NodeText=myDS.Tables[0].Rows[Index]["appmodrightname"].ToString();
 
 
-					objStrBuilder.Append("<option accesskey="+Index);
+					objStrBuilder.Append("<option accesskey='"+Index+"' value='");
 					objStrBuilder.Append(NodeID);
-					objStrBuilder.Append("' class='treeNodeUnSel>");
-					objStrBuilder.Append(myDS.Tables[0].Rows[Index]["appmodright"].ToString());
+					objStrBuilder.Append("' class='treeNodeUnSel'>");
+					objStrBuilder.Append(NodeText);
 					objStrBuilder.Append("</option>");
 
 				}

@@ -26,13 +26,13 @@ namespace ixrefen.UploadImage
 				if ((bool)Session["login"]==false) 
 				{
 					Response.Write ("<script language=javascript>alert('请重新登陆!');</script>");
-					Response.Write ("<script language=javascript>parent.location.href='login.aspx';</script>");
+					Response.Write ("<script language=javascript>parent.location.href='../login.aspx';</script>");
 					return;
 				}		
 			}
 			catch
 			{
-				Response.Write ("<script language=javascript>parent.location.href='login.aspx';</script>");
+				Response.Write ("<script language=javascript>parent.location.href='../login.aspx';</script>");
 				return; 
 			}
 
@@ -45,7 +45,7 @@ namespace ixrefen.UploadImage
 			m_sqlComm.Connection=m_conn;
 		
 			HttpFileCollection Files = HttpContext.Current.Request.Files;
-			for (int i=0;i<Files.Count-1;i++)
+			for (int i=0;i<Files.Count;i++)
 			{
 				HttpPostedFile file = Files[i];
 				string m_FileName="";

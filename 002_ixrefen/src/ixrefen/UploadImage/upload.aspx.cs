@@ -19,13 +19,13 @@ namespace ixrefen.UploadImage
 				if( !(bool)Session["login"] )
 				{
 					Response.Write("<script language=javascript>alert('请重新登陆!');</script>");
-					Response.Write("<script language=javascript>parent.location.href='login.aspx';</script>");
+					Response.Write("<script language=javascript>parent.location.href='../login.aspx';</script>");
 					return;
 				}
 			}
 			catch
 			{
-				Response.Write("<script language=javascript>parent.location.href='login.aspx';</script>");
+				Response.Write("<script language=javascript>parent.location.href='../login.aspx';</script>");
 				return;
 			}
 			if (Request["ArchieveNo"]!=null&&!Request["ArchieveNo"].Equals(""))

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="ixrefen.km_info_export" %>
+<html><body></body></html>

@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="alveDor.role_delete" %>
+<html><body></body></html>
