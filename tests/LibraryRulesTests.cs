@@ -31,6 +31,7 @@ namespace Eip.Tests
             mySQLFilter f = new mySQLFilter();
             Assert.Equal("", f.StrFilter(null));
             Assert.Equal("ab cd1", f.StrFilter("a;b --c<d>1%"));
+            Assert.Equal("O Brien", f.StrFilter("O&apos; Brien"));
         }
 
         [Fact]

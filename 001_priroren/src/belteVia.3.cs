@@ -107,7 +107,7 @@ namespace priroren
 				{
 					if(s_execute.ToString()!="")
 					{
-						search_first="   and ("+s_execute.ToString()+")";
+						search_first=search_con + "   and ("+s_execute.ToString()+")";
 					}
 					else
 					{

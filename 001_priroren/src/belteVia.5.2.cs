@@ -112,7 +112,7 @@ namespace priroren
                     {
                         if (searchField.ToString() != "")
                         {
-                            sqlConditionsSkin = "   and (" + searchField.ToString() + ")";
+                            sqlConditionsSkin = showSearchORderBy + "   and (" + searchField.ToString() + ")";
                         }
                         else
                         {
@@ -1254,7 +1254,7 @@ namespace priroren
                     sbBuilder.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + sqlConditionsSkin.ToString() + "\">");
                     sbBuilder.Append("</table>");
                     sbBuilder.Append("</form>");
-                    sbBuilder.Append(JavaScript(retRecordCount.ToString(), _webPath.ToString()));
+                    sbBuilder.Append(JavaScript(numCount.ToString(), _webPath.ToString()));
                     MyDataView.Dispose();
                     MyDataSet.Clear();
                     MyDataSet.Dispose();

@@ -105,7 +105,7 @@ namespace priroren
                 {
                     if (colWhere.ToString() != "")
                     {
-                        search_con = "   and (" + colWhere.ToString() + ")";
+                        search_con = search_con + "   and (" + colWhere.ToString() + ")";
                     }
                     else
                     {
@@ -474,10 +474,10 @@ namespace priroren
                                     showAttFile("");
                                     break;
                                 case "new":
-                                    sb.Append("<img border=0 src=\"images/new.gif\"");
+                                    sb.Append("<img border=0 src=\"images/new.gif\">");
                                     break;
                                 case "attach":
-                                    sb.Append("<img border=0 src=\"images/mail.gif\"");
+                                    sb.Append("<img border=0 src=\"images/mail.gif\">");
                                     break;
                                 case "status":
                                     sb.Append(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString());
@@ -688,7 +688,7 @@ namespace priroren
 
                 sb.Append("</table>");
                 sb.Append("</form>");
-                sb.Append(JavaScript(myCount.ToString(), _webPath.ToString()));
+                sb.Append(JavaScript(myPageCount.ToString(), _webPath.ToString()));
 
                 if (dr != null)
                 {

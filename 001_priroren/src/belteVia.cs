@@ -515,9 +515,9 @@ namespace priroren
             }//if end
             // For 1 to 3 fields, the loop never reached i == 4, so the button cell is written here
             // instead. With exactly 4 fields, or a multiple of 4, neither place writes it.
-            if (_htItems.Count % 4 != 0)
+            if (_htItems.Count % 4 != 0 || _htItems.Count==4)
             {
-                if (_htItems.Count < 4)
+                if (_htItems.Count <= 4)
                 {
                     // Unlike the rowspan cell, this button cell is left-aligned with leading
                     // spaces and sits at the end of the single row.

@@ -502,9 +502,9 @@ namespace priroren
 					strResult.Append("<td width=\"13%\" height=\"21\" valign=\"baseline\" ><div align=\"right\">" + _showFieldName[i].ToString() + "：</div></td>");
 					strResult.Append("<td width=\"8%\" valign=\"baseline\"><input name=\"" + _showFieldValue[i].ToString() + "\" type=\"text\" class=\"list1\" id=\"" + _showFieldValue[i].ToString() + "\" size=\"14\"></td>");
 			}
-			if (_htItems.Count%4!=0)
+			if (_htItems.Count%4!=0 || _htItems.Count==4)
 			{
-				if (_htItems.Count<4)
+				if (_htItems.Count<=4)
 				{
 					strResult.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
 					strResult.Append("<input name=\"button\" type=\"image\" src=\"images/search.jpg\"  border=\"0\" >");

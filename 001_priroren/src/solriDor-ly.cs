@@ -556,12 +556,12 @@ namespace priroren
 			}//if
 
 			//如果4的倍数余数不为零 处理查询按钮
-			if(_htItems.Count%4!=0)
+			if(_htItems.Count%4!=0 || _htItems.Count==4)
 			{
 				// Only when there are fewer than four items do the buttons go at the end of the
 				// single row; with more than four, the spanning cell written at position 4 already
 				// holds them.
-				if(_htItems.Count<4)
+				if(_htItems.Count<=4)
 				{
 					sb_result.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
 					sb_result.Append("<input name=\"button\" type=\"image\" src=\"images/search.jpg\"  border=\"0\">");

@@ -94,7 +94,7 @@ namespace priroren
 				{
 					if(s_field.ToString()!="")
 					{
-						searchCondition="   and ("+s_field.ToString()+")";
+						searchCondition=search_con + "   and ("+s_field.ToString()+")";
 					}
 					else
 					{
@@ -709,10 +709,10 @@ namespace priroren
 									showAttFile("");
 									break;
 								case "new" ://新邮件
-									sb_grid.Append("<img border=0 src=\"images/new.gif\"");
+									sb_grid.Append("<img border=0 src=\"images/new.gif\">");
 									break;
 								case "attach" :
-									sb_grid.Append("<img border=0 src=\"images/mail.gif\"");
+									sb_grid.Append("<img border=0 src=\"images/mail.gif\">");
 									break;
 								case "status" :
 									sb_grid.Append(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()+"&nbsp;");

@@ -111,7 +111,7 @@ namespace priroren
 				{
 					if(myS_field.ToString()!="")
 					{
-						mysearch_con = "   and (" + myS_field.ToString() + ")";
+						mysearch_con = mysearch + "   and (" + myS_field.ToString() + ")";
 					}
 					else
 					{
@@ -164,6 +164,7 @@ namespace priroren
 			{
 				mywherex = _mySql.ToLower().Substring(0,my_pos);
 				mygroupby = _mySql.Substring(my_pos,_mySql.Length -my_pos);
+				if (mygroupby.ToLower().IndexOf("order by ") > 0) mygroupby = mygroupby.Substring(0, mygroupby.ToLower().IndexOf("order by "));
 			}
 			my_pos = _mySql.ToLower().IndexOf("order by ");
 			string myorderby ="";
@@ -1299,7 +1300,7 @@ namespace priroren
 				show.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + mysearch_con.ToString() + "\">");
 				show.Append("</table>");
 				show.Append("</form>");
-				show.Append(JavaScript(myRecordCount.ToString(),_webPath.ToString()));
+				show.Append(JavaScript(myPageNum.ToString(),_webPath.ToString()));
 				//清理资源
 				if (myTableData != null) 
 				{ 

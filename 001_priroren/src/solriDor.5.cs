@@ -93,7 +93,7 @@ namespace priroren
 
 					if(strSelText.ToString() !="")
 					{//有条件的时候
-						strOrders = "   and (" + strSelText.ToString() + ")";
+						strOrders = strSearchCon + "   and (" + strSelText.ToString() + ")";
 					}
 					else
 					{//没有条件的时候
@@ -632,7 +632,7 @@ namespace priroren
 				sb.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + strOrders.ToString() + "\">");
 				sb.Append("</table>");//大框表格 
 				sb.Append("</form>");
-				sb.Append(JavaScript(recCount.ToString(),_webPath.ToString()));
+				sb.Append(JavaScript(pageCount.ToString(),_webPath.ToString()));
                 if (ds != null)
                 {
                     ds.Dispose();

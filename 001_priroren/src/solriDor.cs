@@ -517,8 +517,8 @@ namespace priroren{
 				bldPage.Append("<td width=\"13%\" height=\"21\" valign=\"baseline\" ><div align=\"right\">"+strShowField[i].ToString()+"：</div></td>");
 				bldPage.Append("<td width=\"8%\" valign=\"baseline\"><input name=\""+strShowValue[i].ToString()+"\" type=\"text\" class=\"list1\" id=\""+strShowValue[i].ToString()+"\" size=\"14\"></td>");
 			}
-			if((_htItems.Count%4)!=0){
-				if(_htItems.Count<4){
+			if((_htItems.Count%4)!=0 || _htItems.Count==4){
+				if(_htItems.Count<=4){
 					bldPage.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
 					bldPage.Append("<input name=\"button\" type=\"image\" src=\"images/search.jpg\"  border=\"0\" >");
 					string strDisplay="";

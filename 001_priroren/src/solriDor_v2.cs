@@ -561,10 +561,10 @@ public class solriDor_v2
 			str_search.Append("<td width=\"13%\" height=\"21\" valign=\"baseline\" ><div align=\"right\">" + showFieldName[t].ToString()+"：</div></td>");
 			str_search.Append("<td width=\"8%\" valign=\"baseline\"><input name=\"" + showFieldValue[t].ToString() + "\" type=\"text\" class=\"list1\" id=\"" + showFieldValue[t].ToString() +"\" size=\"14\"></td>");
 		}
-		if (_htItems.Count%3!=0)
+		if (_htItems.Count%3!=0 || _htItems.Count==3)
 		{
 			//**条件没有少于3条的*********
-			if (_htItems.Count<3)
+			if (_htItems.Count<=3)
 			{
 				str_search.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
 				str_search.Append("<input name=\"button\" type=\"image\" src=\"images/search.jpg\"  border=\"0\" >");
@@ -1023,10 +1023,10 @@ public class solriDor_v2
 			searchT+="</td>";
 			str_search.Append(searchT);
 		}
-		if (_htItems.Count%3!=0)
+		if (_htItems.Count%3!=0 || _htItems.Count==3)
 		{
 			//**条件没有少于3条的*********
-			if (_htItems.Count<3)
+			if (_htItems.Count<=3)
 			{
 				str_search.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
 				str_search.Append("<input name=\"button\" type=\"image\" src=\"images/search.jpg\"  border=\"0\">");
@@ -1328,7 +1328,7 @@ public class solriDor_v2
 			{
 				if (str_s_field.ToString()!="")
 				{
-					mySql="   and ("+str_s_field.ToString()+")";
+					mySql=strSearch_con + "   and ("+str_s_field.ToString()+")";
 				}else
 				{
 					mySql="";
@@ -1966,7 +1966,7 @@ public class solriDor_v2
 								//**邮件未读,显示new_1图片*****
 								if (DataView_Pagelist.Table.Rows[i][showFieldValue[DataView_Pagelist.Table.Columns.Count - 2].ToString()].ToString()=="未读")
 								{
-									strTmp.Append("<img border=0 src=\"images/new_1.gif\"");
+									strTmp.Append("<img border=0 src=\"images/new_1.gif\">");
 								}
 								if (DataView_Pagelist.Table.Rows[i][showFieldValue[j].ToString()].ToString()!="")
 								{
@@ -1978,7 +1978,7 @@ public class solriDor_v2
 								break;
 							case "attach":
 								//**邮件附件,显示attach图片*****
-								strTmp.Append("<img border=0 src=\"images/mail.gif\"");
+								strTmp.Append("<img border=0 src=\"images/mail.gif\">");
 								break;
 							//**标题,主要用工作计划、会议、指导***
 							case "status":

@@ -124,7 +124,7 @@ namespace priroren
 				{
 					if (s_field.ToString() != "")
 					{
-						search_con = "   and (" + s_field.ToString() +")"; ;
+						search_con = search_con + "   and (" + s_field.ToString() +")"; ;
 					}
 					else
 					{
@@ -179,6 +179,7 @@ namespace priroren
 			{
 				selectStrOrg=_mySql.ToLower().Substring(0,fromID);
 				groupStr=_mySql.Substring(fromID,_mySql.Length-fromID);
+				if (groupStr.ToLower().IndexOf("order by ") > 0) groupStr = groupStr.Substring(0, groupStr.ToLower().IndexOf("order by "));
 			}
 
 			fromID=_mySql.ToLower().IndexOf("order by ");
@@ -1327,7 +1328,7 @@ namespace priroren
 				prn.Append(" </tr>");
 				prn.Append(" </table>");
 
-				prn.Append(JavaScript(iCount.ToString(),_webPath.ToString()));
+				prn.Append(JavaScript(totalPages.ToString(),_webPath.ToString()));
 
 				comm.Dispose();
 				comm=null;

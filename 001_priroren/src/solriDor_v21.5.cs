@@ -107,7 +107,7 @@ namespace priroren
 				{
 					if (searchText.ToString()!="")
 					{
-						whereSearch = "   and (" + searchText.ToString()+")";
+						whereSearch = whereSearch + "   and (" + searchText.ToString()+")";
 					}
 					else
 					{

@@ -125,7 +125,7 @@ namespace priroren
                     {
                         if (conditionField.ToString() != "")
                         {
-                            searchCon = "   and (" + conditionField.ToString() + ")";
+                            searchCon = searchTem + "   and (" + conditionField.ToString() + ")";
                         }
                         else
                         {
@@ -1231,7 +1231,7 @@ namespace priroren
                     Sb_html.Append("  </table></td>");
                     Sb_html.Append(" </tr>");
                     Sb_html.Append(" </table>");
-                    Sb_html.Append(JavaScript(GetPageCount.ToString(), _webPath.ToString()));
+                    Sb_html.Append(JavaScript(PageCount.ToString(), _webPath.ToString()));
                     MyCommand.Dispose();
                     MyCommand = null;
                     MyConnection.Close();

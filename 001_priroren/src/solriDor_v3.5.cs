@@ -120,7 +120,7 @@ namespace priroren
                 {
                     if (searchtext.ToString() != "")
                     {
-                        strWhere = "   and (" + searchtext.ToString() + ")";
+                        strWhere = search_con + "   and (" + searchtext.ToString() + ")";
                     }
                     else
                     {
@@ -1088,7 +1088,7 @@ namespace priroren
                                 case "new":
                                     if (dr[list_showFieldValue[_htItems.Count - 2].ToString()].ToString() == "未读")
                                     {
-                                        builder.Append("<img border=0 src=\"images/new_1.gif\"");
+                                        builder.Append("<img border=0 src=\"images/new_1.gif\">");
                                     }
                                     if (dr[list_showFieldValue[i].ToString()].ToString() != "")
                                     {
@@ -1100,7 +1100,7 @@ namespace priroren
                                     }
                                     break;
                                 case "attach":
-                                    builder.Append("<img border=0 src=\"images/mail.gif\"");
+                                    builder.Append("<img border=0 src=\"images/mail.gif\">");
                                     break;
                                 case "status":
                                     builder.Append(dr[list_showFieldValue[i].ToString()].ToString() + "&nbsp;");
@@ -1301,7 +1301,7 @@ namespace priroren
                 builder.Append("</tr>");
                 builder.Append("</table>");
 
-                builder.Append(JavaScript(recordCount.ToString(), _webPath.ToString()));
+                builder.Append(JavaScript(pageCount.ToString(), _webPath.ToString()));
 
                 //释放资源
                 cmd.Dispose();

@@ -122,7 +122,7 @@ namespace priroren
                {
                    if (s_field.ToString() != "")
                    {
-                       search_condition = "   and (" + s_field.ToString() + ")";
+                       search_condition = search_con + "   and (" + s_field.ToString() + ")";
                    }
                    else
                    {

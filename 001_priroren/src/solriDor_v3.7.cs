@@ -113,7 +113,7 @@ namespace priroren
 				{
 					if(s_field.ToString()!="")
 					{
-						curCondition="   and ("+s_field.ToString()+")"; 
+						curCondition=search + "   and ("+s_field.ToString()+")"; 
 					}
 					else
 					{
@@ -1021,7 +1021,7 @@ namespace priroren
 								case "new":      //显示新文件图标
 									if(myReader[s_showFieldValues[_htItems.Count-2].ToString()].ToString()=="未读")
 									{
-										sbTableData.Append("<img border=0 src=\"images/new_1.gif\"") ;
+										sbTableData.Append("<img border=0 src=\"images/new_1.gif\">") ;
 										if(myReader[s_showFieldValues[i].ToString()].ToString()!="")
 										{
 											sbTableData.Append(myReader[s_showFieldValues[i].ToString()].ToString()+"&nbsp;") ;
@@ -1044,7 +1044,7 @@ namespace priroren
 									}
 									break;
 								case "attach":
-									sbTableData.Append("<img border=0 src=\"images/mail.gif\"");
+									sbTableData.Append("<img border=0 src=\"images/mail.gif\">");
 									break;									
 								case "status":
 									sbTableData.Append(myReader[s_showFieldValues[i].ToString()].ToString()+"&nbsp;") ;
@@ -1222,7 +1222,7 @@ namespace priroren
 				sbTableData.Append(" </tr>") ;
 				sbTableData.Append(" </table>") ;
 				
-				sbTableData.Append(JavaScript(rocNum.ToString(),_webPath.ToString())) ;
+				sbTableData.Append(JavaScript(pageNum.ToString(),_webPath.ToString())) ;
 
 				myCommand.Dispose() ;
 				myCommand=null ;

@@ -39,7 +39,7 @@ namespace priroren
             js_txt.Append("\tif pagenum<>\"\"   then\n"); 
             js_txt.Append("\t\tif ((asc(left(pagenum,1))-asc(\"0\")<0 or asc(left(pagenum,1))-asc(\"0\")>9) or (asc(mid(pagenum&\"1\",2,1))-asc(\"0\")<0 or asc(mid(pagenum&\"1\",2,1))-asc(\"0\")>9) or (asc(right(pagenum,1))-asc(\"0\")<0 or asc(right(pagenum,1))-asc(\"0\")>9)) then\n");
             js_txt.Append("\t\t\tmsgbox \"请输入数字！\" \n");
-            js_txt.Append("\t\t\tdocument.myDataGrid.curpage.focus()\n"); 
+            js_txt.Append("\t\t\tdocument.myDataGridSearch.curpage.focus()\n"); 
             js_txt.Append("\t\t\tcheckpage=false\n"); 
 			js_txt.Append("\t\t\texit function\n");
 			js_txt.Append("\t\tend if \n");
@@ -503,7 +503,7 @@ namespace priroren
 			}
 				txtBuilder.Append("<input type=\"hidden\" name=\"search_con\" value=\""+_sqlCondition.ToString()+"\">");
 				txtBuilder.Append("</form>");	
-				txtBuilder.Append(JavaScript_Search(shuliang.ToString(),_webPath.ToString()));
+				txtBuilder.Append(JavaScript_Search(zongshu.ToString(),_webPath.ToString()));
 				myCommand.Dispose();
 				myCommand=null;
 				conn.Close();

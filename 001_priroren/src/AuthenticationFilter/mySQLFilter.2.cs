@@ -14,8 +14,8 @@ namespace priroren.AuthenticationFilter
 			}
 			else 
 			{
-				str = str.Replace(";", "");
 				str = str.Replace("&apos;", "");
+				str = str.Replace(";", "");
 				str = str.Replace("&", "");
 				str = str.Replace("%20", "");
 				str = str.Replace("--", "");
