@@ -63,11 +63,11 @@ namespace Eip.Tests
         }
 
         [Fact]
-        public void Home_ListsTheSeededNoticeAndDocument()
+        public void Home_ListsTheNewestApprovedNoticeAndDocument()
         {
             string page = Portal.SignIn().Get("index_right.aspx");
-            Assert.Contains((string)Portal.Scalar("select top 1 subject from eip_news_info where status='1' order by edid"), page);
-            Assert.Contains((string)Portal.Scalar("select top 1 subject from eip_doc_info where status='1' order by edid"), page);
+            Assert.Contains((string)Portal.Scalar("select top 1 subject from eip_news_info where status='1' order by edid desc"), page);
+            Assert.Contains((string)Portal.Scalar("select top 1 subject from eip_doc_info where status='1' order by edid desc"), page);
         }
 
         [Fact]

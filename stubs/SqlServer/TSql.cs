@@ -237,8 +237,15 @@ sealed partial class Session
             }
         }
         text = TSql.Join(t);
-        using var c = new NpgsqlCommand(text, pg);
-        using var r = c.ExecuteReader();
+        NpgsqlDataReader r0;
+        try { r0 = new NpgsqlCommand(text, pg).ExecuteReader(); }
+        // SQL Server 把 '' 隐式转换为整数 0：PostgreSQL 拒绝时把空串字面值换成 '0' 再执行一次
+        catch (PostgresException e) when (e.SqlState == "22P02" && e.MessageText.EndsWith(": \"\"") && !clientTx)
+        {
+            text = TSql.Join(t.Select(k => k.T == "''" ? k with { T = "'0'" } : k));
+            r0 = new NpgsqlCommand(text, pg).ExecuteReader();
+        }
+        using var r = r0;
         if (assign.Count > 0)
         {
             int rows = 0;

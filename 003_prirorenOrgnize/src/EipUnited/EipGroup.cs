@@ -84,7 +84,7 @@ namespace priroren.Orgnize.EipUnited
 
 					EipGroups		ens;
 
-					ens			= FindByClause(m_Conn,"static_group_no = "+GroupID + ")");//查询本机下的群组
+					ens			= FindByClause(m_Conn,"static_group_no = "+GroupID);//查询本机下的群组
 
 					if(ens.Count > 0)
 					{
@@ -103,7 +103,7 @@ namespace priroren.Orgnize.EipUnited
 		{
 			get
 			{
-				if(m_Groups.Count == 0 && AutoAttribute)
+				if(m_Users.Count == 0 && AutoAttribute)
 				{
 					if(m_Conn == null && Configuration.ConnectionString.Equals(""))		//连接对象没有赋值
 						throw new OrgnizeException(-100001,"数据库连接对象没有赋值");
@@ -433,7 +433,7 @@ namespace priroren.Orgnize.EipUnited
 					e.GroupName				= sr["static_group_name"]!=System.DBNull.Value ?sr["static_group_name"].ToString():"";
 					e.DepartmentNo			= sr["department_no"]!=System.DBNull.Value && ! sr["department_no"].ToString().Equals("")?int.Parse(sr["department_no"].ToString()):-1;
 					e.GroupID				= sr["static_group_no"]!=System.DBNull.Value && ! sr["static_group_no"].ToString().Equals("")?int.Parse(sr["static_group_no"].ToString()):-1;
-					e.ChildsCount			= sr["group_order"]!=System.DBNull.Value && ! sr["group_order"].ToString().Equals("")?int.Parse(sr["group_order"].ToString()):-1;
+					e.GroupOrder			= sr["group_order"]!=System.DBNull.Value && ! sr["group_order"].ToString().Equals("")?int.Parse(sr["group_order"].ToString()):-1;
 
 
 					if(props != null && props.Length > 0)
@@ -537,7 +537,7 @@ namespace priroren.Orgnize.EipUnited
 			ret.DepartmentNo		= sr["department_no"]!=System.DBNull.Value && ! sr["department_no"].ToString().Equals("")?int.Parse(sr["department_no"].ToString()):-1;
 			ret.GroupID				= sr["static_group_no"]!=System.DBNull.Value && ! sr["static_group_no"].ToString().Equals("")?int.Parse(sr["static_group_no"].ToString()):-1;
 			ret.ChildsCount			= sr["child_counts"]!=System.DBNull.Value && ! sr["child_counts"].ToString().Equals("")?int.Parse(sr["child_counts"].ToString()):-1;
-			ret.ChildsCount			= sr["group_order"]!=System.DBNull.Value && ! sr["group_order"].ToString().Equals("")?int.Parse(sr["group_order"].ToString()):-1;
+			ret.GroupOrder			= sr["group_order"]!=System.DBNull.Value && ! sr["group_order"].ToString().Equals("")?int.Parse(sr["group_order"].ToString()):-1;
 
 			if(props != null && props.Length > 0)
 			{

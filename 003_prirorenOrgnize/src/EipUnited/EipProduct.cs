@@ -342,7 +342,7 @@ namespace priroren.Orgnize.EipUnited
 
             try
             {
-                SqlCommand cmd = new SqlCommand("select * from eip_product_info_view where ptid=@prid", conn);
+                SqlCommand cmd = new SqlCommand("select * from eip_product_info_view where prid=@prid", conn);
 
                 cmd.Parameters.AddWithValue("@prid", prid);
 

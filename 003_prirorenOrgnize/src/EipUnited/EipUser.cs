@@ -864,7 +864,7 @@ namespace priroren.Orgnize.EipUnited
             if (!bIsCount)
                 strSql = "select * from EIP_United_Employee_view where ";
             else
-                strSql = "select count(*) from EIP_United_Employee_view ";
+                strSql = "select count(*) from EIP_United_Employee_view where ";
             switch (field)
             {
                 case UserKeyField.Duty:
@@ -926,6 +926,9 @@ namespace priroren.Orgnize.EipUnited
                     break;
                 case UserKeyField.DepartmentNo:
                     strSql += "  Department_No = @KeyValue";
+                    break;
+                case UserKeyField.GroupID:
+                    strSql += "ue_id in (select ue_id from eip_united_group_emp where static_group_no = @KeyValue)";
                     break;
             }
             if (ShowAll) strSql += " and employee_status = 1";
