@@ -23,7 +23,6 @@ namespace Eip.Tests
             doc.Load(Path.Combine(Web, "web.config"));
             Hashtable ht = (Hashtable)new RequestConfiguration().Create(null, null, doc.SelectSingleNode("/configuration/TreeType"));
             RequestConfig conf = (RequestConfig)ht[treeType];
-            conf.Provider = Portal.ConnectionString; // 测试进程没有 appSettings，故指向替身
             INode node = (INode)Assembly.LoadFrom(Path.Combine(Web, conf.Assembly)).CreateInstance(conf.Type);
             node.SetExtraInfo("");
             node.SetProvider(conf.Provider);

@@ -174,7 +174,7 @@ namespace ixrefen
             sSQLStr += "                           (select bb.ue_id";
             sSQLStr += "                               from eip_doc_kmtype_role_reader_right_view aa ";
             sSQLStr += "                                 inner join eip_united_role_relation bb on aa.role_no=bb.role_no and bb.ue_id=@ue_id ";
-            sSQLStr += "                                             and eip_doc_info_view_list.typelistname like '%'+aa.type_name+',%'  )  )";
+            sSQLStr += "                                             and eip_doc_info_view_list.typelistname like '%,'+aa.type_name+',%'  )  )";
             sSQLStr += "     )   order by edid desc ";
           
 

@@ -430,7 +430,7 @@ namespace priroren.Orgnize.EipUnited
                         fName = fName + "department_type_no is null";
                     break;
                 case DeptKeyField.UserID:
-                    fName = fName + "ue_id in (select ue_id from eip_united_dept_emp where department_no = @KeyValue)";
+                    fName = fName + "department_no in (select department_no from eip_united_dept_emp where ue_id = @KeyValue)";
                     break;
                 
             }
