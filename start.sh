@@ -61,6 +61,7 @@ error_log $RUN/nginx-error.log;
 events {}
 http {
   access_log off;
+  charset utf-8;
   client_body_temp_path $RUN/tmp;
   fastcgi_temp_path $RUN/tmp;
   proxy_temp_path $RUN/tmp;

@@ -14,6 +14,7 @@ namespace Eip.Tests
             string page = new Portal().Post("login.aspx", new Dictionary<string, string> { { "login_name", "super" }, { "password", "wrong" } });
             Assert.Contains("用户名或密码错误", page);
             Assert.Contains("login_name", page);
+            Assert.Equal("utf-8", new System.Net.Http.HttpClient().GetAsync(Portal.Url + "login.aspx").Result.Content.Headers.ContentType.CharSet);
         }
 
         [Fact]
