@@ -513,8 +513,8 @@ namespace priroren
                         break;
                 }//switch end
             }//if end
-            // For 1 to 3 fields, the loop never reached i == 4, so the button cell is written here
-            // instead. With exactly 4 fields, or a multiple of 4, neither place writes it.
+            // For 1 to 4 fields, the loop never reached i == 4, so the button cell is written here
+            // instead.
             if (_htItems.Count % 4 != 0 || _htItems.Count==4)
             {
                 if (_htItems.Count <= 4)

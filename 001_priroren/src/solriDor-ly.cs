@@ -558,7 +558,7 @@ namespace priroren
 			//如果4的倍数余数不为零 处理查询按钮
 			if(_htItems.Count%4!=0 || _htItems.Count==4)
 			{
-				// Only when there are fewer than four items do the buttons go at the end of the
+				// Only when there are four items or fewer do the buttons go at the end of the
 				// single row; with more than four, the spanning cell written at position 4 already
 				// holds them.
 				if(_htItems.Count<=4)
