@@ -13,6 +13,7 @@ namespace priroren.AuthenticationFilter
 			//字符过滤
 			str = str.Replace(";","");
 			str = str.Replace("&apos;","");
+			str = str.Replace("'","");
 			str = str.Replace("&","");
 			str = str.Replace("%20","");
 			str = str.Replace("--","");
