@@ -134,7 +134,7 @@ namespace priroren
                 StrToRMB.Insert(0, stringNum4(NumOfStr.Substring(NumOflen - 7, 4)) + StrTemp);
                 // An all-zero middle group drops "万" so that, for example, 100000000 reads "壹亿圆整"
                 // rather than carrying a stray "万".
-                StrToRMB.Insert(0, stringNum4(NumOfStr.Substring(NumOflen - 11, 4)) + (NumOfStr.Substring(NumOflen - 11, 4) == "0000" ? "" : "万"));
+                StrToRMB.Insert(0, stringNum4(NumOfStr.Substring(NumOflen - 11, 4)) + (NumOfStr.Substring(NumOflen - 11, 4) == "0000" ? (NumOfStr.Substring(NumOflen - 7, 1) == "0" ? "" : "零") : "万"));
                 StrToRMB.Insert(0, stringNum4(NumOfStr.Substring(0, NumOflen - 11)) + "亿");
             }
 
