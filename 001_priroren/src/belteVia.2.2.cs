@@ -142,6 +142,8 @@ namespace priroren
                 if (linkType[m].ToString() == "select")
                 {
                     SqlConnection _cn = new SqlConnection();
+                    try
+                    {
                     string _cnStr = ConfigurationManager.AppSettings["ConnectionString"];
                     _cn.ConnectionString = _cnStr;
                     _cn.Open();
@@ -153,7 +155,10 @@ namespace priroren
                     if (_link != "")
                     {
                         SqlCommand _cmd = new SqlCommand(_link, _cn);
-                        SqlDataReader _drs = _cmd.ExecuteReader();
+                        SqlDataReader _drs = null;
+                        try
+                        {
+                        _drs = _cmd.ExecuteReader();
                         // The select's name and id are the field's showFieldValue, so the posted
                         // form key matches the other input types.
                         flag_select_ = "<select id=\"" + showFieldValue[m].ToString() + "\" name=\"" + showFieldValue[m].ToString() + "\"  style=\"font:9pt;width:100%\" >";
@@ -164,20 +169,29 @@ namespace priroren
                         {
                             // The query must return a column named "name". It is used as both the
                             // option value and the option text.
-                            flag_select_ += "<option value=\"" + _drs["name"].ToString() + "\">" + _drs["name"].ToString() + "</option>";
+                            flag_select_ += "<option value=\"" + HttpUtility.HtmlAttributeEncode(_drs["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(_drs["name"].ToString()) + "</option>";
                         }
                         flag_select_ += "</select>";
-
-                        _drs.Close();
+                        }
+                        finally
+                        {
+                        if (_drs != null)
+                        {
+                            _drs.Close();
+                        }
                         _drs = null;
 
                         _cmd.Dispose();
                         _cmd = null;
+                        }
                     }
-
+                    }
+                    finally
+                    {
                     _cn.Close();
                     _cn.Dispose();
                     _cn = null;
+                    }
                 }
 
 
@@ -484,6 +498,8 @@ namespace priroren
                 if (linkType[m].ToString() == "select")
                 {
                     SqlConnection _cn = new SqlConnection();
+                    try
+                    {
                     string _cnStr = ConfigurationManager.AppSettings["ConnectionString"];
                     _cn.ConnectionString = _cnStr;
                     _cn.Open();
@@ -493,26 +509,38 @@ namespace priroren
                     if (_link != "")
                     {
                         SqlCommand _cmd = new SqlCommand(_link, _cn);
-                        SqlDataReader _drs = _cmd.ExecuteReader();
+                        SqlDataReader _drs = null;
+                        try
+                        {
+                        _drs = _cmd.ExecuteReader();
                         flag_select_ = "<select id=\"" + showFieldValue[m].ToString() + "\" name=\"" + showFieldValue[m].ToString() + "\"  style=\"font:9pt;width:100%\" >";
 
                         flag_select_ += "<option value=\"\"></option>";
                         while (_drs.Read())
                         {
-                            flag_select_ += "<option value=\"" + _drs["name"].ToString() + "\">" + _drs["name"].ToString() + "</option>";
+                            flag_select_ += "<option value=\"" + HttpUtility.HtmlAttributeEncode(_drs["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(_drs["name"].ToString()) + "</option>";
                         }
                         flag_select_ += "</select>";
-
-                        _drs.Close();
+                        }
+                        finally
+                        {
+                        if (_drs != null)
+                        {
+                            _drs.Close();
+                        }
                         _drs = null;
 
                         _cmd.Dispose();
                         _cmd = null;
+                        }
                     }
-
+                    }
+                    finally
+                    {
                     _cn.Close();
                     _cn.Dispose();
                     _cn = null;
+                    }
                 }
 
                 switch (linkType[m].ToString())
@@ -579,13 +607,13 @@ namespace priroren
                 }
             }
 
-            //如果最后一行不够四个            
-            if (_htItems.Count % 4 != 0)
+            //如果最后一行不够四个或只有四个            
+            if (_htItems.Count % 4 != 0 || _htItems.Count == 4)
             {
                 //如果只有一行则加查询按钮
-                if (_htItems.Count < 4)
+                if (_htItems.Count <= 4)
                 {
-                    // With fewer than four fields the button cell was never emitted in the loop,
+                    // With four or fewer fields the button cell was never emitted in the loop,
                     // so the buttons are placed inline after the last field and the row is closed
                     // here.
                     str.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
@@ -663,6 +691,10 @@ namespace priroren
                                         // last character. For example, d >= '2000-01-01' gives
                                         // 2000-01-01.
                                         searchText = searchText + ",&nbsp&nbsp" + "结束日期" + "=" + HttpUtility.HtmlEncode(_tm_.Substring(_tm_.IndexOf(" '") + 2, _tm_.Length - _tm_.IndexOf(" '") - 3));
+                                    }
+                                    else
+                                    {
+                                        searchText = searchText + ",&nbsp&nbsp" + showFieldName[i] + "=" + HttpUtility.HtmlEncode(_tm_.Substring(_tm_.IndexOf(" '") + 2, _tm_.Length - _tm_.IndexOf(" '") - 4));
                                     }
                                 }
                                 else
