@@ -5,6 +5,7 @@ using System.Net.Sockets;
 using System.Web;
 using System.Data.SqlClient;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml.XPath;
 /// <summary>
 /// 	
@@ -142,7 +143,10 @@ namespace priroren
                 }
                 else
                 {
-                    pageCurrent = int.Parse(pageCurrentText);
+                    if (!int.TryParse(pageCurrentText, out pageCurrent))
+                    {
+                        pageCurrent = 1;
+                    }
                 }
                 if (sqlOrders.ToString() == "")
                 {
@@ -176,6 +180,10 @@ namespace priroren
                         tempSqlGroupBy = _mySql.ToLower().Substring(0, tempSqlOrdersPosition);
                     }
                     tempSqlOrderby = _mySql.Substring(tempSqlOrdersPosition, _mySql.Length - tempSqlOrdersPosition);
+                    if (tempSqlGroupBy2.ToLower().IndexOf("order by ") > 0)
+                    {
+                        tempSqlGroupBy2 = tempSqlGroupBy2.Substring(0, tempSqlGroupBy2.ToLower().IndexOf("order by "));
+                    }
                 }
                 else
                 {
@@ -185,7 +193,7 @@ namespace priroren
                     }
                 }
 
-                if (sqlOrders.ToString() != "")
+                if (sqlOrders.ToString() != "" && Regex.IsMatch(sqlOrders.ToString(), @"^\s*order\s+by\s+[\w\.\[\]]+(\s+(asc|desc))?(\s*,\s*[\w\.\[\]]+(\s+(asc|desc))?)*\s*$", RegexOptions.IgnoreCase))
                 {
                     tempSqlOrderby = sqlOrders.ToString();
                 }
@@ -214,7 +222,7 @@ namespace priroren
                     }
                     else
                     {
-                        newSql = tempSql + sqlConditionsSkin.ToString() + " where " + tempSqlCondition + "  " + tempSqlGroupBy2 + " " + tempSqlOrderby;
+                        newSql = tempSql + " where " + tempSqlCondition + sqlConditionsSkin.ToString() + "  " + tempSqlGroupBy2 + " " + tempSqlOrderby;
                     }
                 }
                 else
@@ -237,10 +245,11 @@ namespace priroren
                 newURL = "";
 
                 StringBuilder sbBuilder = new StringBuilder();
+                larkADB myDb = null;
                 //变量压入数组
                 try
                 {
-                    larkADB myDb = new larkADB();
+                    myDb = new larkADB();
                     SqlCommand MyCommand = new SqlCommand(newSql, myDb.Connection);
                     MyCommand.Connection = myDb.Connection;
                     MyCommand.CommandText = newSql;
@@ -696,13 +705,13 @@ namespace priroren
                                             {
                                                 string[] tempStr1;
                                                 tempStr1 = tempStr[strIndex].Split('*');
-                                                if (tempStr[0].IndexOf("?", 0, tempStr[0].Length - 1) > 0)
+                                                if (strIndex > 1 || tempStr[0].IndexOf("?", 0, tempStr[0].Length - 1) > 0)
                                                 {
-                                                    newURL = tempStr[0].ToString() + "&" + tempStr1[strIndex].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
+                                                    newURL = (strIndex > 1 ? newURL : tempStr[0].ToString()) + "&" + tempStr1[0].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
                                                 }
                                                 else
                                                 {
-                                                    newURL = tempStr[0].ToString() + "?" + tempStr1[strIndex].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
+                                                    newURL = tempStr[0].ToString() + "?" + tempStr1[0].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
                                                 }
                                             }
                                         }
@@ -722,13 +731,13 @@ namespace priroren
                                             {
                                                 string[] tempStr1;
                                                 tempStr1 = tempStr[strIndex].Split('*');
-                                                if (tempStr[0].IndexOf("?", 0, tempStr[0].Length - 1) > 0)
+                                                if (strIndex > 1 || tempStr[0].IndexOf("?", 0, tempStr[0].Length - 1) > 0)
                                                 {
-                                                    newURL = tempStr[0].ToString() + "&" + tempStr1[strIndex].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
+                                                    newURL = (strIndex > 1 ? newURL : tempStr[0].ToString()) + "&" + tempStr1[0].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
                                                 }
                                                 else
                                                 {
-                                                    newURL = tempStr[0].ToString() + "?" + tempStr1[strIndex].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
+                                                    newURL = tempStr[0].ToString() + "?" + tempStr1[0].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
                                                 }
                                             }
                                         }
@@ -779,13 +788,13 @@ namespace priroren
                                             {
                                                 string[] tempStr1;
                                                 tempStr1 = tempStr[strIndex].Split('*');
-                                                if (tempStr[0].IndexOf("?", 0, tempStr[0].Length - 1) > 0)
+                                                if (strIndex > 1 || tempStr[0].IndexOf("?", 0, tempStr[0].Length - 1) > 0)
                                                 {
-                                                    newURL = tempStr[0].ToString() + "&" + tempStr1[strIndex].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
+                                                    newURL = (strIndex > 1 ? newURL : tempStr[0].ToString()) + "&" + tempStr1[0].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
                                                 }
                                                 else
                                                 {
-                                                    newURL = tempStr[0].ToString() + "?" + tempStr1[strIndex].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
+                                                    newURL = tempStr[0].ToString() + "?" + tempStr1[0].ToString() + "=" + HttpUtility.UrlEncode(MyDataView.Table.Rows[temphtItemsListCount][tempStr1[1]].ToString());
                                                 }
                                             }
                                         }
@@ -801,7 +810,7 @@ namespace priroren
                                         sbBuilder.Append(" <A  href=# onclick=\"" + newOpen3 + "\" class=\"linkdetail\" >" + MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() + "</A>&nbsp;");
                                         break;
                                     case "datetime":
-                                        newURL = (DateTime.Parse(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString())).ToString("yyyy-MM-dd t");
+                                        newURL = (DateTime.Parse(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString())).ToString("yyyy-MM-dd HH:mm");
                                         sbBuilder.Append(newURL.ToString() + "&nbsp;");
                                         break;
                                     case "date":
@@ -1251,7 +1260,7 @@ namespace priroren
                     }
                     sbBuilder.Append("</td>");
                     sbBuilder.Append("</tr>\t");
-                    sbBuilder.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + sqlConditionsSkin.ToString() + "\">");
+                    sbBuilder.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(sqlConditionsSkin.ToString()) + "\">");
                     sbBuilder.Append("</table>");
                     sbBuilder.Append("</form>");
                     sbBuilder.Append(JavaScript(numCount.ToString(), _webPath.ToString()));
@@ -1269,6 +1278,13 @@ namespace priroren
                     string LogTitle = "显示数据列表";
                     string LogInf = "显示数据列表出错![" + e.Source + "][" + e.Message + "]sql语句:" + _mySql.ToString() + "";
                     Log.addErrLog(LogTitle, LogInf);
+                }
+                finally
+                {
+                    if (myDb != null)
+                    {
+                        myDb.closeDB();
+                    }
                 }
                 return sbBuilder.ToString();
             }
