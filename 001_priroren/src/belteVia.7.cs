@@ -55,7 +55,7 @@ namespace priroren
 			sb.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
 			//条件执行函数
 			sb.Append("function check_page()");        	
-			sb.Append("\tif document.myDataGrid.curpage.value<>\"\" then\n");
+			sb.Append("\n\tif document.myDataGrid.curpage.value<>\"\" then\n");
 			sb.Append("\t\tif checkpage=true then \n");
 			sb.Append("\t\t\tcheck_page=true\n");
 			sb.Append("\t\telse\n");
@@ -90,7 +90,7 @@ namespace priroren
 
 
 			//页码判断及跳转
-			sb.Append("//----判断页码输入是否有效\n");
+			sb.Append("'----判断页码输入是否有效\n");
 			sb.Append("function checkpage()\n");
 			sb.Append("\tpagenum=document.myDataGrid.curpage.value\n");
 			sb.Append("\tif pagenum<>\"\"   then\n");
@@ -120,7 +120,7 @@ namespace priroren
 			sb.Append("end function\n");
 
 			//输入查询条件信息
-			sb.Append("//----根据用户选择及输入的条件组成查询条件\n");
+			sb.Append("'----根据用户选择及输入的条件组成查询条件\n");
 			sb.Append("function checksearch()\n");
 			sb.Append("\tif search_chk()=true and document.form_search.s_field.options.value<>\"\" then\n");
 			sb.Append("\t\tsearch_con1=\" where \"\n");
@@ -181,8 +181,8 @@ namespace priroren
 
 			sb.Append("function f_goback()\n");
 			sb.Append("\tdocument.location.href=\"" + _webPath.ToString() + "\"\n");
-			sb.Append("\t//document.location.history.go(-1)\n");
-			sb.Append("\t//document.form_search.but_back.style.display=\"none\"\n");
+			sb.Append("\t'document.location.history.go(-1)\n");
+			sb.Append("\t'document.form_search.but_back.style.display=\"none\"\n");
 			sb.Append("end function\n");
 
 			sb.Append("</script>\n");
@@ -607,9 +607,9 @@ namespace priroren
 				
 			}
 				
-			if(_htItems.Count%4>0)
+			if(_htItems.Count%4>0||_htItems.Count==4)
 			{
-				if(_htItems.Count<4)
+				if(_htItems.Count<=4)
 				{
 					sb.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
 					//搜索按钮
