@@ -32,11 +32,12 @@ namespace priroren
 			}
 			else
 			{
+				SqlConnection con = null;
 				try
 				{
 					string conString = ConfigurationManager.AppSettings["ConnectionString"];	
 					
-					SqlConnection con = new SqlConnection(conString);
+					con = new SqlConnection(conString);
 					con.Open();
                     sTemp ="SELECT  safe_level,safe_level_name,subject,pubdate,publisher,edid  ";
                     sTemp = sTemp + " FROM eip_doc_info_view  where edid=@id and  ( ";
@@ -85,6 +86,13 @@ namespace priroren
 				{
 					Log.addErrLog("执行ShowRightDownload操作权限按钮错误","[" + err.Source + "]" + err.Message+ "sql语句:" + sTemp + "");
 				}
+				finally
+				{
+					if (con != null)
+					{
+						con.Dispose();
+					}
+				}
 				return false;
 			}
 		}
@@ -101,11 +109,12 @@ namespace priroren
 			}
 			else
 			{
+				SqlConnection con = null;
 				try
 				{
 					string conString = ConfigurationManager.AppSettings["ConnectionString"];	
 					
-					SqlConnection con = new SqlConnection(conString);
+					con = new SqlConnection(conString);
 					con.Open();
 					sTemp = "select distinct app_name,app_path from eip_united_employee_role_right_view where ue_id=@ue_id and right_attribute=@right_attribute and mod_key=@mod_key";
 
@@ -140,6 +149,13 @@ namespace priroren
 				{
 					Log.addErrLog("执行ShowRightButton操作权限按钮错误","[" + err.Source + "]" + err.Message+ "sql语句:" + sTemp + "");
 				}
+				finally
+				{
+					if (con != null)
+					{
+						con.Dispose();
+					}
+				}
 				return false;
 			}
 		}
@@ -153,6 +169,8 @@ namespace priroren
 			string conString = ConfigurationManager.AppSettings["ConnectionString"];	
 			
 			SqlConnection con = new SqlConnection(conString);
+			try
+			{
 			con.Open();
 
 			string strSQL = "";
@@ -214,6 +232,14 @@ namespace priroren
 			
 			
 			return bui.ToString();
+			}
+			finally
+			{
+				if (con != null)
+				{
+					con.Dispose();
+				}
+			}
 		}
 	}
 }
