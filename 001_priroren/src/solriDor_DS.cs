@@ -148,7 +148,7 @@ namespace priroren
 				}
 				else
 				{
-					this_Sql=s1+search_con.ToString()+" where "+s2+" "+ThisOrder;
+					this_Sql=s1+" where "+s2+search_con.ToString()+" "+ThisOrder;
 				}
 			}
 			else
@@ -171,9 +171,10 @@ namespace priroren
 			StringBuilder listData = new StringBuilder();
 
 
+			telvaRa thisADO = null;
 			try
 			{
-				telvaRa thisADO = new telvaRa();
+				thisADO = new telvaRa();
 
 
 				SqlCommand cmd = new SqlCommand(this_Sql, thisADO.Connection);
@@ -324,7 +325,7 @@ namespace priroren
 					for(int tr=0;tr<dv1.Table.Rows.Count;tr++)
 					{
 						//列表中tr中td的显示
-						listData.Append("<tr onclick=\"selectRecord('"+dv1.Table.Rows[tr][dv1.Table.Columns.Count-1].ToString()+"')\" bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#ECF4FF';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");
+						listData.Append("<tr onclick=\"selectRecord('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dv1.Table.Rows[tr][dv1.Table.Columns.Count-1].ToString()))+"')\" bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#ECF4FF';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");
 						for(int td=0;td<dv1.Table.Columns.Count;td++)
 						{
 
@@ -360,17 +361,18 @@ namespace priroren
 										string[] allnetfield;
 										string[] netfield;
 										allnetfield=linknet[td].Split('|');
+										datavalue = allnetfield[0].ToString();
 										for(int i=1;i<allnetfield.Length;i++)
 										{
 											netfield=allnetfield[i].Split('*');
-											if(allnetfield[0].IndexOf("?",0,allnetfield[0].Length-1)>0)
+											if(datavalue.IndexOf("?",0,datavalue.Length-1)>0)
 											{
 											
-												datavalue = allnetfield[0].ToString()+"&"+netfield[i].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
+												datavalue = datavalue+"&"+netfield[0].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
 											}
 											else
 											{
-												datavalue = allnetfield[0].ToString()+"?"+netfield[i].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
+												datavalue = datavalue+"?"+netfield[0].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
 											}
 
 										}
@@ -379,7 +381,7 @@ namespace priroren
 									{
 										datavalue =linknet[td].ToString();
 									}
-									listData.Append(" <A  href='"+datavalue.ToString()+"'>"+dv1.Table.Rows[tr][fieldname[td].ToString()]+"</A>");
+									listData.Append(" <A  href='"+datavalue.ToString()+"'>"+HttpUtility.HtmlEncode(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString())+"</A>");
 									break;
 								case "href1":
 									if(linknet[td].ToString().IndexOf("|",0,linknet[td].ToString().Length-1)>0)
@@ -387,17 +389,18 @@ namespace priroren
 										string[] allnetfield;
 										string[] netfield;
 										allnetfield=linknet[td].Split('|');
+										datavalue = allnetfield[0].ToString();
 										for(int i=1;i<allnetfield.Length;i++)
 										{
 											netfield=allnetfield[i].Split('*');
-											if(allnetfield[0].IndexOf("?",0,allnetfield[0].Length-1)>0)
+											if(datavalue.IndexOf("?",0,datavalue.Length-1)>0)
 											{
 											
-												datavalue = allnetfield[0].ToString()+"&"+netfield[i].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
+												datavalue = datavalue+"&"+netfield[0].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
 											}
 											else
 											{
-												datavalue = allnetfield[0].ToString()+"?"+netfield[i].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
+												datavalue = datavalue+"?"+netfield[0].ToString()+"="+HttpUtility.UrlEncode(dv1.Table.Rows[tr][netfield[1]].ToString());
 											}
 
 										}
@@ -406,10 +409,10 @@ namespace priroren
 									{
 										datavalue =linknet[td].ToString();
 									}
-									listData.Append(" <A  href='"+datavalue.ToString()+"' target='_blank' >"+dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()+"</A>");
+									listData.Append(" <A  href='"+datavalue.ToString()+"' target='_blank' >"+HttpUtility.HtmlEncode(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString())+"</A>");
 									break;
 								case "datetime":
-									datavalue=DateTime.Parse(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()).ToString("yyyy-MM-dd t");
+									datavalue=DateTime.Parse(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
 									listData.Append(datavalue.ToString());
 									break;
 								case "date":
@@ -417,7 +420,7 @@ namespace priroren
 									listData.Append(datavalue.ToString());
 									break;
 								case "checkbox":
-									datavalue="<input type=checkbox name='checkbox"+dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()+"' value=\""+dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()+"\">";
+									datavalue="<input type=checkbox name='checkbox"+HttpUtility.HtmlAttributeEncode(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString())+"' value=\""+HttpUtility.HtmlAttributeEncode(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString())+"\">";
 									listData.Append(datavalue.ToString());
 									break;
 								case "file":
@@ -430,12 +433,12 @@ namespace priroren
 									listData.Append("<img border=0 src=\"images/mail.gif\">");
 									break;
 								case "status":
-									listData.Append(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString());
+									listData.Append(HttpUtility.HtmlEncode(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()));
 									break;
 								case "":
 									if(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()!="")
 									{
-										listData.Append(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString());
+										listData.Append(HttpUtility.HtmlEncode(dv1.Table.Rows[tr][fieldname[td].ToString()].ToString()));
 									}
 									else
 									{
@@ -622,7 +625,7 @@ namespace priroren
 
 				listData.Append("</td>");
 				listData.Append("</tr>	");
-				listData.Append("<input type=\"hidden\" name=\"search_con\" value=\""+search_con.ToString()+"\">");
+				listData.Append("<input type=\"hidden\" name=\"search_con\" value=\""+HttpUtility.HtmlAttributeEncode(search_con.ToString())+"\">");
 				listData.Append("</table>");
 				listData.Append("</form>");
 				listData.Append(JavaScript(iRecordCount.ToString(),_webPath.ToString()));
@@ -651,6 +654,10 @@ namespace priroren
 			catch(Exception  ex)
 			{
 				Log.addErrLog("显示数据列表","显示数据列表出错!["+ex.Source+"]["+ex.Message+"]"+"sql语句:"+_mySql.ToString()+"");
+				if(thisADO != null)
+				{
+					thisADO.closeDB();
+				}
 			}
 			return listData.ToString();
 		}
