@@ -103,9 +103,9 @@ namespace priroren {
                     if (k == 3) {
 
                         // Rows the buttons cell spans. For example, 7 items give 7 / 3 + 1 = 3,
-                        // and 8 items (8 % 4 == 0) give 8 / 3 = 2.
+                        // and 9 items (9 % 3 == 0) give 9 / 3 = 3.
                         int i2 = 0;
-                        if (_htItems.Count % 4 == 0) {
+                        if (_htItems.Count % 3 == 0) {
                             i2 = _htItems.Count / 3;
                         }
                         else {
