@@ -146,6 +146,8 @@ namespace priroren
 					string strConn = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 					conn.ConnectionString = strConn;
 					conn.Open();
+					try
+					{
 					string strSql = "";
 					// The linkUrl entry is executed as the whole SQL text; its result must have a
 					// column called "name", which becomes both the value and the text of each
@@ -174,9 +176,13 @@ namespace priroren
 						dataCommand.Dispose();
 						dataCommand = null;
 					}
-					conn.Close();
-					conn.Dispose();
-					conn = null;
+					}
+					finally
+					{
+						conn.Close();
+						conn.Dispose();
+						conn = null;
+					}
 				}
 				//显示
 				if (i == 0)
@@ -475,6 +481,8 @@ namespace priroren
 					string strConn = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 					conn.ConnectionString = strConn;
 					conn.Open();
+					try
+					{
 					string strSql = "";
 					strSql = linkUrl_items[_itemIndex].ToString();
 					if (strSql != "")
@@ -498,9 +506,13 @@ namespace priroren
 						dataCommand.Dispose();
 						dataCommand = null;
 					}
-					conn.Close();
-					conn.Dispose();
-					conn = null;
+					}
+					finally
+					{
+						conn.Close();
+						conn.Dispose();
+						conn = null;
+					}
 				}
 
 				//显示
@@ -660,8 +672,11 @@ namespace priroren
 						// Prefixing two spaces puts a match at the very start at a positive index,
 						// so > 0 means found anywhere: " qty" is found in "   qty = '5'" at index
 						// 2.
-						int _num = ("  " + _s[x]).IndexOf(_char);
-						if (_num > 0)
+						// The name must not run on into a longer name.
+						string _padded = "  " + _s[x];
+						int _num = _padded.IndexOf(_char);
+						int _end = _num + _char.Length;
+						if (_num > 0 && (_end >= _padded.Length || !(char.IsLetterOrDigit(_padded[_end]) || _padded[_end] == '_')))
 						{
 							string _ss = _s[x];
 							// A " '%" marks a like condition: the value starts three characters
@@ -679,9 +694,9 @@ namespace priroren
 								// first match for the "开始日期" field is labelled with that name and
 								// loses one trailing character; once that label is in searchText,
 								// a later match for the same field is labelled "结束日期", and
-								// non-like matches for other fields add nothing.
+								// non-like matches for other fields are labelled with their own name.
 								int _num1 = searchText.IndexOf("开始日期");
-								if (_num1 > 0)
+								if (_num1 > 0 && showFieldName_items[i] == "开始日期")
 								{
 									if (showFieldName_items[i] == "开始日期")
 									{
