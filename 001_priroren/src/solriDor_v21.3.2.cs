@@ -101,6 +101,8 @@ namespace priroren
 					string strConnection10=System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 					objConnection10.ConnectionString=strConnection10;
 					objConnection10.Open(); 
+					try
+					{
 					string sql="";
 					sql=linkUrl[items].ToString();
 					if(sql!="")
@@ -111,7 +113,7 @@ namespace priroren
 						nms=nms+"<option value=\"\"></option>";
 						while(reader10.Read() )
 						{
-							nms=nms+"<option value=\""+reader10["name"].ToString()+"\">"+reader10["name"].ToString()+"</option>";
+							nms=nms+"<option value=\""+HttpUtility.HtmlEncode(reader10["name"].ToString())+"\">"+HttpUtility.HtmlEncode(reader10["name"].ToString())+"</option>";
 						}
 						nms=nms+"</select>";
 						reader10.Close();
@@ -119,8 +121,12 @@ namespace priroren
 						add10.Dispose();
 						add10=null;
 					}
+					}
+					finally
+					{
 					objConnection10.Close();
 					objConnection10.Dispose();
+					}
 					objConnection10=null;
 				}
 				if(j==0)
@@ -354,6 +360,8 @@ namespace priroren
 					string strConnection10=System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 					objConnection10.ConnectionString=strConnection10;
 					objConnection10.Open(); 
+					try
+					{
 					string sql="";
 					sql=linkUrl[items].ToString();
 					if(sql!="")
@@ -364,7 +372,7 @@ namespace priroren
 						nms=nms+"<option value=\"\"></option>";
 						while(reader10.Read() )
 						{
-							nms=nms+"<option value=\""+reader10["name"].ToString()+"\">"+reader10["name"].ToString()+"</option>";
+							nms=nms+"<option value=\""+HttpUtility.HtmlAttributeEncode(reader10["name"].ToString())+"\">"+HttpUtility.HtmlEncode(reader10["name"].ToString())+"</option>";
 						}
 						nms=nms+"</select>";
 						reader10.Close();
@@ -372,8 +380,12 @@ namespace priroren
 						add10.Dispose();
 						add10=null;
 					}
+					}
+					finally
+					{
 					objConnection10.Close();
 					objConnection10.Dispose();
+					}
 					objConnection10=null;
 				}
 				strHTML="";
