@@ -80,8 +80,8 @@ namespace priroren
 						if (verItem.Value.ToString().Length > 0)
 						{
 							string strWhere = verItem.Value.ToString();
-							int iIndex = strWhere.IndexOf(" and");
-							if (iIndex > 0)
+							int iIndex = strWhere.LastIndexOf(" and");
+							if (iIndex > 0 && strWhere.Substring(iIndex).Trim() == "and")
 							{
 								s_field = verItem.Value.ToString().Substring(0, verItem.Value.ToString().Length - 4);
 							}
@@ -159,7 +159,7 @@ namespace priroren
 			}
 			else
 			{
-				curpage=int.Parse(curpageStr);
+				if (!int.TryParse(curpageStr, out curpage)) curpage=1;
 			}
 
 			if (orders.ToString()=="")
@@ -253,12 +253,13 @@ namespace priroren
 
 
 			System.Text.StringBuilder prn = new System.Text.StringBuilder();
+			SqlConnection conn=null;
 			
 			try
 			{
 						
 				string connStr=ConfigurationManager.AppSettings["ConnectionString"];
-				SqlConnection conn =new SqlConnection();
+				conn =new SqlConnection();
 				conn.ConnectionString=connStr;
 				conn.Open();
 
@@ -440,7 +441,7 @@ namespace priroren
 					}
 					else
 					{
-						queryPath=queryPath+"&search_con="+System.Web.HttpUtility.UrlEncode(search_con.ToString());
+						queryPath=queryPath+(queryPath.IndexOf("?")<0?"?":"&")+"search_con="+System.Web.HttpUtility.UrlEncode(search_con.ToString());
 					}
 
 
@@ -945,16 +946,17 @@ namespace priroren
 									if(linkUrlArray[i].ToString().IndexOf("|",0,linkUrlArray[i].ToString().Length-1)>0)
 									{
 										string[] linkUrlArrays=linkUrlArray[i].Split('|');
+										linkt=linkUrlArrays[0].ToString();
 										for (int k=1 ;k<linkUrlArrays.Length ;k++)
 										{
 											string[] linkUrlArrays2=linkUrlArrays[k].Split('*');
-											if (linkUrlArrays[0].IndexOf("?",0,linkUrlArrays[0].Length-1)>0)
+											if (linkt.IndexOf("?")>0)
 											{
-												linkt=linkUrlArrays[0].ToString()+"&"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt=linkt+"&"+linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 											else
 											{
-												linkt=linkUrlArrays[0].ToString()+"?"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt=linkt+"?"+linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 										}
 									}
@@ -1084,7 +1086,7 @@ namespace priroren
 									prn.Append(" <label style='cursor:hand'  onclick=\""+url2+"\" class=\"linkdetail\" >"+dr[showFieldValueArray[i].ToString()].ToString()+"</label>&nbsp;");
 									break;
 								case "datetime":
-									linkt = System.DateTime.Parse(dr[showFieldValueArray[i].ToString()].ToString()).ToString("yyyy-MM-dd t");
+									linkt = System.DateTime.Parse(dr[showFieldValueArray[i].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
 									prn.Append(linkt.ToString()+"&nbsp;");
 									break;
 								case "date":
@@ -1317,7 +1319,7 @@ namespace priroren
 					prn.Append("</tr>");
 					prn.Append("</table> ");
 				}
-				prn.Append("<input type=\"hidden\" name=\"search_con\" value=\""+search_con.ToString()+"\">");
+				prn.Append("<input type=\"hidden\" name=\"search_con\" value=\""+System.Web.HttpUtility.HtmlAttributeEncode(search_con.ToString())+"\">");
 
 				prn.Append("</form>");
 				prn.Append("</td>");
@@ -1344,6 +1346,13 @@ namespace priroren
 			{
 				string methodName="显示数据列表";
 				Log.addErrLog(methodName,"显示数据列表出错!["+ex.Source+"]["+ex.Message+"]" +"sql语句:"+_mySql.ToString()+"");
+			}
+			finally
+			{
+				if (conn!=null)
+				{
+					conn.Close();
+				}
 			}
 
 
