@@ -25,7 +25,7 @@ namespace priroren
 			StringBuilder strJs= new StringBuilder();
 
 			strJs.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
-			strJs.Append("function check_page()");
+			strJs.Append("function check_page()\n");
 			strJs.Append("	if document.myDataGridSearch.curpage.value<>\"\" then\n");
 			strJs.Append("		if checkpage=true then \n");
 			strJs.Append("			check_page=true\n");
@@ -36,7 +36,7 @@ namespace priroren
 			strJs.Append("		check_page=false\n");
 			strJs.Append("	end if\n");
 			strJs.Append("end function\n");
-			strJs.Append("//----判断页码输入是否有效\n");
+			strJs.Append("'----判断页码输入是否有效\n");
 			strJs.Append("function checkpage()\n");
 			strJs.Append("	pagenum=document.myDataGridSearch.curpage.value\n");
 			strJs.Append("	if pagenum<>\"\"   then\n");
@@ -61,6 +61,7 @@ namespace priroren
 			strJs.Append("		exit function\n");
 			strJs.Append("	END IF	\n");
 			strJs.Append("end function\n");
+			strJs.Append("</SCRIPT>");
 			return strJs.ToString();
 		}
 		#endregion
@@ -152,7 +153,10 @@ namespace priroren
 			}
 			else           
 			{
-				pPaging_Index_tmp=int.Parse(curpage);
+				if(!int.TryParse(curpage,out pPaging_Index_tmp))
+				{
+					pPaging_Index_tmp=1;
+				}
 			}
 			
 			int intWhere=0;
@@ -193,12 +197,13 @@ namespace priroren
 				show_Item_order[i]="" ;
 			}
 			StringBuilder strItem=new StringBuilder();
+			SqlConnection conn = null;
 			try
 			{
 					//从配置文件中取得数据库连接调用SqlClient 库的 SqlConnectionClass 类完成以下功能
 					String strConnString = ConfigurationManager.AppSettings["ConnectionString"] ;
 					//取得链接对象
-					SqlConnection conn = new SqlConnection() ;
+					conn = new SqlConnection() ;
 					//传参数s
 					conn.ConnectionString = strConnString;
 					//连接连接
@@ -257,7 +262,7 @@ namespace priroren
 						tmpSql=strWhere.ToLower();	
 
 						i=tmpSql.ToLower().IndexOf(",");
-						if	(i==0)
+						if	(i>0)
 						{
 							orderField=tmpSql.ToLower().Substring(0,i);
 							i=orderField.ToLower().IndexOf("select ");
@@ -569,6 +574,14 @@ namespace priroren
 			{
 				string eventName="显示数据列表";
 				Log.addErrLog(eventName,"显示数据列表出错!["+Err.Source+"]["+Err.Message+"]sql语句:"+_mySql.ToString()+"");
+			}
+			finally
+			{
+				if (conn != null)
+				{
+					conn.Close();
+					conn.Dispose();
+				}
 			}
 			return strItem.ToString()		;	
 		}
