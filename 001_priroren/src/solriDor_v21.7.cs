@@ -27,7 +27,7 @@ namespace priroren
 		{
 			System.Text.StringBuilder sblReturnFunction=new System.Text.StringBuilder();
 			sblReturnFunction.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
-			sblReturnFunction.Append("function check_page()");
+			sblReturnFunction.Append("function check_page()\n");
 			sblReturnFunction.Append("	if document.myDataGridSearch.curpage.value<>\"\" then\n");
 			sblReturnFunction.Append("		if checkpage=true then \n");
 			sblReturnFunction.Append("			check_page=true\n");
@@ -38,13 +38,13 @@ namespace priroren
 			sblReturnFunction.Append("		check_page=false\n");
 			sblReturnFunction.Append("	end if\n");
 			sblReturnFunction.Append("end function\n");
-			sblReturnFunction.Append("//----判断页码输入是否有效\n");
+			sblReturnFunction.Append("'----判断页码输入是否有效\n");
 			sblReturnFunction.Append("function checkpage()\n");
 			sblReturnFunction.Append("	pagenum=document.myDataGridSearch.curpage.value\n");
 			sblReturnFunction.Append("	if pagenum<>\"\"   then\n");
 			sblReturnFunction.Append("		if ((asc(left(pagenum,1))-asc(\"0\")<0 or asc(left(pagenum,1))-asc(\"0\")>9) or (asc(mid(pagenum&\"1\",2,1))-asc(\"0\")<0 or asc(mid(pagenum&\"1\",2,1))-asc(\"0\")>9) or (asc(right(pagenum,1))-asc(\"0\")<0 or asc(right(pagenum,1))-asc(\"0\")>9)) then\n");
 			sblReturnFunction.Append("			msgbox \"请输入数字！\" \n");
-			sblReturnFunction.Append("			document.myDataGrid.curpage.focus()\n");
+			sblReturnFunction.Append("			document.myDataGridSearch.curpage.focus()\n");
 			sblReturnFunction.Append("			checkpage=false\n");
 			sblReturnFunction.Append("			exit function\n");
 			sblReturnFunction.Append("		end if \n");
@@ -63,6 +63,7 @@ namespace priroren
 			sblReturnFunction.Append("		exit function\n");
 			sblReturnFunction.Append("	END IF	\n");
 			sblReturnFunction.Append("end function\n");
+			sblReturnFunction.Append("</SCRIPT>");
 			return sblReturnFunction.ToString();
 		}
 
@@ -150,7 +151,10 @@ namespace priroren
 			}
 			else
 			{
-				orders=int.Parse(curpage);
+				if(!int.TryParse(curpage,out orders))
+				{
+					orders=1;
+				}
 			}
 
 			int	endx=0;
@@ -196,12 +200,13 @@ namespace priroren
 			}
 			
 			StringBuilder sbResult=new StringBuilder();
+			SqlConnection _sqlCon=null;
 
 			try
 			{
 				//设置环境变量 Connection String
 				string sConnection=ConfigurationManager.AppSettings["ConnectionString"];
-				SqlConnection _sqlCon=new SqlConnection();
+				_sqlCon=new SqlConnection();
 				_sqlCon.ConnectionString=sConnection;
 				_sqlCon.Open();
 
@@ -253,7 +258,7 @@ namespace priroren
 				{
 					_showTable=_myrealsql.ToLower();
 					endx1=_showTable.ToLower().IndexOf(",");
-					if(endx1==0)
+					if(endx1>0)
 					{
 						_showOrder=_showTable.ToLower().Substring(0,endx1);
 						endx1=_showOrder.ToLower().IndexOf("select ");
@@ -325,7 +330,7 @@ namespace priroren
 				_sqlcom.Parameters["@strWhere"].Value=_CustomerWhere;	//定制限制权限
 
 				_sqlcom.Parameters.Add("@idName",SqlDbType.VarChar);
-				_sqlcom.Parameters["@idName"].Value=showFieldValue[(showFieldValue.Length-1)].ToString();	//'定制对应id
+				_sqlcom.Parameters["@idName"].Value=Convert.ToString(((Hashtable)_htItems[_htItems.Count-1])["showFieldValue"]);	//'定制对应id
 				
 				
 				//执行，获取总记录数
@@ -437,22 +442,27 @@ namespace priroren
 					{
 						sbResult.Append("<TABLE width=98% border=0 align=\"center\" cellPadding=0 cellSpacing=0>");
 						sbResult.Append("<TR >");
-						sbResult.Append("          <TD   height=25 colspan=\"2\" style=\"color:#333333\" > <label style='cursor:hand;' onclick=\"window.open('km_info_detail.aspx?flag=detail&edid="+_sqlReader[showFieldValue[5].ToString()].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" ><u>"+_sqlReader[showFieldValue[0].ToString()].ToString()+"</u></label>&nbsp;&nbsp;&nbsp;【&nbsp;"+(_sqlReader[showFieldValue[1].ToString()].ToString().Substring(2,_sqlReader[showFieldValue[1].ToString()].ToString().Length-2)).Replace(",,",",")+"&nbsp;】</TD>");
+						sbResult.Append("          <TD   height=25 colspan=\"2\" style=\"color:#333333\" > <label style='cursor:hand;' onclick=\"window.open('km_info_detail.aspx?flag=detail&edid="+HttpUtility.UrlEncode(_sqlReader[showFieldValue[5].ToString()].ToString())+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" ><u>"+_sqlReader[showFieldValue[0].ToString()].ToString()+"</u></label>&nbsp;&nbsp;&nbsp;【&nbsp;"+HttpUtility.HtmlEncode((_sqlReader[showFieldValue[1].ToString()].ToString().Substring(2,_sqlReader[showFieldValue[1].ToString()].ToString().Length-2)).Replace(",,",","))+"&nbsp;】</TD>");
 
 						strhead=_sqlReader[showFieldValue[2].ToString()].ToString();
+						string _wordPattern="";
 						for(int j=0;j<strCount;j++)
 						{
 							if(_wordStrings[j].Length>0)
 							{
-								strhead=strhead.Replace(_wordStrings[j].ToString(),"<font color=red>"+HttpUtility.HtmlEncode(_wordStrings[j].ToString())+"</font>");
+								_wordPattern+=(_wordPattern.Length>0?"|":"")+System.Text.RegularExpressions.Regex.Escape(HttpUtility.HtmlEncode(_wordStrings[j].ToString()));
 							}
+						}
+						if(_wordPattern.Length>0)
+						{
+							strhead=System.Text.RegularExpressions.Regex.Replace(strhead,_wordPattern,"<font color=red>$0</font>");
 						}
 
 						sbResult.Append("        </TR><TR>");
 						sbResult.Append("          <TD   height=25 colspan=\"2\" >..."+strhead+"...</TD>");
 						sbResult.Append("        </TR>");
 						sbResult.Append("        <TR >");
-						sbResult.Append("          <TD   height=25 colspan=\"2\">("+_sqlReader[showFieldValue[3].ToString()].ToString()+"&nbsp;&nbsp;&nbsp;&nbsp;"+_sqlReader[showFieldValue[4].ToString()].ToString()+")</TD>");
+						sbResult.Append("          <TD   height=25 colspan=\"2\">("+HttpUtility.HtmlEncode(_sqlReader[showFieldValue[3].ToString()].ToString())+"&nbsp;&nbsp;&nbsp;&nbsp;"+HttpUtility.HtmlEncode(_sqlReader[showFieldValue[4].ToString()].ToString())+")</TD>");
 						sbResult.Append("        </TR>");
 						sbResult.Append("       <TR>");
 						sbResult.Append("          <TD  colspan=\"2\" background=images/line.gif></TD>");
@@ -533,6 +543,13 @@ namespace priroren
 			{
 				string _msg="显示数据列表";
 				Log.addErrLog(_msg,"显示数据列表出错!["+e.Source+"]["+e.Message+"]"+"sql语句:"+_mySql.ToString()+"");
+			}
+			finally
+			{
+				if(_sqlCon!=null)
+				{
+					_sqlCon.Close();
+				}
 			}
 			return sbResult.ToString();
 		}
