@@ -27,7 +27,7 @@ namespace priroren
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             sb.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
             //---检查翻页时输入的页数是否是数字，以及是否是有效的页码
-            sb.Append("function check_page()");
+            sb.Append("function check_page()\n");
             sb.Append("	if document.myDataGrid.curpage.value<>\"\" then\n");
             sb.Append("		if checkpage=true then \n");
             sb.Append("			check_page=true\n");
@@ -55,7 +55,7 @@ namespace priroren
             sb.Append("		check_search=false\n");
             sb.Append("	end if\n");
             sb.Append("end function\n");
-            sb.Append("//----判断页码输入是否有效\n");
+            sb.Append("'----判断页码输入是否有效\n");
             sb.Append("function checkpage()\n");
             sb.Append("	pagenum=document.myDataGrid.curpage.value\n");
             sb.Append("	if pagenum<>\"\"   then\n");
@@ -80,7 +80,7 @@ namespace priroren
             sb.Append("		exit function\n");
             sb.Append("	END IF	\n");
             sb.Append("end function\n");
-            sb.Append("//----根据用户选择及输入的条件组成查询条件\n");
+            sb.Append("'----根据用户选择及输入的条件组成查询条件\n");
             sb.Append("function checksearch()\n");
             sb.Append("	if search_chk()=true and document.form_search.s_field.options.value<>\"\" then\n");
             sb.Append("		search_con1=\" where \"\n");
@@ -135,8 +135,8 @@ namespace priroren
             sb.Append("end function\n");
             sb.Append("function f_goback()\n");
             sb.Append("	document.location.href=\"" + _webPath.ToString() + "\"\n");
-            sb.Append("	//document.location.history.go(-1)\n");
-            sb.Append("	//document.form_search.but_back.style.display=\"none\"\n");
+            sb.Append("	'document.location.history.go(-1)\n");
+            sb.Append("	'document.form_search.but_back.style.display=\"none\"\n");
             sb.Append("end function\n");
 
 
