@@ -98,7 +98,7 @@ namespace priroren
 				{ 
 					if  (m==3){
 							int _rowSpan = 0;
-							if(_htItems.Count % 4 == 0)
+							if(_htItems.Count % 3 == 0)
 							{
 								_rowSpan = _htItems.Count / 3;
 							}
@@ -239,7 +239,7 @@ namespace priroren
 				string _fieldName=myDataBaseName[m].ToString();
 				for(int k=0;k<=strlist.Length-1;k++)
 				{
-					int i_index=(" "+strlist[k]).IndexOf(_fieldName);
+					int i_index=Regex.IsMatch(strlist[k],"^\\s*"+Regex.Escape(_fieldName)+"(?!\\w)")?1:-1;
 					if(i_index>0)
 					{
 						string _newSearchField=strlist[k];
