@@ -47,7 +47,7 @@ namespace priroren
 						s_search_con = rdr.Value.ToString();
 						break;
 					case "s_field":
-						if(rdr.Value.ToString().Length>0)
+						if(rdr.Value.ToString().Length>=4)
 						{
 							s_orderstr = rdr.Value.ToString().Substring(0,rdr.Value.ToString().Length-4);
 						}
@@ -102,7 +102,7 @@ namespace priroren
 					if(j==3)
 					{
 						int row=0;
-						if(_htItems.Count%4==0)
+						if(_htItems.Count%3==0)
 						{
 							row = _htItems.Count/3;
 						}
@@ -279,11 +279,11 @@ namespace priroren
 							int re = tempStr.IndexOf(" '%");
 							if(re>0)
 							{
-								searchText=searchText+"&nbsp&nbsp"+s_field[i]+"="+tempStr.Substring(tempStr.IndexOf(" '%")+3,tempStr.Length-tempStr.IndexOf(" '%")-5);
+								searchText=searchText+"&nbsp&nbsp"+s_field[i]+"="+tempStr.Substring(tempStr.IndexOf(" '%")+3,Math.Max(0,tempStr.Length-tempStr.IndexOf(" '%")-5));
 							}
 							else
 							{
-								searchText=searchText+"&nbsp&nbsp"+s_field[i]+"="+tempStr.Substring(tempStr.IndexOf(" '")+2,tempStr.Length-tempStr.IndexOf(" '")-4);
+								searchText=searchText+"&nbsp&nbsp"+s_field[i]+"="+tempStr.Substring(tempStr.IndexOf(" '")+2,Math.Max(0,tempStr.Length-tempStr.IndexOf(" '")-4));
 							}
 
 						}
