@@ -156,6 +156,8 @@ namespace priroren
                     // every call.
                     connectionStr = ConfigurationManager.AppSettings["ConnectionString"];
                     conn = new SqlConnection();
+                    try
+                    {
                     conn.ConnectionString = connectionStr;
                     conn.Open();
                     String transferStr = "";
@@ -179,7 +181,7 @@ namespace priroren
 
                         while (reader.Read())
                         {
-                            checks += "<option value=\"" + reader["name"].ToString() + "\">" + reader["name"].ToString() + "</option>";
+                            checks += "<option value=\"" + HttpUtility.HtmlAttributeEncode(reader["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(reader["name"].ToString()) + "</option>";
                         }
                         checks += "</select></div></div>";
                         reader.Close();
@@ -188,9 +190,13 @@ namespace priroren
                         command = null;
 
                     }
+                    }
+                    finally
+                    {
                     conn.Close();
                     conn.Dispose();
                     conn = null;
+                    }
                 }
 
                 // index is 0 only on the first pass. That pass opens the first table row, and its
@@ -520,6 +526,8 @@ namespace priroren
 					string connectionStr;
 					connectionStr=ConfigurationManager.AppSettings["ConnectionString"];
 					conn=new SqlConnection();
+					try
+					{
 					conn.ConnectionString=connectionStr;
 					conn.Open();
 					String transferStr="";
@@ -540,7 +548,7 @@ namespace priroren
 
 						while (reader.Read())
 						{
-							checks+="<option value=\""+reader["name"].ToString()+"\">"+reader["name"].ToString()+"</option>";
+							checks+="<option value=\""+HttpUtility.HtmlAttributeEncode(reader["name"].ToString())+"\">"+HttpUtility.HtmlEncode(reader["name"].ToString())+"</option>";
 						}
 						checks+="</select></div></div>";
 						reader.Close();
@@ -549,9 +557,13 @@ namespace priroren
 						command=null;
           
 					}
+					}
+					finally
+					{
 					conn.Close();
 					conn.Dispose();
 					conn=null;
+					}
 				}
 				// This cell is appended without a closing row tag.
 				lastTd = "";
