@@ -103,7 +103,7 @@ namespace priroren
                 // Only the exact value "t" marks a date field. Their values are joined with a
                 // trailing comma and passed to ons() when the selection changes. For example,
                 // fields "a" (t), "b" and "c" (t) give "a,c,".
-                if (show_date[i].ToString() == "t")
+                if (show_date[i] == "t")
                 {
                     strDate = strDate + show_value[i].ToString() + ",";
                 }
