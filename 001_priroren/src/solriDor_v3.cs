@@ -27,7 +27,7 @@ namespace priroren
             StringBuilder jScript = new StringBuilder();
 
             jScript.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
-            jScript.Append("function check_page()");
+            jScript.Append("function check_page()\n");
             jScript.Append("	if document.myDataGrid.curpage.value<>\"\" then\n");
             jScript.Append("		if checkpage=true then \n");
             jScript.Append("			check_page=true\n");
@@ -58,7 +58,7 @@ namespace priroren
             jScript.Append("end function\n");
 
 
-            jScript.Append("//----判断页码输入是否有效\n");
+            jScript.Append("'----判断页码输入是否有效\n");
             jScript.Append("function checkpage()\n");
             jScript.Append("	pagenum=document.myDataGrid.curpage.value\n");
             jScript.Append("	if pagenum<>\"\"   then\n");
@@ -83,7 +83,7 @@ namespace priroren
             jScript.Append("		exit function\n");
             jScript.Append("	END IF	\n");
             jScript.Append("end function\n");
-            jScript.Append("//----根据用户选择及输入的条件组成查询条件\n");
+            jScript.Append("'----根据用户选择及输入的条件组成查询条件\n");
             jScript.Append("function checksearch()\n");
             jScript.Append("	if search_chk()=true and document.form_search.s_field.options.value<>\"\" then\n");
             jScript.Append("		search_con1=\" where \"\n");
@@ -140,8 +140,8 @@ namespace priroren
             jScript.Append("end function\n");
             jScript.Append("function f_goback()\n");
             jScript.Append("	document.location.href=\"" + _webPath.ToString() + "\"\n");
-            jScript.Append("\t//document.location.history.go(-1)\n");
-            jScript.Append("\t//document.form_search.but_back.style.display=\"none\"\n");
+            jScript.Append("\t'document.location.history.go(-1)\n");
+            jScript.Append("\t'document.form_search.but_back.style.display=\"none\"\n");
             jScript.Append("end function\n");
             jScript.Append("</script>\n");
 
