@@ -94,6 +94,8 @@ namespace priroren
                     String connString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
                     conn.ConnectionString = connString;
                     conn.Open();
+                    try
+                    {
                     string sqlstr = "";
                     sqlstr = linkUrl[curNum].ToString();
                     if (sqlstr != "")
@@ -104,7 +106,7 @@ namespace priroren
                         selectObject += "<option value=\"\"></option>";
                         while (dr.Read())
                         {
-                            selectObject = selectObject + "<option value=\"" + dr["name"].ToString() + "\">" + dr["name"].ToString() + "</option>";
+                            selectObject = selectObject + "<option value=\"" + HttpUtility.HtmlAttributeEncode(dr["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(dr["name"].ToString()) + "</option>";
                         }
                         selectObject += "</select>";
                         dr.Close();
@@ -112,9 +114,13 @@ namespace priroren
                         cmd.Dispose();
                         cmd = null;
                     }
+                    }
+                    finally
+                    {
                     conn.Close();
                     conn.Dispose();
                     conn = null;
+                    }
                 }
                 if (i == 0)
                 {
@@ -197,7 +203,7 @@ namespace priroren
                             sismyn = "none";
                         }
                         strSearchHtml.Append("<br><input name=\"but_back\" type=\"image\" src=\"images/return.jpg\"  border=\"0\" style=\"display:" + sismyn + "\" onclick=\"f_goback()\">");
-                        strSearchHtml.Append("</div></td></tr>");
+                        strSearchHtml.Append("</div></td></tr><tr>");
                     }
                     else
                     {
@@ -254,7 +260,7 @@ namespace priroren
                                     strSearchHtml.Append("<td width=\"8%\" valign=\"baseline\"><input name=\"" + fieldValue[curNum].ToString() + "\" type=\"text\" class=\"list1\" id=\"" + fieldValue[curNum].ToString() + "\" size=\"14\" myType=\"string\"></td>");
                                     break;
                             }
-                            strSearchHtml.Append("</tr>");
+                            strSearchHtml.Append("</tr><tr>");
                         }
                         else
                         {
@@ -346,6 +352,8 @@ namespace priroren
                     String connString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
                     conn.ConnectionString = connString;
                     conn.Open();
+                    try
+                    {
                     string sqlstr = "";
                     sqlstr = linkUrl[curNum].ToString();
                     if (sqlstr != "")
@@ -356,7 +364,7 @@ namespace priroren
                         selectObject += "<option value=\"\"></option>";
                         while (dr.Read())
                         {
-                            selectObject = selectObject + "<option value=\"" + dr["name"].ToString() + "\">" + dr["name"].ToString() + "</option>";
+                            selectObject = selectObject + "<option value=\"" + HttpUtility.HtmlAttributeEncode(dr["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(dr["name"].ToString()) + "</option>";
                         }
                         selectObject += "</select>";
                         dr.Close();
@@ -364,9 +372,13 @@ namespace priroren
                         cmd.Dispose();
                         cmd = null;
                     }
+                    }
+                    finally
+                    {
                     conn.Close();
                     conn.Dispose();
                     conn = null;
+                    }
                 }
                 switch (linkType[curNum].ToString())
                 {
@@ -420,9 +432,9 @@ namespace priroren
                         break;
                 }
             }
-            if (_htItems.Count % 4 != 0)
+            if (_htItems.Count % 4 != 0 || _htItems.Count == 4)
             {
-                if (_htItems.Count < 4)
+                if (_htItems.Count <= 4)
                 {
                     strSearchHtml.Append("<td  valign=\"baseline\" ><div align=\"left\">&nbsp;&nbsp;&nbsp;&nbsp;");
                     strSearchHtml.Append("<input name=\"button\" type=\"image\" src=\"images/search.jpg\"  border=\"0\">");
