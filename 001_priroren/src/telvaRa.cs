@@ -46,7 +46,7 @@ namespace priroren
             {
                 if (_connection == null)
                 {
-                    GetSqlConnection();
+                    _connection = GetSqlConnection();
                 }
                 return _connection;
             }
@@ -72,6 +72,7 @@ namespace priroren
                 // Setting the SQL always creates a fresh command on Connection; parameters or
                 // settings on the previous command are not carried over.
                 _cmd = Connection.CreateCommand();
+                _cmd.Transaction = tran;
                 _cmd.CommandText = value;
             }
         }
@@ -115,10 +116,14 @@ namespace priroren
         #region 事务处理：BeginTran、Commit、RollBack
         public bool BeginTran()
         {
-            if (_connection != null)
+            if (Connection != null)
             {
-                // The transaction is taken on _connection, which must already be open, or
-                // BeginTransaction throws.
+                // The connection is opened here if needed and stays open until Commit or
+                // RollBack ends the transaction.
+                if (_connection.State != ConnectionState.Open)
+                {
+                    _connection.Open();
+                }
                 tran = _connection.BeginTransaction();
                 return true;
             }
@@ -153,15 +158,15 @@ namespace priroren
         {
             try
             {
-                closeDB();
-                // Dispose closes the connection first and then tries to commit any open
-                // transaction; any exception from either step is swallowed.
+                // Dispose rolls back any open transaction and then closes the connection; any
+                // exception from either step is swallowed.
                 if (tran != null)
                 {
-                    tran.Commit();
+                    tran.Rollback();
                     tran.Dispose();
                     tran = null;
                 }
+                closeDB();
             }
             catch
             {
@@ -220,9 +225,12 @@ namespace priroren
             SqlConnection mycon = this.Connection;
             try
             { 
-                // Opening here, and closing and disposing in the cleanup below, means the command
-                // never uses a transaction started with BeginTran.
-                mycon.Open();
+                // The connection is opened here if needed, and closed and disposed in the cleanup
+                // below unless a transaction started with BeginTran is still open.
+                if (mycon.State != ConnectionState.Open)
+                {
+                    mycon.Open();
+                }
                 result = _cmd.ExecuteNonQuery();
             }
             catch (SqlException SqlExc)
@@ -242,10 +250,11 @@ namespace priroren
                     _cmd.Dispose();
                 }
 
-                if (mycon != null)
+                if (mycon != null && tran == null)
                 {
                     mycon.Close();
                     mycon.Dispose();
+                    _connection = null;
                 }
             }
             catch (Exception _Exc)
@@ -271,7 +280,10 @@ namespace priroren
             SqlConnection mycon = this.Connection;
             try
             {
-                mycon.Open();
+                if (mycon.State != ConnectionState.Open)
+                {
+                    mycon.Open();
+                }
                 // CommandTimeout is in seconds, so 60000 allows about 16.7 hours.
                 _cmd.CommandTimeout = 60000;
                 result = _cmd.ExecuteNonQuery();
@@ -292,10 +304,11 @@ namespace priroren
                 {
                     _cmd.Dispose();
                 }
-                if (mycon != null)
+                if (mycon != null && tran == null)
                 {
                     mycon.Close();
                     mycon.Dispose();
+                    _connection = null;
                 }
             }
             catch (Exception _Exc)
@@ -357,10 +370,11 @@ namespace priroren
                 {
                     myDataAdapter.Dispose();
                 }
-                if (mycon != null)
+                if (mycon != null && tran == null)
                 {
                     mycon.Close();
                     mycon.Dispose();
+                    _connection = null;
                 }
             }
             catch (Exception _Exc)
@@ -428,7 +442,10 @@ namespace priroren
 
             try
             {
-                mycon.Open();
+                if (mycon.State != ConnectionState.Open)
+                {
+                    mycon.Open();
+                }
                 _cmd.CommandType = commandType;
                 reader = _cmd.ExecuteReader();
                 // Only the first row is read; other rows are ignored.
@@ -515,10 +532,11 @@ namespace priroren
                 {
                     _cmd.Dispose();
                 }
-                if (mycon != null)
+                if (mycon != null && tran == null)
                 {
                     mycon.Close();
                     mycon.Dispose();
+                    _connection = null;
                 }
             }
             catch (Exception _Exc)
@@ -557,7 +575,10 @@ namespace priroren
 
             try
             {
-                mycon.Open();
+                if (mycon.State != ConnectionState.Open)
+                {
+                    mycon.Open();
+                }
                 _cmd.CommandType = commandType;
                 reader = _cmd.ExecuteReader();
                 // Unlike GetHashtable, every row is returned and every value is turned into a
@@ -599,10 +620,11 @@ namespace priroren
                     _cmd.Dispose();
                 }
                     
-                if (mycon != null)
+                if (mycon != null && tran == null)
                 {
                     mycon.Close();
                     mycon.Dispose();
+                    _connection = null;
                 }
             }
             catch (Exception _Exc)
@@ -618,8 +640,8 @@ namespace priroren
         {
             try
             {
-                // Once _connection is cleared, the Connection getter builds a new unopened
-                // connection, and the code below closes and disposes that new object.
+                // Once _connection is cleared, the check below finds nothing left to close; the
+                // Connection getter builds a new connection on the next use.
                 if (_connection != null)
                 {
                     _connection.Close();
@@ -627,10 +649,10 @@ namespace priroren
                     _connection = null;
                 }
 
-                if (Connection != null)
+                if (_connection != null)
                 {
-                    Connection.Close();
-                    Connection.Dispose();
+                    _connection.Close();
+                    _connection.Dispose();
                 }
             }
             catch (Exception Exc)
@@ -689,10 +711,15 @@ namespace priroren
                 }
                 Connection.Close();
                 Connection.Dispose();
+                _connection = null;
             }
             catch (Exception Exc)
             {
                 _errmsg = _errmsg + " 查询返回哈稀数据错误！" + Exc.Message;
+                if (mycon != null && tran == null)
+                {
+                    mycon.Close();
+                }
             }
             return mynum;
         }
