@@ -60,7 +60,7 @@ namespace alveDor.Tree
 			else
 			{
 				//全体信息浏览者
-				sql = "SELECT * FROM eip_doc_kmtype_role_reader_right_view order by kmtype_right ";
+				sql = "SELECT * FROM eip_doc_kmtype_right_view order by kmtype_right ";
 			}
             adb.closeDB();
 
