@@ -48,8 +48,14 @@ namespace alveDor
                 try
                 {
                     EipDepartment eipDepartment = new EipDepartment();
-                    eipDepartment.DeleteBatch(department_no);
-                    eipDepartment.Dispose();
+                    try
+                    {
+                        eipDepartment.DeleteBatch(department_no);
+                    }
+                    finally
+                    {
+                        eipDepartment.Dispose();
+                    }
                     Response.Write("<script language=javascript>");
                     Response.Write("\t opener.location.reload(\"index_role.aspx?mod_name=dptname\");");
 
