@@ -135,6 +135,8 @@ namespace alveDor
 				myConnectionString = ConfigurationSettings.AppSettings["ConnectionString"];
 				myConnection.ConnectionString = myConnectionString;
 				myConnection.Open();
+				try
+				{
 
 
 				if (Request["meid"]!=null&&!Request["meid"].Equals(""))
@@ -166,9 +168,13 @@ namespace alveDor
 				myReader=null;
 				myCommand.Dispose();
 				myCommand=null;
+				}
+				finally
+				{
 				myConnection.Close();
 				myConnection.Dispose();
 				myConnection =null;
+				}
 			}
 		}
 
