@@ -93,7 +93,7 @@ namespace alveDor
                
 				try
 				{								
-					string[] user_lis=userlist_id.Split(';');
+					string[] user_lis=userlist_id.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 					string[] app_role_lis=approles_no.Split('|');
 
 					//组合用户编号
@@ -145,6 +145,12 @@ namespace alveDor
 				}
 				catch
 				{
+					Response.Write("<script language=javascript>alert('分配权限失败!');</script>");
+				}
+				finally
+				{
+					myConnection.Close();
+					myConnection.Dispose();
 				}
 			}
 		}
