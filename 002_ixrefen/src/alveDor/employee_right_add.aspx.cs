@@ -117,8 +117,11 @@ namespace alveDor
                 }
                 catch
                 {
-
-
+                    Response.Write("<script language=javascript>alert('保存失败!');</script>");
+                }
+                finally
+                {
+                    conn.Close();
                 }
             }
             else
