@@ -43,6 +43,8 @@ namespace alveDor
                     System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection();
 
                     conn.ConnectionString = strconn;
+                    try
+                    {
                     conn.Open();
 
                     System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand();
@@ -52,8 +54,12 @@ namespace alveDor
                     cmd.ExecuteNonQuery();
 
                     cmd.Dispose();
+                    }
+                    finally
+                    {
                     conn.Close();
                     conn.Dispose();
+                    }
 
 
 
