@@ -125,6 +125,10 @@ namespace alveDor
                         {
                             if (app_right_nos[j] == "") continue;
                             string[] rights = app_right_nos[j].Split(',');
+                            if (rights.Length < 2)
+                            {
+                                continue;
+                            }
                             strSql = strSql + " exec eip_doc_kmtype_role_reader_rightInsProc '" + strFilter(rights[0].ToString()) + "','" + strFilter(approles_nos[i].ToString()) + "','" + strFilter(rights[1].ToString()) + "';  ";
 
                         }
@@ -154,8 +158,15 @@ namespace alveDor
 
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    Response.Write(ex.ToString());
+                }
+                finally
+                {
+                    cmd.Dispose();
+                    conn.Close();
+                    conn.Dispose();
                 }
 
 
@@ -170,11 +181,12 @@ namespace alveDor
                 {
                     role_no = Request["id"].ToString();
 
+                    SqlConnection connlist = null;
                     try
                     {
 
                         //开启数据库连接
-                        SqlConnection connlist = new SqlConnection();
+                        connlist = new SqlConnection();
 
                         string connStrlist = ConfigurationManager.AppSettings["ConnectionString"];
                         connlist.ConnectionString = connStrlist;
@@ -246,6 +258,14 @@ namespace alveDor
                     {
                         Response.Write(ee.ToString());
 
+                    }
+                    finally
+                    {
+                        if (connlist != null)
+                        {
+                            connlist.Close();
+                            connlist.Dispose();
+                        }
                     }
 
                 }
