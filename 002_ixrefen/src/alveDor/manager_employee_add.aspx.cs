@@ -74,7 +74,7 @@ namespace alveDor {
                     string ssql = "";
                     // Employee ids arrive separated by ';', and each element becomes one procedure
                     // call in a single batch.
-                    string[] employeeidlist = employeelistid.Split(';');
+                    string[] employeeidlist = employeelistid.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                     string[] employeelistname = employeelist.Split(';');
                     for (int i = 0; i < employeeidlist.Length; i++) {
                         if (flag == "update") {
@@ -101,7 +101,7 @@ namespace alveDor {
                     Response.Write("self.close();");
                     Response.Write("</script>");
                 } catch (System.Exception ex) {
-                    this.Response.Write(ex.Message);
+                    this.Response.Write(Server.HtmlEncode(ex.Message));
                 }
             }
             else {
@@ -114,6 +114,7 @@ namespace alveDor {
                 SqlConnection oConn = new System.Data.SqlClient.SqlConnection();
                 oConn.ConnectionString = connString;
                 oConn.Open();
+                try {
 
                 if (Request["meid"] != null && !Request["meid"].Equals("")) {
                         meid = Request["meid"].ToString();
@@ -137,9 +138,11 @@ namespace alveDor {
                 oRead = null;
                 oComm.Dispose();
                 oComm = null;
+                } finally {
                 oConn.Close();
                 oConn.Dispose();
                 oConn = null;
+                }
 
             }
         }
