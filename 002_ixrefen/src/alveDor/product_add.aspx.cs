@@ -130,6 +130,7 @@ namespace alveDor {
                 if (Request["remark"] != null && !Request["remark"].Equals("")) {
                     remark = Request["remark"].ToString();
                 }
+                try {
                 if (Request["sign_date"] != null && !Request["sign_date"].Equals("")) {
                     // DateTime.Parse follows the server's current culture. Reformatting as
                     // yyyy-MM-dd gives the SQL literal a culture-independent form, so "2024/3/5"
@@ -137,7 +138,6 @@ namespace alveDor {
                     sign_date = DateTime.Parse(Request["sign_date"].ToString()).ToString("yyyy-MM-dd");
                 }
                 
-                try {
                     larkADB kmdb = new larkADB();
                     // Only flag "update" updates, with prid passed last. Every other flag value
                     // inserts. The arguments are positional, so their order must match the
@@ -163,7 +163,7 @@ namespace alveDor {
                     Response.Write("</script>");
 
                 } catch (System.Exception ex) {
-                    this.Response.Write(ex.Message);
+                    this.Response.Write(Server.HtmlEncode(ex.Message));
                 }
             }
             else {
@@ -173,7 +173,7 @@ namespace alveDor {
                     prid = Request["id"].ToString();
                     try {
                         string connString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
-                        SqlConnection oConn = new System.Data.SqlClient.SqlConnection();
+                        using (SqlConnection oConn = new System.Data.SqlClient.SqlConnection()) {
                         oConn.ConnectionString = connString;
                         oConn.Open();
 
@@ -214,8 +214,9 @@ namespace alveDor {
                         oComm.Dispose();
                         oConn.Close();
                         oConn.Dispose();
+                        }
                     } catch (System.Exception ex) {
-                        this.Response.Write(ex.Message);
+                        this.Response.Write(Server.HtmlEncode(ex.Message));
                     }
                 }
             }
