@@ -85,7 +85,7 @@ namespace alveDor {
                     
                 }
                 catch (System.Exception ex) {
-                    this.Response.Write(ex.Message);
+                    this.Response.Write(HttpUtility.HtmlEncode(ex.Message));
                 }
             }
         }
