@@ -68,8 +68,14 @@ namespace alveDor
 					if(parent_code!=""){
 						//获取该父类的级别，并设置该类型的级别
 						priroren.Orgnize.EipUnited.EipProductType pt =new priroren.Orgnize.EipUnited.EipProductType();
-						level = (pt.FindByProductTypeCode(parent_code).ProductTypeLevel+1).ToString();
-						pt.Dispose();
+						try
+						{
+							level = (pt.FindByProductTypeCode(parent_code).ProductTypeLevel+1).ToString();
+						}
+						finally
+						{
+							pt.Dispose();
+						}
 						
 					}
 					priroren.larkADB odb=new priroren.larkADB();
@@ -112,12 +118,18 @@ namespace alveDor
 					try
 					{
 						priroren.Orgnize.EipUnited.EipProductType pt =new priroren.Orgnize.EipUnited.EipProductType();
-						name = pt.FindByProductTypeCode(ptid).ProductTypeName;
-						parent_code = pt.FindByProductTypeCode(ptid).ParentProductTypeCode;
-						remark = pt.FindByProductTypeCode(ptid).Remark;
-						if(parent_code!="")
-							parent_name = pt.FindByProductTypeCode(parent_code).ProductTypeName;
-						pt.Dispose();
+						try
+						{
+							name = pt.FindByProductTypeCode(ptid).ProductTypeName;
+							parent_code = pt.FindByProductTypeCode(ptid).ParentProductTypeCode;
+							remark = pt.FindByProductTypeCode(ptid).Remark;
+							if(parent_code!="")
+								parent_name = pt.FindByProductTypeCode(parent_code).ProductTypeName;
+						}
+						finally
+						{
+							pt.Dispose();
+						}
 					}
 					catch(System.Exception  em)
 					{
