@@ -170,12 +170,12 @@ namespace belvaVia
                                 {
                                     if ((Request["issubmit"] != null && !Request["issubmit"].Equals(""))||(Request["issubmitlink"] != null && !Request["issubmitlink"].Equals("")))
                                     {
-                                        strSql = "SELECT customer,source,billid,totalmoney,remark,operater,operater_date,status,daid FROM eip_dealer_account_view_list  where customer=" + (string)Session["employee"] + " order by operater_date desc";
+                                        strSql = "SELECT customer,source,billid,totalmoney,remark,operater,operater_date,status,daid FROM eip_dealer_account_view_list  where customer=N'" + ((string)Session["employee"] ?? "").Replace("'", "''") + "' order by operater_date desc";
                                         modTitle = "经销商帐户操作";
                                     }
                                     else
                                     {
-                                        strSql = "SELECT customer,source,billid,totalmoney,remark,operater,operater_date,status,daid FROM eip_dealer_account_view_list where customer=" + (string)Session["employee"] + " and operater_date<= convert(varchar(10),getdate(),120) and operater_date >=convert(varchar(10),dateadd(day,-6,getdate()),120) order by operater_date desc";
+                                        strSql = "SELECT customer,source,billid,totalmoney,remark,operater,operater_date,status,daid FROM eip_dealer_account_view_list where customer=N'" + ((string)Session["employee"] ?? "").Replace("'", "''") + "' and operater_date<= convert(varchar(10),getdate(),120) and operater_date >=convert(varchar(10),dateadd(day,-6,getdate()),120) order by operater_date desc";
                                         modTitle = "最近一周经销商帐户操作";
                                     }
                                 }
