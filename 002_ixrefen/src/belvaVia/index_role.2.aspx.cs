@@ -184,7 +184,7 @@ namespace belvaVia {
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
                                 RightButton = "<a href='javascript:add_click(\"folder_role_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
                             }
-                            if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "del")) {
+                            if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "edit")) {
                                 RightButton = RightButton + "<a href='vbscript:edit_click(\"folder_role_add.aspx\")' ><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
                             }
                             PageSize = 13;
