@@ -264,7 +264,7 @@ requestParameter=getRequestParameter();
 							{
 								buttonStr="<a href='javascript:add_click(\"folder_role_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"folder_role_add.aspx\")' ><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
