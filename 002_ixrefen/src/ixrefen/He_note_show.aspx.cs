@@ -109,6 +109,7 @@ namespace ixrefen
             {
                 edid = strFilter(Request["edid"].ToString());
             }
+            System.Data.SqlClient.SqlConnection conn = null;
             jaldeFen lr = new jaldeFen();
             if (lr.ShowRightButton(userid, app_no, mod_name, "check"))
             {
@@ -124,7 +125,7 @@ namespace ixrefen
                 }
 
                 string strconn = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
-                System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection();
+                conn = new System.Data.SqlClient.SqlConnection();
                 conn.ConnectionString = strconn;
                 conn.Open();
 
@@ -183,6 +184,14 @@ namespace ixrefen
             catch (System.SystemException ex)
             {
                 Response.Write(ex.Message.ToString());
+            }
+            finally
+            {
+                if (conn != null)
+                {
+                    conn.Close();
+                    conn.Dispose();
+                }
             }
 
 
