@@ -42,6 +42,8 @@ namespace ixrefen.UploadImage
 				cn.ConnectionString = ConnStr ;
 				cn.Open() ;			
 				
+				try
+				{
 				SqlCommand cmd = new SqlCommand() ;
 				cmd.Connection = cn ;
 				/*取出从form form中传输过来的文件*/
@@ -103,6 +105,15 @@ namespace ixrefen.UploadImage
 				Response.Write("<script language=javascript>");			
 				Response.Write("window.returnValue=\"UploadImage/ShowImgFromDatabase.aspx?id="+eip_attach_file_id+"\";");
 				Response.Write("window.close();</script>");
+				}
+				finally
+				{
+					if (cn != null)
+					{
+						cn.Close();
+						cn.Dispose();
+					}
+				}
 			}
 		}
 
