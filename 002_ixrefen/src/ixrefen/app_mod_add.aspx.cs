@@ -105,6 +105,8 @@ namespace ixrefen
                 if (Request["id"] != null && !Request["id"].Equals(""))
                 {
                     mod_no = Request["id"].ToString();
+                    priroren.larkADB updateSqlMethod1 = null;
+                    priroren.larkADB updateSqlRole = null;
                     try
                     {
                         EipApplicationMod mdself = new EipApplicationMod();
@@ -119,7 +121,7 @@ namespace ixrefen
                         }
                         mdArray.Clear();
                         mdself.Dispose();
-                        priroren.larkADB updateSqlMethod1 = new priroren.larkADB();
+                        updateSqlMethod1 = new priroren.larkADB();
                         System.Data.DataSet items = new System.Data.DataSet();
                         items = updateSqlMethod1.GetDataSet("select * from eip_united_application order by app_name", "appmod");
                         app_name = "";
@@ -136,7 +138,8 @@ namespace ixrefen
                         items.Clear();
                         items.Dispose();
                         updateSqlMethod1.closeDB();
-                        priroren.larkADB updateSqlRole = new priroren.larkADB();
+                        updateSqlMethod1 = null;
+                        updateSqlRole = new priroren.larkADB();
                         System.Data.DataSet rightItems = updateSqlRole.GetDataSet("select right_name,right_attribute,amrid from eip_united_application_model_right_view where mod_no='" + mod_no.Replace("'", "''") + "'", "appmodrole");
                         RoleNamelist = "";
                         int num = rightItems.Tables.Count;
@@ -153,10 +156,24 @@ namespace ixrefen
                         rightItems.Dispose();
                         updateSqlRole.closeDB();
                         updateSqlRole.Dispose();
+                        updateSqlRole = null;
                     }
                     catch (Exception ex)
                     {
                         Response.Write (ex.Message );
+                    }
+                    finally
+                    {
+                        if (updateSqlMethod1 != null)
+                        {
+                            updateSqlMethod1.closeDB();
+                            updateSqlMethod1.Dispose();
+                        }
+                        if (updateSqlRole != null)
+                        {
+                            updateSqlRole.closeDB();
+                            updateSqlRole.Dispose();
+                        }
                     }
                 }
                 else
