@@ -73,6 +73,8 @@ namespace ixrefen
                 string ConnectionString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];//读取连接字符串
                 sqlConnection.ConnectionString = ConnectionString;
                 sqlConnection.Open();
+                try
+                {
                 string sql1 = "";
                 string right_no = "";
                 string[] str_right = rights.Split(',');
@@ -91,8 +93,12 @@ namespace ixrefen
                 sqlCommand.CommandText = sql1;
                 sqlCommand.ExecuteNonQuery();
                 sqlCommand.Dispose();
+                }
+                finally
+                {
                 sqlConnection.Close();
                 sqlConnection.Dispose();
+                }
                 sqlConnection = null;
                 Response.Write("<script language=javascript>");
                 Response.Write("	 window.location=\"app_mod_add.aspx?id=" + HttpUtility.UrlEncode(mod_no.ToString()) + "\";");
@@ -107,6 +113,8 @@ namespace ixrefen
                 string ConnectionString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];//读取连接字符串
                 sqlConnection.ConnectionString = ConnectionString;
                 sqlConnection.Open();
+                try
+                {
                 SqlCommand sqlCommand = new SqlCommand();
                 sqlCommand.Connection = sqlConnection;
                 sqlCommand.CommandType = CommandType.Text;
@@ -121,8 +129,12 @@ namespace ixrefen
                 sqlDataReader = null;
                 sqlCommand.Dispose();
                 sqlCommand = null;
+                }
+                finally
+                {
                 sqlConnection.Close();
                 sqlConnection.Dispose();
+                }
                 sqlConnection = null;
                 #endregion
                 #region//数据列表
