@@ -75,6 +75,8 @@ namespace ixrefen
 				SqlCommand cmd=new SqlCommand();
 				cmd.Connection=cn;
 				cmd.CommandType=CommandType.Text;
+				try
+				{
 				for(int i=0;i<cols.Length;i++)
 				{
 					add_uter_id=cols[i].Split(',')[0].ToString();
@@ -86,9 +88,13 @@ namespace ixrefen
                 cols=null;
 				cmd.CommandText=sql;
 				cmd.ExecuteNonQuery(); 
-				cmd.Dispose();
-				cn.Close();
-				cn.Dispose();
+				}
+				finally
+				{
+					cmd.Dispose();
+					cn.Close();
+					cn.Dispose();
+				}
 				cn=null;	
 
 				Response.Write("<script language=javascript>");					
@@ -103,6 +109,8 @@ namespace ixrefen
 				string ConnectionString=System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 				cn.ConnectionString=ConnectionString;
 				cn.Open();
+				try
+				{
 				SqlCommand cmd=new SqlCommand();
 				cmd.Connection=cn;
 				cmd.CommandType=CommandType.Text;
@@ -117,8 +125,12 @@ namespace ixrefen
 				dr=null;
 				cmd.Dispose();
 				cmd=null;	
-				cn.Close();
-				cn.Dispose();
+				}
+				finally
+				{
+					cn.Close();
+					cn.Dispose();
+				}
 				cn=null;
 
 				/*查询出显示数据**********************************/
