@@ -74,7 +74,7 @@ namespace ixrefen
                     if (galnoro._errmsg != "") { Response.Write(galnoro._errmsg); return; }
 
                     Response.Write("<script language=javascript>");
-                    Response.Write("\t window.location=\"app_mod_add.aspx?flag=update&id=" + mod_no.ToString() + "\";");
+                    Response.Write("\t window.location=\"app_mod_add.aspx?flag=update&id=" + HttpUtility.UrlEncode(mod_no.ToString()) + "\";");
                     Response.Write("</script>");
                 }
                 catch (Exception ee)
