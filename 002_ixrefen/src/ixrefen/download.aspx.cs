@@ -67,10 +67,11 @@ namespace ixrefen
 			}
 			else if (Request["id"]!=null&&!Request["id"].Equals(""))
 			{
+				SqlConnection myConnection = null;
 				try
 				{
 					string myConnectionString = ConfigurationSettings.AppSettings["ConnectionString"];
-					SqlConnection myConnection = new SqlConnection();
+					myConnection = new SqlConnection();
 					myConnection.ConnectionString = myConnectionString;
 					myConnection.Open();
 
@@ -113,7 +114,16 @@ namespace ixrefen
 						myCommand.Parameters.AddWithValue("@reader_date", System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 						myCommand.Parameters.AddWithValue("@remark", "下载附件:" + filename);
 			             
-						myCommand.ExecuteNonQuery();
+						try
+						{
+							myCommand.ExecuteNonQuery();
+						}
+						catch
+						{
+							Response.Clear();
+							Response.ClearHeaders();
+							throw;
+						}
 						myCommand.Dispose();
 						myCommand=null;
 
@@ -137,6 +147,10 @@ namespace ixrefen
 				catch(Exception er)
 				{
 					Response.Write(er.Message.ToString() );
+				}
+				finally
+				{
+					if (myConnection!=null) myConnection.Close();
 				}
 			}		
 		}
