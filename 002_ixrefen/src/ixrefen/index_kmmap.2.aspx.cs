@@ -186,15 +186,15 @@ namespace ixrefen
 
                             if (rbj_r.ShowRightButton(user_id,app_no,mod_Name.ToString(),"add"))  
                             {
-                                button=button+"<a href='javascript:add_click(\"km_info_add.aspx?app_no="+app_no.ToString()+"&mod_no="+mod_no.ToString()+"&mod_name="+mod_Name.ToString()+"\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                button=button+"<a href='javascript:add_click(\"km_info_add.aspx?app_no="+encodeLinkParam(app_no)+"&mod_no="+encodeLinkParam(mod_no)+"&mod_name="+mod_Name.ToString()+"\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                             }
                             if (rbj_r.ShowRightButton(user_id,app_no,mod_Name.ToString(),"edit"))
                             {
-                                button=button+"<a href='vbscript:edit_click(\"km_info_add.aspx?app_no="+app_no.ToString()+"&mod_no="+mod_no.ToString()+"&mod_name="+mod_Name.ToString()+"\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                button=button+"<a href='vbscript:edit_click(\"km_info_add.aspx?app_no="+encodeLinkParam(app_no)+"&mod_no="+encodeLinkParam(mod_no)+"&mod_name="+mod_Name.ToString()+"\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
                             if (rbj_r.ShowRightButton(user_id,app_no,mod_Name.ToString(),"del"))
                             {
-                                button=button+"<a href='vbscript:del_click(\"km_info_delete.aspx?app_no="+app_no.ToString()+"&mod_no="+mod_no.ToString()+"&mod_name="+mod_Name.ToString()+"\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                button=button+"<a href='vbscript:del_click(\"km_info_delete.aspx?app_no="+encodeLinkParam(app_no)+"&mod_no="+encodeLinkParam(mod_no)+"&mod_name="+mod_Name.ToString()+"\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
                 
 
@@ -220,6 +220,12 @@ namespace ixrefen
                      
             }
           
+        }
+
+       //编码脚本链接中的URL参数
+       private string encodeLinkParam(string value)
+        {
+            return Uri.EscapeDataString(value).Replace("'","%27").Replace("%","%25");
         }
 
        //取得查询条件包括查询字符、查询条件
