@@ -150,22 +150,22 @@ namespace ixrefen
 
                             if (lrr.ShowRightButton(eid, app_no, modName, "add"))
                             {
-                                useless = "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                useless = "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + LinkParam(modName) + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
 
 
                             }
                             if (lrr.ShowRightButton(eid, app_no, modName, "edit"))
                             {
-                                useless = useless + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                useless = useless + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + LinkParam(modName) + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
                             if (lrr.ShowRightButton(eid, app_no, modName, "del"))
                             {
 
-                                useless = useless + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                useless = useless + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + LinkParam(modName) + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
                             if (lrr.ShowRightButton(eid, app_no, modName, "export"))
                             {
-                                useless = useless + "<a href='vbscript:add_click(\"km_info_export.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&treetypeid=" + treetypeid.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_export.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                useless = useless + "<a href='vbscript:add_click(\"km_info_export.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&treetypeid=" + LinkParam(treetypeid) + "&mod_name=" + LinkParam(modName) + "\")' ><img src=\"images/btn_export.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
                             useless = objPage.page_search(requestUrl, listsearch, parameterTable, "100%", useless);
                             strjscript += objPage.datagrid_show("技术知识库", dbsql, maxPage, requestUrl, useless, listheader, "100%", parameterTable);
@@ -315,7 +315,7 @@ namespace ixrefen
                             fieldTable.Add("showFieldName", showFieldArray[i].ToString());
                             fieldTable.Add("showFieldValue", fieldArray[i].ToString());
                             fieldTable.Add("linkType", "href2");
-                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
+                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no) + "&amp;app_no=" + HttpUtility.UrlEncode(app_no) + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
                             fieldTable.Add("order", "t");
                             list.Add(fieldTable);
 
@@ -325,7 +325,7 @@ namespace ixrefen
                             fieldTable.Add("showFieldName", showFieldArray[i].ToString());
                             fieldTable.Add("showFieldValue", fieldArray[i].ToString());
                             fieldTable.Add("linkType", "href2");
-                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
+                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no) + "&amp;app_no=" + HttpUtility.UrlEncode(app_no) + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
                             fieldTable.Add("order", "t");
                             list.Add(fieldTable);
 
@@ -336,7 +336,7 @@ namespace ixrefen
                             fieldTable.Add("showFieldName", showFieldArray[i].ToString());
                             fieldTable.Add("showFieldValue", fieldArray[i].ToString());
                             fieldTable.Add("linkType", "href2");
-                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
+                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no) + "&amp;app_no=" + HttpUtility.UrlEncode(app_no) + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
                             fieldTable.Add("order", "t");
                             list.Add(fieldTable);
 
@@ -347,7 +347,7 @@ namespace ixrefen
                             fieldTable.Add("showFieldName", showFieldArray[i].ToString());
                             fieldTable.Add("showFieldValue", fieldArray[i].ToString());
                             fieldTable.Add("linkType", "href2");
-                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
+                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no) + "&amp;app_no=" + HttpUtility.UrlEncode(app_no) + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
                             fieldTable.Add("order", "t");
                             list.Add(fieldTable);
 
@@ -358,7 +358,7 @@ namespace ixrefen
                             fieldTable.Add("showFieldName", showFieldArray[i].ToString());
                             fieldTable.Add("showFieldValue", fieldArray[i].ToString());
                             fieldTable.Add("linkType", "href2");
-                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
+                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no) + "&amp;app_no=" + HttpUtility.UrlEncode(app_no) + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
                             fieldTable.Add("order", "t");
                             list.Add(fieldTable);
 
@@ -369,7 +369,7 @@ namespace ixrefen
                             fieldTable.Add("showFieldName", showFieldArray[i].ToString());
                             fieldTable.Add("showFieldValue", fieldArray[i].ToString());
                             fieldTable.Add("linkType", "href2");
-                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
+                            fieldTable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no) + "&amp;app_no=" + HttpUtility.UrlEncode(app_no) + "&amp;modname=" + modName + "&amp;flag=detail|" + fieldArray[showFieldArray.Length - 1].ToString() + "*" + fieldArray[showFieldArray.Length - 1].ToString() + "");
                             fieldTable.Add("order", "t");
                             list.Add(fieldTable);
 
@@ -394,6 +394,11 @@ namespace ixrefen
                 Response.Write(ex.Message);
             }
             return list;
+        }
+
+        private static string LinkParam(string value)
+        {
+            return HttpUtility.UrlEncode(value ?? "").Replace("'", "%27").Replace("%", "%25");
         }
 
         protected override void OnInit(EventArgs e)
