@@ -101,7 +101,7 @@ namespace ixrefen
 
                                     SQLStr = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_news_info_view where news_type='" + modNoSql + "' and ((ue_id ='" + branchid.ToString() + "' or readerlist like '%," + branchid.ToString() + ",%')"
                                         +" or safe_level  =111) order by edid desc";
-                                    addright = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                    addright = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 else
                                 {
@@ -113,15 +113,15 @@ namespace ixrefen
 
                                 if (right.ShowRightButton(branchid, app_no, modname, "edit"))
                                 {
-                                    addright = addright + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    addright = addright + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 if (right.ShowRightButton(branchid, app_no, modname, "del"))
                                 {
-                                    addright = addright + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    addright = addright + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 if (right.ShowRightButton(branchid, app_no, modname, "check"))
                                 {
-                                    addright = addright + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    addright = addright + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 rightstr = DataGrid.page_search(turnpageFileName, listAl2, Htb, "100%", addright);
                                 body = body + DataGrid.datagrid_show("通知公告", SQLStr, PageSize, turnpageFileName, rightstr, listAl, "100%", Htb);
@@ -137,7 +137,7 @@ namespace ixrefen
                                 {
                                     SQLStr = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_news_info_view where news_type='" + modNoSql + "' and ( (ue_id ='" + branchid.ToString() + "' or readerlist like '%," + branchid.ToString() + ",%')"
                                         + " or safe_level  =111) order by edid desc";
-                                    addright = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                    addright = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 else
                                 {
@@ -147,15 +147,15 @@ namespace ixrefen
 
                                 if (right.ShowRightButton(branchid, app_no, modname, "edit"))
                                 {
-                                    addright = addright + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    addright = addright + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 if (right.ShowRightButton(branchid, app_no, modname, "del"))
                                 {
-                                    addright = addright + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    addright = addright + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 if (right.ShowRightButton(branchid, app_no, modname, "check"))
                                 {
-                                    addright = addright + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modname.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    addright = addright + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + UrlArg(UrlArg(app_no)) + "&mod_no=" + UrlArg(UrlArg(mod_no)) + "&mod_name=" + UrlArg(UrlArg(modname)) + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 rightstr = DataGrid.page_search(turnpageFileName, listAl2, Htb, "100%", addright);
                                 body = body + DataGrid.datagrid_show("更新公告", SQLStr, PageSize, turnpageFileName, rightstr, listAl, "100%", Htb);
@@ -172,6 +172,11 @@ namespace ixrefen
 
 
             }
+        }
+
+        private static string UrlArg(string value)
+        {
+            return HttpUtility.UrlEncode(value).Replace("'", "%27");
         }
 
         #region searchField type date
@@ -325,7 +330,7 @@ namespace ixrefen
                             Htb.Add("showFieldName", s1[i].ToString());
                             Htb.Add("showFieldValue", s2[i].ToString());
                             Htb.Add("linkType", "href2");
-                            Htb.Add("linkUrl", "km_note_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + s2[s1.Length - 1].ToString() + "*" + s2[s1.Length - 1].ToString() + "");
+                            Htb.Add("linkUrl", "km_note_detail.aspx?mod_no=" + UrlArg(mod_no) + "&amp;app_no=" + UrlArg(app_no) + "&amp;modname=" + UrlArg(modName) + "&amp;flag=detail|" + s2[s1.Length - 1].ToString() + "*" + s2[s1.Length - 1].ToString() + "");
                             Htb.Add("order", "t");
                             listAll.Add(Htb);
                             break;
