@@ -172,22 +172,22 @@ namespace ixrefen
                                 //添加
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "add"))
                                 {
-                                    rightButton = rightButton + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //修改		
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "edit"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //删除
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "del"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //已审核
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "check"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
 
                                 rightButton = grid.page_search(strlink, searchField, Condition, "100%", rightButton);
@@ -213,22 +213,22 @@ namespace ixrefen
                                 //添加
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "add"))
                                 {
-                                    rightButton = rightButton + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //修改		
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "edit"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //删除
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "del"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //已审核
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "check"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
 
                                 rightButton = grid.page_search(strlink, searchField, Condition, "100%", rightButton);
@@ -263,22 +263,22 @@ namespace ixrefen
                                 //添加
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "add"))
                                 {
-                                    rightButton = rightButton + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //修改		
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "edit"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //删除
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "del"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
                                 //已审核
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "check"))
                                 {
-                                    rightButton = rightButton + "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + app_no.ToString() + "&mod_no=" + mod_no.ToString() + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                    rightButton = rightButton + "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + LinkParam(app_no) + "&mod_no=" + LinkParam(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                                 }
 
                                 rightButton = grid.page_search(strlink, searchField, Condition, "100%", rightButton);
@@ -303,6 +303,11 @@ namespace ixrefen
                     Literal1.Text = tools2.ToString();
                 }
             }
+        }
+
+        private static string LinkParam(string value)
+        {
+            return HttpUtility.UrlEncode(value ?? "").Replace("'", "%27").Replace("%", "%25");
         }
 
         private Hashtable getRequestParameter()
@@ -433,7 +438,7 @@ namespace ixrefen
                                 topHashtable.Add("showFieldValue", strListField[i].ToString());
 
                                 topHashtable.Add("linkType", "href2");
-                                topHashtable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + strListField[strListShowField.Length - 1].ToString() + "*" + strListField[strListShowField.Length - 1].ToString() + "");
+                                topHashtable.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no).Replace("'", "%27") + "&amp;app_no=" + HttpUtility.UrlEncode(app_no).Replace("'", "%27") + "&amp;modname=" + modName + "&amp;flag=detail|" + strListField[strListShowField.Length - 1].ToString() + "*" + strListField[strListShowField.Length - 1].ToString() + "");
                                 topHashtable.Add("order", "t");
                                 topArrayList.Add(topHashtable);
                                 break;
