@@ -63,6 +63,8 @@ namespace ixrefen
             String sConnStr = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
             //得得到SQLConnection对象
             SqlConnection conTmp = new SqlConnection();
+            try
+            {
             conTmp.ConnectionString = sConnStr;
             conTmp.Open();
 
@@ -259,6 +261,11 @@ namespace ixrefen
             conTmp.Close();
             conTmp.Dispose();
             conTmp = null;
+            }
+            finally
+            {
+                if (conTmp != null) conTmp.Dispose();
+            }
         }
 
         protected override void OnInit(EventArgs e)
