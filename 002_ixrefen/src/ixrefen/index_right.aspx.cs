@@ -65,6 +65,8 @@ namespace ixrefen
 			string m_connectionString=ConfigurationManager.AppSettings["ConnectionString"];
 			SqlConnection m_conn=new SqlConnection();
 			m_conn.ConnectionString = m_connectionString;
+			try
+			{
 			m_conn.Open();
 			SqlCommand m_sqlComm = new SqlCommand();
 			m_sqlComm.Connection=m_conn;
@@ -85,7 +87,7 @@ namespace ixrefen
 				d_news_mod_name=m_sqlReader["mod_key"].ToString();
 				d_news_mod_no=m_sqlReader["mod_no"].ToString();
 				d_news_app_no=m_sqlReader["app_no"].ToString();
-				newsTitle="<span style='cursor:hand;color: #346699;' class=\"linkash\" onclick=\"window.open('km_note_detail.aspx?mod_no="+d_news_mod_no+"&app_no="+d_news_app_no+"&modname="+d_news_mod_name+"&flag=detail&edid="+m_sqlReader["edid"].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" >"+m_sqlReader["subject"].ToString()+"</span>";
+				newsTitle="<span style='cursor:hand;color: #346699;' class=\"linkash\" onclick=\"window.open('km_note_detail.aspx?mod_no="+d_news_mod_no+"&app_no="+d_news_app_no+"&modname="+d_news_mod_name+"&flag=detail&edid="+m_sqlReader["edid"].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" >"+strHtml(m_sqlReader["subject"].ToString())+"</span>";
 				newsTitle=newsTitle+"&nbsp;&nbsp;["+DateTime.Parse(m_sqlReader["pubdate"].ToString()).ToString("MM-dd")+"]";
 				DateTime newDate = DateTime.Parse(m_sqlReader["pubdate"].ToString());
 				DateTime curDate = DateTime.Now;
@@ -129,7 +131,7 @@ namespace ixrefen
 					d_news_mod_no=m_sqlReader["mod_no"].ToString();
 					d_news_app_no=m_sqlReader["app_no"].ToString();
 					newsList+="<tr >";
-					newsList+="    <td  height=\"23\" width=\"80%\"><img src=\"img/subject_ico.gif\" width=\"6\" height=\"7\" align=\"absmiddle\">&nbsp;<span style='cursor:hand' class=\"linkash\" onclick=\"window.open('km_note_detail.aspx?mod_no="+d_news_mod_no+"&app_no="+d_news_app_no+"&modname="+d_news_mod_name+"&flag=detail&edid="+m_sqlReader["edid"].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" >"+m_sqlReader["subject"].ToString()+"</span>";
+					newsList+="    <td  height=\"23\" width=\"80%\"><img src=\"img/subject_ico.gif\" width=\"6\" height=\"7\" align=\"absmiddle\">&nbsp;<span style='cursor:hand' class=\"linkash\" onclick=\"window.open('km_note_detail.aspx?mod_no="+d_news_mod_no+"&app_no="+d_news_app_no+"&modname="+d_news_mod_name+"&flag=detail&edid="+m_sqlReader["edid"].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" >"+strHtml(m_sqlReader["subject"].ToString())+"</span>";
 					DateTime newDate = DateTime.Parse(m_sqlReader["pubdate"].ToString());
 					DateTime curDate = DateTime.Now;
 					TimeSpan dd = curDate-newDate;
@@ -180,7 +182,7 @@ namespace ixrefen
 			int newNumber=0;
 			while(m_sqlReader.Read())
 			{						
-				newTitle="<span style='cursor:hand;color: #346699;' class=\"linkash\" onclick=\"window.open('km_info_detail.aspx?mod_no="+m_sqlReader["mod_no"].ToString()+"&app_no="+m_sqlReader["app_no"].ToString()+"&modname="+m_sqlReader["mod_key"].ToString()+"&flag=detail&edid="+m_sqlReader["edid"].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" >"+m_sqlReader["subject"].ToString()+"</span>";
+				newTitle="<span style='cursor:hand;color: #346699;' class=\"linkash\" onclick=\"window.open('km_info_detail.aspx?mod_no="+m_sqlReader["mod_no"].ToString()+"&app_no="+m_sqlReader["app_no"].ToString()+"&modname="+m_sqlReader["mod_key"].ToString()+"&flag=detail&edid="+m_sqlReader["edid"].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" >"+strHtml(m_sqlReader["subject"].ToString())+"</span>";
 				DateTime newDate = DateTime.Parse(m_sqlReader["pubdate"].ToString());
 				DateTime curDate = DateTime.Now;
 				TimeSpan dd = curDate-newDate;
@@ -194,6 +196,8 @@ namespace ixrefen
 					newString="";
 				}
 				string tt="";
+				string tl=m_sqlReader["typelistname"].ToString();
+				tl=strHtml(tl.Length>0?tl.Substring(0,tl.Length-1):tl);
 				if(m_sqlReader["typelistname"].ToString().Trim()!="")
 				{
 					string[] ss = m_sqlReader["typelistname"].ToString().Split(',');
@@ -204,9 +208,9 @@ namespace ixrefen
 				newDocContent+="<table width=\"100%\"  border=\"0\" cellspacing=\"0\" cellpadding=\"0\" >";
 				newDocContent+="<tr >";
 				newDocContent+="<td width=\"3%\" height=\"23\"><div align=\"center\"><img src=\"img/subject_ico.gif\" align=\"absmiddle\"></div></td>";
-				newDocContent+="<td width=\"15%\" height=\"23\" style=\"color: #346699;\" title=\""+m_sqlReader["typelistname"].ToString().Substring(0,m_sqlReader["typelistname"].ToString().Length-1)+"\">["+tt+"]</td>";
-				newDocContent+="<td width=\"60%\"  height=\"23\" style=\"color: #346699;\" title=\""+m_sqlReader["typelistname"].ToString().Substring(0,m_sqlReader["typelistname"].ToString().Length-1)+"\">"+newTitle+"</td>";
-				newDocContent+="<td width=\"11%\" height=\"23\" style=\"color: #346699;\">"+m_sqlReader["publisher"].ToString()+" </td>";
+				newDocContent+="<td width=\"15%\" height=\"23\" style=\"color: #346699;\" title=\""+tl+"\">["+strHtml(tt)+"]</td>";
+				newDocContent+="<td width=\"60%\"  height=\"23\" style=\"color: #346699;\" title=\""+tl+"\">"+newTitle+"</td>";
+				newDocContent+="<td width=\"11%\" height=\"23\" style=\"color: #346699;\">"+strHtml(m_sqlReader["publisher"].ToString())+" </td>";
 				newDocContent+="<td width=\"11%\" height=\"23\" style=\"color: #346699;\">["+DateTime.Parse(m_sqlReader["pubdate"].ToString()).ToString("MM-dd")+"]"+newString+"</td>";
 				newDocContent+="</tr>";
 				newDocContent+="<tr>";
@@ -233,6 +237,11 @@ namespace ixrefen
 			m_conn.Close();
 			m_conn.Dispose();
 			m_conn=null;
+			}
+			finally
+			{
+				if(m_conn!=null) m_conn.Dispose();
+			}
 
 		}
 
