@@ -622,6 +622,10 @@ namespace ixrefen
             {
                 strTempSearchWhere = search_con;
             }
+            if (strTempSearchWhere.Trim() == "" || strTempSearchWhere.TrimStart().StartsWith("and "))
+            {
+                strTempSearchWhere = " 1=1 " + strTempSearchWhere;
+            }
 
 
             int pageSize = int.Parse(ConfigurationManager.AppSettings["PageSize"]);
@@ -688,7 +692,7 @@ namespace ixrefen
                     strSearchWhere += "    from eip_doc_kmtype_role_reader_right_view aa ";
                     strSearchWhere = strSearchWhere + "    inner join eip_united_role_relation bb on aa.role_no=bb.role_no and bb.ue_id=" + userId.ToString() + " ";
                     strSearchWhere += "    and eip_doc_info_view_search.typelistname like '%,'+aa.type_name+',%'  )))   ";
-                    strSearchWhere = strSearchWhere + "   and " + strTempSearchWhere + "  order by edid desc ";
+                    strSearchWhere = strSearchWhere + "   and (" + strTempSearchWhere + ")  order by edid desc ";
                 
             }
 
