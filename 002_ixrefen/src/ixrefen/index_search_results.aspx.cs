@@ -609,6 +609,10 @@ namespace ixrefen
                 }
             }
 
+            if (keyIncludeSQL_search != "")
+            {
+                keyIncludeSQL_search = "(" + keyIncludeSQL_search + ")";
+            }
             notInclude = notInclude.Replace(" ", "");
 
             if (notInclude != "")
@@ -618,23 +622,23 @@ namespace ixrefen
                 {
                     //只查找标题中包含的信息
                     case 1:
-                        keyIncludeSQL_search = keyIncludeSQL_search + " and " + " subject not like '%" + notInclude + "%' ";
+                        keyIncludeSQL_search = keyIncludeSQL_search + (keyIncludeSQL_search != "" ? " and " : "") + " subject not like '%" + notInclude + "%' ";
 
                         break;
                     //只查找摘要和专业主题词中包含的信息
                     case 2:
-                        keyIncludeSQL_search += " and (";
+                        keyIncludeSQL_search += (keyIncludeSQL_search != "" ? " and (" : " (");
                         keyIncludeSQL_search = keyIncludeSQL_search + "  description not like '%" + notInclude + "%' ";
-                        keyIncludeSQL_search += " or ";
+                        keyIncludeSQL_search += " and ";
                         keyIncludeSQL_search = keyIncludeSQL_search + "  topic_words not like '%" + notInclude + "%'  ";
                         keyIncludeSQL_search += " ) ";
                         break;
                     //全库 排除
                     case 3:
-                        keyIncludeSQL_search = keyIncludeSQL_search + " and ( description not like '%" + notInclude + "%' ";
-                        keyIncludeSQL_search = keyIncludeSQL_search + " or  topic_words not like '%" + notInclude + "%' ";
-                        keyIncludeSQL_search = keyIncludeSQL_search + " or subject not like '%" + notInclude + "%'  ";
-                        keyIncludeSQL_search = keyIncludeSQL_search + " or doc_text not like '%" + notInclude + "%' ) ";
+                        keyIncludeSQL_search = keyIncludeSQL_search + (keyIncludeSQL_search != "" ? " and" : "") + " ( description not like '%" + notInclude + "%' ";
+                        keyIncludeSQL_search = keyIncludeSQL_search + " and  topic_words not like '%" + notInclude + "%' ";
+                        keyIncludeSQL_search = keyIncludeSQL_search + " and subject not like '%" + notInclude + "%'  ";
+                        keyIncludeSQL_search = keyIncludeSQL_search + " and doc_text not like '%" + notInclude + "%' ) ";
                         break;
                 }
             }
@@ -645,11 +649,11 @@ namespace ixrefen
 
                 if (search_date == "731")
                 {
-                    keyIncludeSQL_search = keyIncludeSQL_search + " and pubdate <= '" + DateTime.Now.AddDays(-int.Parse(search_date)).ToString("yyyy-MM-dd") + "' ";
+                    keyIncludeSQL_search = keyIncludeSQL_search + (keyIncludeSQL_search != "" ? " and" : "") + " pubdate <= '" + DateTime.Now.AddDays(-int.Parse(search_date)).ToString("yyyy-MM-dd") + "' ";
                 }
                 else
                 {
-                    keyIncludeSQL_search = keyIncludeSQL_search + " and pubdate >= '" + DateTime.Now.AddDays(-int.Parse(search_date)).ToString("yyyy-MM-dd") + "' ";
+                    keyIncludeSQL_search = keyIncludeSQL_search + (keyIncludeSQL_search != "" ? " and" : "") + " pubdate >= '" + DateTime.Now.AddDays(-int.Parse(search_date)).ToString("yyyy-MM-dd") + "' ";
                 }
             }
 
@@ -731,7 +735,7 @@ namespace ixrefen
                 sql_search += "    from eip_doc_kmtype_role_reader_right_view aa ";
                 sql_search = sql_search + "    inner join eip_united_role_relation bb on aa.role_no=bb.role_no and bb.ue_id=" + uid.ToString() + " ";
                 sql_search += "    and eip_doc_info_view_search.typelistname like '%,'+aa.type_name+',%'  )))   ";
-                sql_search = sql_search + "   and " + keyIncludeSQL_search + "  order by edid desc ";
+                sql_search = sql_search + "   and (" + keyIncludeSQL_search + ")  order by edid desc ";
             }
 
 
@@ -913,7 +917,7 @@ namespace ixrefen
                             ht.Add("showFieldName", arrFeldName_search[i].ToString());
                             ht.Add("showFieldValue", arrFeldValues_search[i].ToString());
                             ht.Add("linkType", "href4");
-                            ht.Add("linkUrl", "km_info_detail.aspx?mod_no=" + mod_no.ToString() + "&amp;app_no=" + app_no.ToString() + "&amp;modname=" + modName + "&amp;flag=detail|" + arrFeldValues_search[arrFeldName_search.Length - 1].ToString() + "*" + arrFeldValues_search[arrFeldName_search.Length - 1].ToString());
+                            ht.Add("linkUrl", "km_info_detail.aspx?mod_no=" + HttpUtility.UrlEncode(mod_no) + "&amp;app_no=" + HttpUtility.UrlEncode(app_no) + "&amp;modname=" + modName + "&amp;flag=detail|" + arrFeldValues_search[arrFeldName_search.Length - 1].ToString() + "*" + arrFeldValues_search[arrFeldName_search.Length - 1].ToString());
                             ht.Add("order", "t");
                             ArrRetuern.Add(ht);
                             break;
