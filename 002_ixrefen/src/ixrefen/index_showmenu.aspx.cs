@@ -30,11 +30,12 @@ namespace ixrefen
                 base.Response.Write("<script language=javascript>parent.location.href='login.aspx';</script>");
                 return;
             }
+            SqlConnection selectConnection = null;
             try
             {
                 string str = base.Session["ue_id"].ToString();
                 string connectionString = ConfigurationManager.AppSettings["ConnectionString"];
-                SqlConnection selectConnection = new SqlConnection(connectionString);
+                selectConnection = new SqlConnection(connectionString);
                 selectConnection.Open();
                 string cmdText = "";
                 cmdText = "select distinct app_no,app_name,app_path,app_order,icon from eip_united_employee_role_right_view where ue_id=@ue_id order by app_order ";
@@ -61,7 +62,7 @@ namespace ixrefen
                 builder.Append("   <td><div align=\"center\" class=\"head_info\">" + DateTime.Now.ToString("yyyy年MM月dd日") + "&nbsp;" + CultureInfo.CurrentCulture.DateTimeFormat.GetDayName(DateTime.Now.DayOfWeek).ToString() + "&nbsp;&nbsp;</div></td>");
                 builder.Append(" </tr>");
                 builder.Append(" <tr>");
-                builder.Append("   <td><div align=\"center\" class=\"head_info\"><img src=\"img/head_arrow.gif\" width=\"10\" height=\"10\">&nbsp;&nbsp;" + base.Session["department_name"].ToString() + "_" + base.Session["employee_name"].ToString() + "&nbsp;&nbsp;</div></td>");
+                builder.Append("   <td><div align=\"center\" class=\"head_info\"><img src=\"img/head_arrow.gif\" width=\"10\" height=\"10\">&nbsp;&nbsp;" + base.Server.HtmlEncode(base.Session["department_name"].ToString()) + "_" + base.Server.HtmlEncode(base.Session["employee_name"].ToString()) + "&nbsp;&nbsp;</div></td>");
                 builder.Append(" </tr>");
                 builder.Append("</table></td>");
                 builder.Append("</tr>");
@@ -90,7 +91,7 @@ namespace ixrefen
                 {
                     builder.Append("<table width=\"190%\"  border=\"0\" cellspacing=\"0\" cellpadding=\"0\">");
                     builder.Append("      <tr>");
-                    builder.Append("        <td height=\"23\" background=\"img/index_left_menu_subject_back_1.gif\" class=\"menu_subject\">&nbsp;&nbsp;<img src=\"img/menu_icon.gif\" width=\"13\" height=\"15\" align=\"absmiddle\">&nbsp;" + "            <label  id=\"menuap7_menu_" + index.ToString() + "\" onclick=\"menuit(this)\">" + defaultView.Table.Rows[index]["app_name"].ToString() + "</label></td>");
+                    builder.Append("        <td height=\"23\" background=\"img/index_left_menu_subject_back_1.gif\" class=\"menu_subject\">&nbsp;&nbsp;<img src=\"img/menu_icon.gif\" width=\"13\" height=\"15\" align=\"absmiddle\">&nbsp;" + "            <label  id=\"menuap7_menu_" + index.ToString() + "\" onclick=\"menuit(this)\">" + base.Server.HtmlEncode(defaultView.Table.Rows[index]["app_name"].ToString()) + "</label></td>");
                     builder.Append("      </tr>");
                     if (index == (defaultView.Table.Rows.Count - 1))
                     {
@@ -125,7 +126,7 @@ namespace ixrefen
                             builder.Append("</tr>");
                         }
                         builder.Append("<tr>");
-                        builder.Append("         <td height=\"28\">\u3000<img src=\"img/menu_list_icon.gif\" width=\"16\" height=\"16\" align=\"absmiddle\">&nbsp;&nbsp;<a class=backlink href=\"" + defaultView.Table.Rows[index]["app_path"].ToString() + "?mod_name=" + reader["mod_key"] + "&amp;app_no=" + defaultView.Table.Rows[index]["app_no"].ToString() + "&amp;mod_no=" + reader["mod_no"].ToString() + "\"  target=\"mainFrame_right\">" + reader["mod_name"] + "</a></td>");
+                        builder.Append("         <td height=\"28\">\u3000<img src=\"img/menu_list_icon.gif\" width=\"16\" height=\"16\" align=\"absmiddle\">&nbsp;&nbsp;<a class=backlink href=\"" + base.Server.HtmlEncode(defaultView.Table.Rows[index]["app_path"].ToString()) + "?mod_name=" + base.Server.HtmlEncode(reader["mod_key"].ToString()) + "&amp;app_no=" + base.Server.HtmlEncode(defaultView.Table.Rows[index]["app_no"].ToString()) + "&amp;mod_no=" + base.Server.HtmlEncode(reader["mod_no"].ToString()) + "\"  target=\"mainFrame_right\">" + base.Server.HtmlEncode(reader["mod_name"].ToString()) + "</a></td>");
                         builder.Append("      </tr>");
                         num2++;
                         num4++;
@@ -163,6 +164,13 @@ namespace ixrefen
             catch
             {
                 base.Response.Write("<script language=javascript>parent.location.href='login.aspx';</script>");
+            }
+            finally
+            {
+                if (selectConnection != null)
+                {
+                    selectConnection.Dispose();
+                }
             }
         }
     }
