@@ -20,7 +20,7 @@ namespace ixrefen
 		private static  string strReplaceUrl( string tmpstr)
 		{
 			string tmpRstr="";
-			string s = tmpstr.ToLower();
+			string s = tmpstr;
 			string[] a = System.Text.RegularExpressions.Regex.Split(s, "/uploadimage/showimgfromdatabase.aspx", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			//按照图片入库的规则截取URL地址
 			foreach(string as1 in a)
@@ -152,6 +152,24 @@ namespace ixrefen
 			{
 				old_ue_id = Request["old_ue_id"].ToString();
 			}
+			if (this.Page.IsPostBack && skiptype=="" && flag=="update" && edid!="")
+			{
+				using (SqlConnection stconn=new SqlConnection(ConfigurationManager.AppSettings["ConnectionString"]))
+				{
+					SqlCommand stcmd=new SqlCommand("select status,publisher,ue_id from eip_doc_info where edid=@edid",stconn);
+					stcmd.Parameters.Add("@edid",SqlDbType.VarChar).Value=edid;
+					stconn.Open();
+					SqlDataReader stdr=stcmd.ExecuteReader();
+					if (stdr.Read())
+					{
+						checkflag=stdr["status"].ToString();
+						publisher=stdr["publisher"].ToString();
+						old_ue_id=stdr["ue_id"].ToString();
+					}
+					stdr.Close();
+					stcmd.Dispose();
+				}
+			}
 			// 已经审核过的，必须是超级管理员(33)才能修改
 			if(checkflag=="1" && z_ue_id!="33" )
 			{
@@ -241,6 +259,8 @@ namespace ixrefen
 				myconn.Open();  //打开数据库连接
 				SqlCommand mycmd=new SqlCommand();  //SqlCommand对象
 				mycmd.Connection=myconn;  //绑定连接对象
+				try
+				{
 				string sql="";
 				//设置要执行的SQL文
 				if (flag== "update")
@@ -484,6 +504,12 @@ namespace ixrefen
 					Response.Write("self.close();</script>");
 				}
 				
+				}
+				finally
+				{
+					if (mycmd!=null) mycmd.Dispose();
+					if (myconn!=null) myconn.Close();
+				}
 			}   //if (this.Page.IsPostBack)
 			else
 			{
@@ -573,7 +599,7 @@ namespace ixrefen
 					while (dr3.Read())
 					{
 						km_info_listdoc+=" <tr>";
-						km_info_listdoc+=" <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_info_doc_download.aspx?mod_no="+mod_no.ToString()+"&mod_name="+mod_name.ToString()+"&app_no="+app_no.ToString()+"&edid="+edid.ToString()+"&id="+dr3["dtfid"].ToString()+"\" target=_blank >"+dr3["filename"].ToString()+"</a></td>";
+						km_info_listdoc+=" <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_info_doc_download.aspx?mod_no="+mod_no.ToString()+"&mod_name="+mod_name.ToString()+"&app_no="+app_no.ToString()+"&edid="+edid.ToString()+"&id="+dr3["dtfid"].ToString()+"\" target=_blank >"+strHtml(dr3["filename"].ToString())+"</a></td>";
 						km_info_listdoc+="<td width=\"25%\"><label onclick=\"del_click('"+edid.ToString()+"','"+dr3["dtfid"].ToString()+"');\" style=\"cursor:hand\"><img src=\"images/btn_delete.jpg\" width=\"36\" height=\"20\" border=\"0\"></label></td>";
 						km_info_listdoc+="</tr>";
 						if (edid=="")
