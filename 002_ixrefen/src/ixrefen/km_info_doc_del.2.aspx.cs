@@ -67,7 +67,7 @@ namespace ixrefen
 					{
 						sql="execute eip_doc_info_filesDelProc '"+dtfid.Replace("'","''")+"';";
 					}
-					sql=sql+"declare @filename nvarchar(256); select @filename=filename from eip_doc_info_files where difid ='"+dtfid.Replace("'","''")+"'; ";
+					sql="declare @filename nvarchar(256); select @filename=filename from eip_doc_info_files where difid ='"+dtfid.Replace("'","''")+"'; "+sql;
 					sql=sql+"insert into eip_doc_info_reader_history (edid,readerid,reader_date,remark) values ('"+mod_name.ToString().Replace("'","''")+"','"+ue_id.ToString()+"','"+System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")+"','删除附件：'+@filename) ";
 					lkadb.tmpSQL=sql;//赋SQL语句
 					long recordcount=lkadb.Execute(); //执行语句
