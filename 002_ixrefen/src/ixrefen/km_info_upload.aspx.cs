@@ -68,6 +68,7 @@ namespace ixrefen {
    				string connString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
    				SqlConnection myConnection = new System.Data.SqlClient.SqlConnection ();
    				myConnection.ConnectionString = connString;
+   				try{
    				myConnection.Open ();
 				//创建命令
 				SqlCommand myCommand = new SqlCommand();
@@ -146,6 +147,11 @@ namespace ixrefen {
 					Response.Write("window.returnValue=\"\";");
 				}
 				Response.Write("window.close();</script>");
+				}finally{
+					if (myConnection!=null){
+						myConnection.Close();
+					}
+				}
 			}
         }
 
