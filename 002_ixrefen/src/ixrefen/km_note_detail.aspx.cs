@@ -119,6 +119,7 @@ namespace ixrefen
 			{
 				showcheckbtn=true;
 			}
+			SqlConnection cn = null;
 
 			try
 			{
@@ -142,7 +143,7 @@ namespace ixrefen
 					dtfid = Request["dtfid"].ToString();
 				}
 				string vConnStr=System.Configuration.ConfigurationManager.AppSettings ["ConnectionString"];
-				SqlConnection cn = new SqlConnection();
+				cn = new SqlConnection();
 				cn.ConnectionString=vConnStr;
 				cn.Open();
 				SqlCommand cmd = new SqlCommand();
@@ -228,7 +229,7 @@ namespace ixrefen
 					{
 						
 						km_info_listdoc=km_info_listdoc+" <tr>";
-						km_info_listdoc=km_info_listdoc+" <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_note_doc_download.aspx?mod_no="+mod_no.ToString()+"&mod_name="+mod_name.ToString()+"&app_no="+app_no.ToString()+"&edid="+edid.ToString()+"&id="+myr["dtfid"].ToString()+"\" target=_blank >"+myr["filename"].ToString()+"</a></td>";
+						km_info_listdoc=km_info_listdoc+" <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_note_doc_download.aspx?mod_no="+strHtml(mod_no.ToString())+"&mod_name="+strHtml(mod_name.ToString())+"&app_no="+strHtml(app_no.ToString())+"&edid="+strHtml(edid.ToString())+"&id="+strHtml(myr["dtfid"].ToString())+"\" target=_blank >"+strHtml(myr["filename"].ToString())+"</a></td>";
 						km_info_listdoc=km_info_listdoc+"<td width=\"25%\"></td>";
 						km_info_listdoc=km_info_listdoc+"</tr>";
 						if(edid=="")
@@ -277,6 +278,12 @@ namespace ixrefen
 			}
 			catch(SystemException em)
 			{
+				if(cn!=null)
+				{
+					cn.Close();
+					cn.Dispose();
+					cn=null;
+				}
 				Response.Write(em.Message.ToString());
 			}
 		
