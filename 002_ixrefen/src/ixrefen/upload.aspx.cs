@@ -70,6 +70,7 @@ namespace ixrefen
 			//上传进度表，页面通知，文件上传结束
 			Response.Write( "<script>parent.pb.UploadComplete();parent.ClearTimer();</script>");
 
+			SqlConnection cn = null;
 			try
 			{
 				if(Request["flag"]!=null&&!Request["flag"].Equals(""))
@@ -87,7 +88,7 @@ namespace ixrefen
 
 				string ConnStr=System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 
-				SqlConnection cn = new SqlConnection(); 
+				cn = new SqlConnection(); 
 				cn.ConnectionString = ConnStr ;
 				cn.Open() ;			
 
@@ -179,6 +180,10 @@ namespace ixrefen
 			}
 			catch(SystemException er)
 			{
+				if(cn!=null)
+				{
+					cn.Dispose();
+				}
 				Response.Write(er.Message.ToString() ) ;
 			}	 
 		}
