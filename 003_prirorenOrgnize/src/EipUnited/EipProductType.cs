@@ -252,6 +252,7 @@ namespace priroren.Orgnize.EipUnited
                 {
                     pType = EipProductType.LoadProductType(reader);
                 }
+                reader.Close();
             }
             catch (Exception _e)
             {
@@ -495,7 +496,31 @@ namespace priroren.Orgnize.EipUnited
 
             try
             {
-                proTypes = FindByKey(conn, field, fType, keyValue, scope);
+                string strCommandText = GetCommandText(field, fType, false, keyValue) + " order by " + GetFieldName(orderfield);
+                proTypes = new EipProductTypes();
+                System.Data.SqlClient.SqlCommand comand = new SqlCommand(strCommandText, conn);
+                if (keyValue != null)
+                {
+                    if (keyValue.GetType().Name.ToLower().Equals("string"))
+                        if (fType.Equals(FindType.InCompleteMatch))
+                            keyValue = "%" + keyValue + "%";
+                    comand.Parameters.AddWithValue("@KeyValue", keyValue);
+                }
+                System.Data.SqlClient.SqlDataReader reader = comand.ExecuteReader();
+                while (reader.Read())
+                {
+                    proTypes.Add(LoadProductType(reader));
+                }
+                reader.Close();
+                switch (scope)
+                {
+                    case FindScope.LevelDept:
+                        break;
+                    case FindScope.AllDept:
+                    case FindScope.All:
+                        GetProductTypeChild(conn, proTypes, scope);
+                        break;
+                }
             }
             catch (Exception _e)
             {
