@@ -122,15 +122,18 @@ namespace priroren.Orgnize.EipUnited
 			{
                 if(m_Users.Count == 0 && !m_UserHasFound)
                 {
+                    bool bOwnConn = false;
                     if (m_Conn == null && Configuration.ConnectionString.Equals("")) throw new OrgnizeException(-100001, "数据库连接对象没有赋值");
                     if (m_Conn == null && !Configuration.ConnectionString.Equals(""))
                     {
                         m_Conn = new SqlConnection(Configuration.ConnectionString);
                         m_Conn.Open();
+                        bOwnConn = true;
                     }
                     if (m_Conn.State != System.Data.ConnectionState.Open) throw new OrgnizeException(-100002, "数据库连接对象没有打开");
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = m_Conn;
+                    if (m_Tran != null) cmd.Transaction = m_Tran;
                     SqlDataReader sr = null;
                     try
                     {
@@ -148,7 +151,12 @@ namespace priroren.Orgnize.EipUnited
                     }
                     finally
                     {
-                        m_Conn.Close();
+                        if (sr != null && !sr.IsClosed) sr.Close();
+                        if (bOwnConn)
+                        {
+                            m_Conn.Close();
+                            m_Conn = null;
+                        }
                     }
                     m_UserHasFound = true;
                 }
@@ -164,15 +172,18 @@ namespace priroren.Orgnize.EipUnited
 			{
                 if(m_Departments.Count == 0 && !m_DeptHasFound)
                 {
+                    bool bOwnConn = false;
                     if (m_Conn == null && Configuration.ConnectionString.Equals("")) throw new OrgnizeException(-100001, "数据库连接对象没有赋值");
                     if (m_Conn == null && !Configuration.ConnectionString.Equals(""))
                     {
                         m_Conn = new SqlConnection(Configuration.ConnectionString);
                         m_Conn.Open();
+                        bOwnConn = true;
                     }
                     if (m_Conn.State != System.Data.ConnectionState.Open) throw new OrgnizeException(-100002, "数据库连接对象没有打开");
                     SqlCommand cmd = new SqlCommand();
                     cmd.Connection = m_Conn;
+                    if (m_Tran != null) cmd.Transaction = m_Tran;
                     SqlDataReader sr = null;
                     try
                     {
@@ -190,7 +201,12 @@ namespace priroren.Orgnize.EipUnited
                     }
                     finally
                     {
-                        m_Conn.Close();
+                        if (sr != null && !sr.IsClosed) sr.Close();
+                        if (bOwnConn)
+                        {
+                            m_Conn.Close();
+                            m_Conn = null;
+                        }
                     }
                     m_DeptHasFound = true;
                 }
@@ -701,11 +717,12 @@ namespace priroren.Orgnize.EipUnited
             else
                 strCommandText = "select *,Eip_United_Role.App_No as App_No from EIP_United_Role";
             EipRoles valRoles = new EipRoles();
+            SqlDataReader sr = null;
 
             try
             {
                 SqlCommand cmd = new SqlCommand(strCommandText, conn);
-                SqlDataReader sr = cmd.ExecuteReader();
+                sr = cmd.ExecuteReader();
 
                 while (sr.Read())
                 {
@@ -717,6 +734,10 @@ namespace priroren.Orgnize.EipUnited
             {
                 throw new OrgnizeException(-100010, "根据角色的相关信息查找角色错误." + e.Message,
                     "FindByClause(conn,\"" + Clause + "\",props");
+            }
+            finally
+            {
+                if (sr != null && !sr.IsClosed) sr.Close();
             }
             return valRoles;
         }
@@ -738,11 +759,12 @@ namespace priroren.Orgnize.EipUnited
             strCommandText += " Order by " + GetFieldName(orderfield) + " " + ((int)ordertype == 0 ? "DESC" : "ASC") ;
 
             EipRoles valRoles = new EipRoles();
+            SqlDataReader sr = null;
 
             try
             {
                 SqlCommand cmd = new SqlCommand(strCommandText, conn);
-                SqlDataReader sr = cmd.ExecuteReader();
+                sr = cmd.ExecuteReader();
 
                 while (sr.Read())
                 {
@@ -754,6 +776,10 @@ namespace priroren.Orgnize.EipUnited
             {
                 throw new OrgnizeException(-100010, "根据角色的相关信息查找角色错误." + e.Message,
                     "FindByClause(conn,\"" + Clause + "\",props");
+            }
+            finally
+            {
+                if (sr != null && !sr.IsClosed) sr.Close();
             }
             return valRoles;
         }
@@ -775,11 +801,12 @@ namespace priroren.Orgnize.EipUnited
                 strCommandText = "select * from EIP_United_Role,Eip_United_Application where EIP_United_Role.App_No = Eip_United_Application.App_No ";
             strCommandText += " Order by " + GetFieldName(orderfield) + " " + ((int)ordertype == 0 ? "DESC" : "ASC");
             EipRoles valRoles = new EipRoles();
+            SqlDataReader sr = null;
 
             try
             {
                 SqlCommand cmd = new SqlCommand(strCommandText, conn);
-                SqlDataReader sr = cmd.ExecuteReader();
+                sr = cmd.ExecuteReader();
 
                 while (sr.Read())
                 {
@@ -793,6 +820,10 @@ namespace priroren.Orgnize.EipUnited
             {
                 throw new OrgnizeException(-100010, "根据角色的相关信息查找角色及部门信息错误." + e.Message,
                     "FindByClause(conn,\"" + Clause + "\",props");
+            }
+            finally
+            {
+                if (sr != null && !sr.IsClosed) sr.Close();
             }
             return valRoles;
         }
@@ -850,6 +881,7 @@ namespace priroren.Orgnize.EipUnited
 		{
 			string strCommandText = GetCommandText(field,fType,false);
 			EipRoles valRoles = new EipRoles();
+			SqlDataReader sr = null;
 
 			try
 			{
@@ -857,7 +889,7 @@ namespace priroren.Orgnize.EipUnited
 				if (keyValue.GetType().Name.ToLower().Equals("string") && fType.Equals(FindType.InCompleteMatch))
 					keyValue = "%" + keyValue + "%" ;
 				cmd.Parameters.AddWithValue("@KeyValue", keyValue);
-				SqlDataReader sr = cmd.ExecuteReader();
+				sr = cmd.ExecuteReader();
 
 				while(sr.Read())
 				{
@@ -869,6 +901,10 @@ namespace priroren.Orgnize.EipUnited
 			{
 				throw new OrgnizeException(-100010, "根据角色的关键字查找角色错误." + e.Message,
 					"FindByKey");
+			}
+			finally
+			{
+				if (sr != null && !sr.IsClosed) sr.Close();
 			}
 			return valRoles ;
 		}
