@@ -16,14 +16,14 @@ namespace priroren.Orgnize.Utility
 		{
 			// Bytes are read big-endian (first byte most significant) or little-endian, depending
 			// on bBigEndian.
-			int val = 0;
+			long val = 0;
 
 			for( int i = 0; i < len; i ++ )
 			{
 				if( bBigEndian ) 
 					val = ( val << 8 ) + arr[offset + i];
 				else
-					val += arr[offset + i] << ((8 * i) & 0x1f);
+					val += (long)arr[offset + i] << ((8 * i) & 0x3f);
 			}
 
 			return val;
