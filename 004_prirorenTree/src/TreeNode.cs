@@ -47,7 +47,7 @@ namespace priroren.Tree
 			ret.Append("var gIsSelLabel=" + config.IsSelLabel.ToString().ToLower()+";\r\n");
 			ret.Append("var gIsAutoCheck=" + config.IsAutoCheck.ToString().ToLower()+";\r\n");
 			ret.Append("var gExpandPaths=\"" + JsEncode(rp.ExpandPaths) + "\"\r\n");
-			ret.Append("var gConditions=\"" + Server.HtmlEncode(rp.Conditions) + "\"\r\n");
+			ret.Append("var gConditions=\"" + JsEncode(rp.Conditions) + "\"\r\n");
 			if(!config.ClickEvent.Equals(""))
 			{
 			ret.Append("function ClickThis(obj){\r\n");
