@@ -116,6 +116,8 @@ namespace priroren.Tree.SqlNode
 
         public int GetChildCount()
         {
+            if (m_Orgnize == null) return EipProductType.FindByKey(ProductTypeKeyField.TypeBelongs, FindType.Equal, "3", FindScope.CurrentLevel).Count;
+
             if (m_Orgnize.GetType().Equals(typeof(EipProductType)))
             {
                 ((EipProductType)m_Orgnize).AutomaticAttribute = true;
