@@ -122,6 +122,10 @@ namespace priroren.Tree.SqlNode
         /// <returns>ڵǶڵ</returns>
         public int GetChildCount()
         {
+            if (this.m_Orgnize == null)
+            {
+                return EipProductType.FindByKey(ProductTypeKeyField.Level, FindType.Equal, "2", FindScope.Enabled).Count;
+            }
             if (this.m_Orgnize.GetType().Equals(typeof(EipProductType)))
             {
                 (this.m_Orgnize as EipProductType).AutomaticAttribute = true;
