@@ -42,8 +42,14 @@ namespace alveDor
 					try
 					{
 						priroren.Orgnize.EipUnited.EipUser eipu =new priroren.Orgnize.EipUnited.EipUser();
-						eipu.DeleteBatch(id);
-						eipu.Dispose();
+						try
+						{
+							eipu.DeleteBatch(id);
+						}
+						finally
+						{
+							eipu.Dispose();
+						}
 						Response.Write("<script language=javascript>");
 						Response.Write("\t opener.location.reload(\"index_role.aspx?mod_name=employee\");");
 						Response.Write("self.close();");
