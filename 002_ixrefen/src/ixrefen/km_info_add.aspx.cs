@@ -167,7 +167,23 @@ namespace ixrefen
 			{
 				old_ue_id=Request["old_ue_id"].ToString();
 			}
-
+			if(Page.IsPostBack&&skiptype==""&&flag=="update"&&edid!="")
+			{
+				using(SqlConnection stconn=new SqlConnection(ConfigurationManager.AppSettings["ConnectionString"]))
+				{
+					SqlCommand stcmd=new SqlCommand("select status,ue_id from eip_doc_info where edid=@edid",stconn);
+					stcmd.Parameters.Add("@edid",SqlDbType.VarChar).Value=edid;
+					stconn.Open();
+					SqlDataReader stdr=stcmd.ExecuteReader();
+					if(stdr.Read())
+					{
+						checkflag=stdr["status"].ToString();
+						old_ue_id=stdr["ue_id"].ToString();
+					}
+					stdr.Close();
+					stcmd.Dispose();
+				}
+			}
 			if(checkflag=="1"&&login_name!="super")
 			{
 				Response.Write("<script>alert('已经审核的不能修改！');self.close();</script>");
@@ -603,7 +619,7 @@ namespace ixrefen
 				while(myReader3.Read())
 				{
 					km_info_listdoc+=" <tr>";
-					km_info_listdoc+=" <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_info_doc_download.aspx?mod_no="+mod_no.ToString()+"&mod_name="+mod_name.ToString()+"&app_no="+app_no.ToString()+"&edid="+edid.ToString()+"&id="+myReader3["dtfid"].ToString()+"\" target=_blank >"+myReader3["filename"].ToString()+"</a></td>";
+					km_info_listdoc+=" <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_info_doc_download.aspx?mod_no="+mod_no.ToString()+"&mod_name="+mod_name.ToString()+"&app_no="+app_no.ToString()+"&edid="+edid.ToString()+"&id="+myReader3["dtfid"].ToString()+"\" target=_blank >"+strHtml(myReader3["filename"].ToString())+"</a></td>";
 					km_info_listdoc+="<td width=\"25%\"><label onclick=\"del_click('"+edid.ToString()+"','"+myReader3["dtfid"].ToString()+"');\" style=\"cursor:hand\"><img src=\"images/btn_delete.jpg\" width=\"36\" height=\"20\" border=\"0\"></label></td>";
 					km_info_listdoc+="</tr>";
 					if(edid=="")

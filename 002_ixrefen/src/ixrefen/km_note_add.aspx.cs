@@ -158,6 +158,24 @@ namespace ixrefen
                 old_ue_id = strFilter(Request["old_ue_id"].ToString()); ;
             }
             if (Request["checkflag"] != null && !Request["checkflag"].Equals("")) checkflag = Request["checkflag"].ToString();
+            if (this.Page.IsPostBack && skiptype == "" && flag == "update" && edid != "")
+            {
+                using (SqlConnection stconn = new SqlConnection(ConfigurationManager.AppSettings["ConnectionString"]))
+                {
+                    SqlCommand stcmd = new SqlCommand("select status,publisher,ue_id from eip_news_info where edid=@edid", stconn);
+                    stcmd.Parameters.Add("@edid", SqlDbType.VarChar).Value = edid;
+                    stconn.Open();
+                    SqlDataReader stdr = stcmd.ExecuteReader();
+                    if (stdr.Read())
+                    {
+                        checkflag = stdr["status"].ToString();
+                        publisher = stdr["publisher"].ToString();
+                        old_ue_id = stdr["ue_id"].ToString();
+                    }
+                    stdr.Close();
+                    stcmd.Dispose();
+                }
+            }
             if (checkflag =="1" && sId !="33")
             {
                 Response.Write("<script>alert('已经审核的不能修改！');self.close();</script>");
@@ -548,7 +566,7 @@ namespace ixrefen
                     {
 
                         km_info_listdoc = km_info_listdoc + " <tr>";
-                        km_info_listdoc = km_info_listdoc + " <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_note_doc_download.aspx?mod_no=" + mod_no.ToString() + "&mod_name=" + mod_name.ToString() + "&app_no=" + app_no.ToString() + "&edid=" + edid.ToString() + "&id=" + myReader1["dtfid"].ToString() + "\" target=_blank >" + myReader1["filename"].ToString() + "</a></td>";
+                        km_info_listdoc = km_info_listdoc + " <td width=\"75%\"><img src=\"images/doc1.jpg\"  align=\"absmiddle\">&nbsp;&nbsp;&nbsp;<a href=\"km_note_doc_download.aspx?mod_no=" + mod_no.ToString() + "&mod_name=" + mod_name.ToString() + "&app_no=" + app_no.ToString() + "&edid=" + edid.ToString() + "&id=" + myReader1["dtfid"].ToString() + "\" target=_blank >" + strHtml(myReader1["filename"].ToString()) + "</a></td>";
                         km_info_listdoc = km_info_listdoc + "<td width=\"25%\"><label onclick=\"del_click('" + edid.ToString() + "','" + myReader1["dtfid"].ToString() + "');\" style=\"cursor:hand\"><img src=\"images/btn_delete.jpg\" width=\"36\" height=\"20\" border=\"0\"></label></td>";
                         km_info_listdoc = km_info_listdoc + "</tr>";
                         if (edid == "")
