@@ -93,7 +93,7 @@ namespace ixrefen
                             if (lr.ShowRightButton (uid,app_no,modName,"add") )  
                             { 
                                  sqlL200 = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_news_info_view where news_type='" + mod_no.Replace("'", "''") + "' and ((ue_id ='" + uid.Replace("'", "''") + "' or readerlist like '%," + uid.Replace("'", "''") + ",%') or safe_level  =111) order by edid desc";
-                                 addBtn200 = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
+                                 addBtn200 = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                             } 
                             else
                             {
@@ -102,15 +102,15 @@ namespace ixrefen
                             linkBtn  = linkBtn + addBtn200;
                             if (lr.ShowRightButton (uid,app_no,modName,"edit") )  
                             { 
-                                 linkBtn  = linkBtn + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
+                                 linkBtn  = linkBtn + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
                             } 
                             if (lr.ShowRightButton (uid,app_no,modName,"del") )  
                             { 
-                                 linkBtn  = linkBtn + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                 linkBtn  = linkBtn + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }  
                             if (lr.ShowRightButton (uid,app_no,modName,"check") )  
                             { 
-                                 linkBtn  = linkBtn + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
+                                 linkBtn  = linkBtn + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
                             } 
                             linkBtn = p200.page_search(curPageLink,searchfield,paraHash,"100%",linkBtn);
                             result.Append (p200.datagrid_show("通知公告", sqlL200, PageSize, curPageLink, linkBtn, list, "100%", paraHash ));
@@ -127,7 +127,7 @@ namespace ixrefen
                             if (lr.ShowRightButton (uid,app_no,modName,"add") )  
                             { 
                                  sqlL0 = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_news_info_view where news_type='" + mod_no.Replace("'", "''") + "' and ( (ue_id ='" + uid.Replace("'", "''") + "' or readerlist like '%," + uid.Replace("'", "''") + ",%') or safe_level  =111) order by edid desc";
-                                 addBtn0 = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";  
+                                 addBtn0 = "<a href='javascript:add_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";  
                             } 
                             else
                             {
@@ -136,15 +136,15 @@ namespace ixrefen
                             linkBtn  = linkBtn + addBtn0;
                             if (lr.ShowRightButton (uid,app_no,modName,"edit") )  
                             { 
-                                 linkBtn  = linkBtn + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
+                                 linkBtn  = linkBtn + "<a href='vbscript:edit_click(\"km_note_add.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
                             } 
                             if (lr.ShowRightButton (uid,app_no,modName,"del") )  
                             { 
-                                 linkBtn  = linkBtn + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
+                                 linkBtn  = linkBtn + "<a href='vbscript:del_click(\"km_note_delete.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }  
                             if (lr.ShowRightButton (uid,app_no,modName,"check") )  
                             { 
-                                 linkBtn  = linkBtn + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + HttpUtility.UrlEncode(app_no) + "&mod_no=" + HttpUtility.UrlEncode(mod_no) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
+                                 linkBtn  = linkBtn + "<a href='vbscript:check_click(\"km_note_check.aspx?app_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(app_no)) + "&mod_no=" + HttpUtility.UrlEncode(HttpUtility.UrlEncode(mod_no)) + "&mod_name=" + modName.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";  
                             } 
                             linkBtn = p0.page_search(curPageLink,searchfield0,paraHash0,"100%",linkBtn);
                             result.Append (p0.datagrid_show("更新公告", sqlL0, PageSize, curPageLink, linkBtn, list0, "100%", paraHash0 ));
