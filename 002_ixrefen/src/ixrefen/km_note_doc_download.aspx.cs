@@ -61,10 +61,11 @@ namespace ixrefen
 			{
 				if(Request["id"]!=null && !Request["id"].Equals(""))
 				{
+					SqlConnection m_conn=null;
 					try
 					{
 						string m_connectionString=ConfigurationManager.AppSettings["ConnectionString"];
-						SqlConnection m_conn=new SqlConnection();
+						m_conn=new SqlConnection();
 						m_conn.ConnectionString = m_connectionString;
 					
 						m_conn.Open();
@@ -113,7 +114,16 @@ namespace ixrefen
 							m_sqlComm.Parameters.AddWithValue("@readerid",d_Login.ToString());
 							m_sqlComm.Parameters.AddWithValue("@reader_date",DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 							m_sqlComm.Parameters.AddWithValue("@remark","下载附件:"+filename);
-							m_sqlComm.ExecuteNonQuery();
+							try
+							{
+								m_sqlComm.ExecuteNonQuery();
+							}
+							catch
+							{
+								Response.Clear();
+								Response.ClearHeaders();
+								throw;
+							}
 							m_sqlComm.Dispose();
 							m_sqlComm=null;
 							m_conn.Close();
@@ -134,6 +144,10 @@ namespace ixrefen
 					catch(Exception d_e)
 					{
 						Response.Write(d_e.Message.ToString());
+					}
+					finally
+					{
+						if (m_conn!=null) m_conn.Close();
 					}
 
 				}
