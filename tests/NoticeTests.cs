@@ -98,6 +98,11 @@ namespace Eip.Tests
             Assert.Equal("1", Portal.Scalar("select status from eip_news_info where edid=@e", "@e", edid));
             Assert.Equal(1, History(edid, "审核"));
             Assert.DoesNotContain("km_note_check.aspx", p.Get("km_note_detail.aspx?mod_no=1&app_no=1&modname=notice_pub&flag=detail&edid=" + edid));
+            // 超级用户修改已审核的通知：发布人不变
+            string publisher = (string)Portal.Scalar("select publisher from eip_news_info where edid=@e", "@e", edid);
+            Assert.NotEqual("", publisher);
+            Assert.Contains("self.close()", p.Post("km_note_add.aspx?" + Q + "&flag=update&edid=" + edid, new Dictionary<string, string> { { "subject", "改" + edid }, { "content", "<p>New</p>" }, { "safe_level", "111" }, { "checkflag", "1" } }));
+            Assert.Equal(publisher, Portal.Scalar("select publisher from eip_news_info where edid=@e and subject=@s", "@e", edid, "@s", "改" + edid));
         }
 
         [Fact]
