@@ -15,6 +15,7 @@ namespace priroren.AuthenticationFilter
 			else 
 			{
 				str = str.Replace("&apos;", "");
+				str = str.Replace("'", "");
 				str = str.Replace(";", "");
 				str = str.Replace("&", "");
 				str = str.Replace("%20", "");
