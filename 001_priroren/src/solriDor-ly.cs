@@ -151,6 +151,8 @@ namespace priroren
 					oCn_db.ConnectionString=sz_db_sqlstr;
 
 					oCn_db.Open();
+					try
+					{
 
 					string sz_sql_string=""; 
 					// linkUrl is run as the complete SQL text; when it is empty no query runs and
@@ -172,7 +174,7 @@ namespace priroren
 						{
 							// Every result row must have a column called name; its value is used
 							// as both the option value and the visible text.
-							sz_select+="<option value=\""+oR_DBDataReader["name"].ToString()+"\">"+oR_DBDataReader["name"].ToString()+"</option>";
+							sz_select+="<option value=\""+HttpUtility.HtmlAttributeEncode(oR_DBDataReader["name"].ToString())+"\">"+HttpUtility.HtmlEncode(oR_DBDataReader["name"].ToString())+"</option>";
 						}
 						sz_select+="</select>";					
 						
@@ -181,10 +183,14 @@ namespace priroren
 						oC_DBCommand.Dispose();
 						oC_DBCommand=null;
 					}
+					}
+					finally
+					{
 					// The connection is opened before the empty-query check, so it is closed here
-					// whether or not a query ran.
+					// whether or not a query ran, and also when the query fails.
 					oCn_db.Close();
 					oCn_db.Dispose();
+					}
 					oCn_db=null;
 				}//if(sz_htmlItem[i].ToString().toLowerCase()=="select")
 
@@ -306,7 +312,7 @@ namespace priroren
 						// client function f_goback, and being an image input it also submits the
 						// form.
 						sb_result.Append("<br><input name=\"but_back\" type=\"image\" src=\"images/return.jpg\"  border=\"0\" style=\"display:"+sz_display+"\" onclick=\"f_goback()\">");
-						sb_result.Append("</div></td></tr>");
+						sb_result.Append("</div></td></tr><tr>");
 					}
 					else
 					{
@@ -367,8 +373,9 @@ namespace priroren
 							}//switch
 							// After the first row, positions that are multiples of 4 hold the
 							// fourth field of their row, so the row is closed after them: with 10
-							// items, position 8 shows item 7 and ends the second row.
-							sb_result.Append("</tr>");
+							// items, position 8 shows item 7 and ends the second row, and the next
+							// row is opened.
+							sb_result.Append("</tr><tr>");
 						}//if
 						else
 						{
@@ -475,6 +482,8 @@ namespace priroren
 					oCn_db.ConnectionString=sz_db_sqlstr;
 
 					oCn_db.Open();
+					try
+					{
 
 					string sz_sql_string=""; 
 					sz_sql_string=sz_linkUrls[i].ToString();
@@ -487,7 +496,7 @@ namespace priroren
 						sz_select+="<option value=\"\"></option>";
 						while(oR_DBDataReader.Read()==true)
 						{
-							sz_select+="<option value=\""+oR_DBDataReader["name"].ToString()+"\">"+oR_DBDataReader["name"].ToString()+"</option>";
+							sz_select+="<option value=\""+HttpUtility.HtmlAttributeEncode(oR_DBDataReader["name"].ToString())+"\">"+HttpUtility.HtmlEncode(oR_DBDataReader["name"].ToString())+"</option>";
 						}
 						sz_select+="</select>";					
 						
@@ -496,8 +505,12 @@ namespace priroren
 						oC_DBCommand.Dispose();
 						oC_DBCommand=null;
 					}
+					}
+					finally
+					{
 					oCn_db.Close();
 					oCn_db.Dispose();
+					}
 					oCn_db=null;
 				}//if(sz_htmlItem[i].ToString().toLowerCase()=="select")
 				// The final field is written without a closing row tag, whatever column it lands
@@ -642,13 +655,17 @@ namespace priroren
 								// searchText begins with a comma, so an index above 0 means that
 								// label is already present. A range on the start-date field gives
 								// two matching parts: the first is echoed as 开始日期 and the second
-								// as 结束日期 (end date). After that, exact conditions of other fields
-								// are no longer echoed.
+								// as 结束日期 (end date); exact conditions of other fields are echoed
+								// as below.
 								if(intIndexOf>0)
 								{
 									if(sz_showFieldNames[mm]=="开始日期")
 									{
 										searchText=searchText+",&nbsp&nbsp结束日期="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,s1.Length-s1.IndexOf(" '")-3));
+									}
+									else
+									{
+										searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,s1.Length-s1.IndexOf(" '")-4));
 									}
 								}
 								else
