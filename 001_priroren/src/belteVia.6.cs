@@ -66,7 +66,7 @@ namespace priroren
                         search_con = myEntry.Value.ToString();
                         break;
                     case "s_field":
-                        if (myEntry.Value.ToString().Length > 0)
+                        if (myEntry.Value.ToString().Length >= 4)
                             colWhere = myEntry.Value.ToString().Substring(0, myEntry.Value.ToString().Length - 4);
 
                         break;

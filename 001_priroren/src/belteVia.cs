@@ -63,12 +63,11 @@ namespace priroren
                         search_con = de.Value.ToString();
                         break;
                     case "s_field":
-                        if (de.Value.ToString().Length > 0)
+                        if (de.Value.ToString().Length >= 4)
                         {
                             // This strips the last four characters of s_field; for example "Qty =
-                            // '5' and " becomes "Qty = '5' ". A non-empty value shorter than four
-                            // characters gives Substring a negative length and throws
-                            // ArgumentOutOfRangeException.
+                            // '5' and " becomes "Qty = '5' ". A value shorter than four
+                            // characters is ignored.
                             condition = de.Value.ToString().Substring(0, de.Value.ToString().Length - 4);
                         }
                         break;

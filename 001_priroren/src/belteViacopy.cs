@@ -383,7 +383,7 @@ namespace priroren
 						my_search_con=_html.Value.ToString();
 						break;
 					case "s_field":
-						if (_html.Value.ToString().Length>0)
+						if (_html.Value.ToString().Length>=4)
 						{
 							sqlWhere=_html.Value.ToString().Substring(0,_html.Value.ToString().Length-4);
 						}

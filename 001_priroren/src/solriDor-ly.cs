@@ -76,11 +76,10 @@ namespace priroren
 						sz_search=de_key.Value.ToString();
 						break;
 					case "s_field":
-						if(de_key.Value.ToString().Length>0)
+						if(de_key.Value.ToString().Length>=4)
 						{
 							// Drops the final four characters, so a 20-character value keeps its
-							// first 16. A value of one to three characters makes Substring throw
-							// ArgumentOutOfRangeException, and an empty value leaves
+							// first 16. A value shorter than four characters leaves
 							// sz_search_field empty.
 							sz_search_field=de_key.Value.ToString().Substring(0,de_key.Value.ToString().Length-4);
 						}

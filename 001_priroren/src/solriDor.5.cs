@@ -50,7 +50,7 @@ namespace priroren
 						break;
 
 					case "s_field":
-						if(hstem.Value.ToString().Length >0)
+						if(hstem.Value.ToString().Length >=4)
 						{
 							strSelText = hstem.Value.ToString().Substring(0,hstem.Value.ToString().Length -4);
 						}

@@ -418,7 +418,7 @@ namespace priroren{
 						strSearchSQL=obj.Value.ToString();
 						break;
 					case "s_field":
-						if(obj.Value.ToString().Length>0)
+						if(obj.Value.ToString().Length>=4)
 						{
 							strOrderValue=obj.Value.ToString().Substring(0,obj.Value.ToString().Length-4);
 						}

@@ -436,7 +436,7 @@ public class solriDor_v2
 					strSearch_con=de.Value.ToString();
 					break;
 				case "s_field":
-					if (de.Value.ToString().Length>0)
+					if (de.Value.ToString().Length>=4)
 					{
 						str_s_field=de.Value.ToString().Substring(0,de.Value.ToString().Length-4);
 					}
@@ -651,7 +651,7 @@ public class solriDor_v2
 					strSearch_con=de.Value.ToString();
 					break;
 				case "s_field":
-					if (de.Value.ToString().Length>0)
+					if (de.Value.ToString().Length>=4)
 					{
 						str_s_field=de.Value.ToString().Substring(0,de.Value.ToString().Length-4);
 					}

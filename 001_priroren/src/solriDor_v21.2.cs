@@ -75,11 +75,11 @@ namespace priroren
 						_search_con = de.Value.ToString();
 						break;
 					case "s_field":
-						if (de.Value.ToString().Length > 0)
+						if (de.Value.ToString().Length >= 4)
 						{
 							// The posted condition text has its last four characters dropped
 							// before it is kept, so a value of length 20 keeps its first 16; a
-							// non-empty value shorter than four characters makes Substring throw.
+							// value shorter than four characters is ignored.
 							// The trimmed text both decides the back button's visibility and is
 							// parsed after the form to rebuild the summary.
 							_searchcon = de.Value.ToString().Substring(0, de.Value.ToString().Length - 4);

@@ -42,7 +42,7 @@ namespace priroren
 						_search_con = myEntry.Value.ToString();
 						break;
 					case "s_field":
-						if(myEntry.Value.ToString().Length>0)
+						if(myEntry.Value.ToString().Length>=4)
 						{
 							_sql = myEntry.Value.ToString().Substring(0, myEntry.Value.ToString().Length - 4);
 						}

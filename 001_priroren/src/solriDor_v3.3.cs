@@ -84,11 +84,11 @@ namespace priroren
                         search_con = de.Value.ToString();
                         break;
                     case "s_field":
-                        if (de.Value.ToString().Length > 0)
+                        if (de.Value.ToString().Length >= 4)
                         {
                             // The last four characters of s_field are dropped. A 10-character
-                            // value keeps its first 6. A non-empty value shorter than 4 characters
-                            // makes Substring throw.
+                            // value keeps its first 6. A value shorter than 4 characters is
+                            // ignored.
                             ora = de.Value.ToString().Substring(0, de.Value.ToString().Length - 4);
                         }
                         break;
