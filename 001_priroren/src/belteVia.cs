@@ -149,7 +149,7 @@ namespace priroren
                         {
                             // The query result must expose a column called name. Its text is used
                             // as both the option value and the visible label.
-                            strSelect += "<option value=\"" + drx["name"].ToString() + "\">" + drx["name"].ToString() + "</option>";
+                            strSelect += "<option value=\"" + HttpUtility.HtmlAttributeEncode(drx["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(drx["name"].ToString()) + "</option>";
                         }
                         strSelect += "</select>";
                         // The reader is closed before the connection, because an open reader keeps
@@ -447,7 +447,7 @@ namespace priroren
                         strSelect += "<option value=\"\"></option>";
                         while (drx.Read())
                         {
-                            strSelect += "<option value=\"" + drx["name"].ToString() + "\">" + drx["name"].ToString() + "</option>";
+                            strSelect += "<option value=\"" + HttpUtility.HtmlAttributeEncode(drx["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(drx["name"].ToString()) + "</option>";
                         }
                         strSelect += "</select>";
                         drx.Close();

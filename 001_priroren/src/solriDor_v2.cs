@@ -724,7 +724,7 @@ public class solriDor_v2
 					showFieldValue_strs+="<option value=\"\"></option>";
 					while (myreader.Read())
 					{
-						showFieldValue_strs=showFieldValue_strs+"<option value=\""+ myreader["name"].ToString() +"\">"+ myreader["name"].ToString() +"</option>";
+						showFieldValue_strs=showFieldValue_strs+"<option value=\""+ HttpUtility.HtmlAttributeEncode(myreader["name"].ToString()) +"\">"+ HttpUtility.HtmlEncode(myreader["name"].ToString()) +"</option>";
 					}		
 					showFieldValue_strs+="</select>";
 					
@@ -964,7 +964,7 @@ public class solriDor_v2
 					showFieldValue_strs+="<option value=\"\"></option>";
 					while (myreader.Read())
 					{
-						showFieldValue_strs=showFieldValue_strs+"<option value=\""+ myreader["name"].ToString() +"\">"+ myreader["name"].ToString() +"</option>";
+						showFieldValue_strs=showFieldValue_strs+"<option value=\""+ HttpUtility.HtmlAttributeEncode(myreader["name"].ToString()) +"\">"+ HttpUtility.HtmlEncode(myreader["name"].ToString()) +"</option>";
 					}		
 					showFieldValue_strs+="</select>";
 					

@@ -166,7 +166,7 @@ namespace priroren
 						_selectStr += "<option value=\"\"></option>";
 						while (dr.Read())
 						{
-							_selectStr = _selectStr + "<option value=\"" + dr["name"].ToString() + "\">" + dr["name"].ToString() + "</option>";
+							_selectStr = _selectStr + "<option value=\"" + HttpUtility.HtmlAttributeEncode(dr["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(dr["name"].ToString()) + "</option>";
 						}
 						_selectStr += "</select></div></div>";
 						// The reader is closed and the command disposed before the connection
@@ -498,7 +498,7 @@ namespace priroren
 						_selectStr += "<option value=\"\"></option>";
 						while (dr.Read())
 						{
-							_selectStr = _selectStr + "<option value=\"" + dr["name"].ToString() + "\">" + dr["name"].ToString() + "</option>";
+							_selectStr = _selectStr + "<option value=\"" + HttpUtility.HtmlAttributeEncode(dr["name"].ToString()) + "\">" + HttpUtility.HtmlEncode(dr["name"].ToString()) + "</option>";
 						}
 						_selectStr += "</select></div></div>";
 						dr.Close();
