@@ -27,7 +27,7 @@ namespace priroren
 		{
 			StringBuilder strResult=new StringBuilder();
 			strResult.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
-			strResult.Append("function check_page()");		
+			strResult.Append("function check_page()\n");		
 			strResult.Append("	if document.myDataGrid.curpage.value<>\"\" then\n");
 			strResult.Append("		if checkpage=true then \n");
 			strResult.Append("			check_page=true\n");
@@ -55,7 +55,7 @@ namespace priroren
 			strResult.Append("		check_search=false\n");
 			strResult.Append("	end if\n");
 			strResult.Append("end function\n");
-			strResult.Append("//----判断页码输入是否有效\n");
+			strResult.Append("'----判断页码输入是否有效\n");
 			strResult.Append("function checkpage()\n");
 			strResult.Append("	pagenum=document.myDataGrid.curpage.value\n");
 			strResult.Append("	if pagenum<>\"\"   then\n");
@@ -80,7 +80,7 @@ namespace priroren
 			strResult.Append("		exit function\n");
 			strResult.Append("	END IF	\n");
 			strResult.Append("end function\n");
-			strResult.Append("//----根据用户选择及输入的条件组成查询条件\n");
+			strResult.Append("'----根据用户选择及输入的条件组成查询条件\n");
 			strResult.Append("function checksearch()\n");
 			strResult.Append("	if search_chk()=true and document.form_search.s_field.options.value<>\"\" then\n");
 			strResult.Append("		search_con1=\" where \"\n");
@@ -135,8 +135,8 @@ namespace priroren
 			strResult.Append("end function\n");
 			strResult.Append("function f_goback()\n");
 			strResult.Append("	document.location.href=\""+_webPath.ToString()+"\"\n");
-			strResult.Append("	//document.location.history.go(-1)\n");
-			strResult.Append("	//document.form_search.but_back.style.display=\"none\"\n");
+			strResult.Append("	'document.location.history.go(-1)\n");
+			strResult.Append("	'document.form_search.but_back.style.display=\"none\"\n");
 			strResult.Append("end function\n");
 			strResult.Append("</script>\n");	
 

@@ -36,7 +36,7 @@ namespace priroren{
 
 			bldJavaScript.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
 			//---------------检查页码是否为空
-			bldJavaScript.Append("function check_page()");
+			bldJavaScript.Append("function check_page()\n");
 			bldJavaScript.Append("	if document.myDataGrid.curpage.value<>\"\" then\n");
 			//根据选页检查函数返回值返回check_page值
 			bldJavaScript.Append("		if checkpage=true then \n"); 
@@ -68,7 +68,7 @@ namespace priroren{
 			bldJavaScript.Append("	end if\n");
 			bldJavaScript.Append("end function\n");
 			
-			bldJavaScript.Append("//----判断页码输入是否有效\n");
+			bldJavaScript.Append("'----判断页码输入是否有效\n");
 			bldJavaScript.Append("function checkpage()\n");
 			bldJavaScript.Append("	pagenum=document.myDataGrid.curpage.value\n");
 			bldJavaScript.Append("	if pagenum<>\"\"   then\n");
@@ -96,7 +96,7 @@ namespace priroren{
 			bldJavaScript.Append("	END IF\t\n");
 			bldJavaScript.Append("end function\n");
 
-			bldJavaScript.Append("//----根据用户选择及输入的条件组成查询条件\n");
+			bldJavaScript.Append("'----根据用户选择及输入的条件组成查询条件\n");
 			bldJavaScript.Append("function checksearch()\n");
 			bldJavaScript.Append("	if search_chk()=true and document.form_search.s_field.options.value<>\"\" then\n");
 			bldJavaScript.Append("		search_con1=\" where \"\n");
@@ -152,8 +152,8 @@ namespace priroren{
 			
 			bldJavaScript.Append("function f_goback()\n");
 			bldJavaScript.Append("	document.location.href=\""+_webPath.ToString()+"\"\n");
-			bldJavaScript.Append("	//document.location.history.go(-1)\n");
-			bldJavaScript.Append("	//document.form_search.but_back.style.display=\"none\"\n");
+			bldJavaScript.Append("	'document.location.history.go(-1)\n");
+			bldJavaScript.Append("	'document.form_search.but_back.style.display=\"none\"\n");
 			bldJavaScript.Append("end function\n");
 			bldJavaScript.Append("</script>\n");
 			bldJavaScript.Append("<script language=\"Javascript\">\n");

@@ -37,7 +37,7 @@ public class solriDor_v2
 		
 		//查询列表
 		//----检查用户输入的页码是否合理
-		sbPage.Append("function check_page()");
+		sbPage.Append("function check_page()\n");
 		sbPage.Append("	if document.myDataGrid.curpage.value<>\"\" then\n");
 		sbPage.Append("		if checkpage=true then \n");
 		sbPage.Append("			check_page=true\n");
@@ -70,7 +70,7 @@ public class solriDor_v2
 		sbPage.Append("end function\n");
 		
 		//----判断页码输入是否有效
-		sbPage.Append("//----判断页码输入是否有效\n");
+		sbPage.Append("'----判断页码输入是否有效\n");
 		sbPage.Append("function checkpage()\n");
 		sbPage.Append("	pagenum=document.myDataGrid.curpage.value\n");
 		sbPage.Append("	if pagenum<>\"\"   then\n");
@@ -97,7 +97,7 @@ public class solriDor_v2
 		sbPage.Append("end function\n");
 		
 		//----根据用户选择及输入的条件组成查询条件
-		sbPage.Append("//----根据用户选择及输入的条件组成查询条件\n");
+		sbPage.Append("'----根据用户选择及输入的条件组成查询条件\n");
 		sbPage.Append("function checksearch()\n");
 		sbPage.Append("	if search_chk()=true and document.form_search.s_field.options.value<>\"\" then\n");
 		sbPage.Append("		search_con1=\" where \"\n");
@@ -158,8 +158,8 @@ public class solriDor_v2
 		//----取消查询状态
 		sbPage.Append("function f_goback()\n");
 		sbPage.Append("	document.location.href=\"" + _webPath.ToString() + "\"\n");
-		sbPage.Append("	//document.location.history.go(-1)\n");
-		sbPage.Append("	//document.form_search.but_back.style.display=\"none\"\n");
+		sbPage.Append("	'document.location.history.go(-1)\n");
+		sbPage.Append("	'document.form_search.but_back.style.display=\"none\"\n");
 		sbPage.Append("end function\n");
 		sbPage.Append("</script>\n");
 		

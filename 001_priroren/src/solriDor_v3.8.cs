@@ -21,7 +21,7 @@ namespace priroren
 		{
 			StringBuilder js_txt = new StringBuilder();
 			js_txt.Append("<SCRIPT LANGUAGE=\"VBSCRIPT\">");
-			js_txt.Append("function check_page()");
+			js_txt.Append("function check_page()\n");
 			js_txt.Append("\tif document.myDataGridSearch.curpage.value<>\"\" then\n");
 			js_txt.Append("\t\tif checkpage=true then \n");
 			js_txt.Append("\t\t\tcheck_page=true\n");
@@ -33,7 +33,7 @@ namespace priroren
 			js_txt.Append("\tend if\n");
 			js_txt.Append("end function\n");
 
-            js_txt.Append("//----判断页码输入是否有效\n");
+            js_txt.Append("'----判断页码输入是否有效\n");
 			js_txt.Append("function checkpage()\n");
             js_txt.Append("\tpagenum=document.myDataGridSearch.curpage.value\n");
             js_txt.Append("\tif pagenum<>\"\"   then\n"); 
@@ -58,6 +58,7 @@ namespace priroren
 			js_txt.Append("\t\texit function\n");
             js_txt.Append("\tEND IF\t\n"); 
 			js_txt.Append("end function\n");
+			js_txt.Append("</SCRIPT>");
             return js_txt.ToString();
 		}
 		/// <summary>
