@@ -697,7 +697,7 @@ namespace priroren
 								}
 								case "datetime":
 								{
-									orderas=	System.DateTime.Parse(myView.Table.Rows[i][head_order[j].ToString()].ToString()).ToString("yyyy-MM-dd t");
+									orderas=	System.DateTime.Parse(myView.Table.Rows[i][head_order[j].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
 									data_html.Append(orderas+"&nbsp;");
 									break;
 								}
@@ -898,7 +898,7 @@ namespace priroren
 				
 				data_html.Append("</td>");
 				data_html.Append("</tr>	");
-				data_html.Append("<input type=\"hidden\" name=\"search_con\" value=\""+search_first.ToString()+"\">");
+				data_html.Append("<input type=\"hidden\" name=\"search_con\" value=\""+System.Web.HttpUtility.HtmlAttributeEncode(search_first.ToString())+"\">");
 				data_html.Append("</table>");
 				data_html.Append("</form>");
 				data_html.Append(JavaScript(recordcount.ToString(),_webPath.ToString()));

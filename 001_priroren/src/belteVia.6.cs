@@ -459,7 +459,7 @@ namespace priroren
                                     }
                                     break;
                                 case "datetime":
-                                    urls = DateTime.Parse(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString()).ToString("yyyy-MM-dd t");
+                                    urls = DateTime.Parse(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
                                     sb.Append(urls.ToString());
                                     break;
                                 case "date":
@@ -684,7 +684,7 @@ namespace priroren
                 }
                 sb.Append("</td>");
                 sb.Append("</tr>	");
-                sb.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + search_con.ToString() + "\">");
+                sb.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(search_con.ToString()) + "\">");
 
                 sb.Append("</table>");
                 sb.Append("</form>");

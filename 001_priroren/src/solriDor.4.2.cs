@@ -689,7 +689,7 @@ namespace priroren
 									break;
 
 								case "datetime":	
-									linkUrl=System.Convert.ToDateTime(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()).ToString("yyyy-MM-dd t");
+									linkUrl=System.Convert.ToDateTime(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
 									sb_grid.Append(linkUrl.ToString()+"&nbsp;");
 									break;
 								case "date":
@@ -871,7 +871,7 @@ namespace priroren
 				
 				sb_grid.Append("</td>");
 				sb_grid.Append("</tr>\t");
-				sb_grid.Append("<input type=\"hidden\" name=\"search_con\" value=\""+searchCondition.ToString()+"\">");
+				sb_grid.Append("<input type=\"hidden\" name=\"search_con\" value=\""+HttpUtility.HtmlAttributeEncode(searchCondition.ToString())+"\">");
 				sb_grid.Append("</table>");
 				sb_grid.Append("</form>");
 				sb_grid.Append(JavaScript(recordCount.ToString(), _webPath.ToString()));

@@ -817,7 +817,7 @@ namespace priroren
 									show.Append(" <A  href=# onclick=\"" + myScript + "\" class=\"linkdetail\" >" + myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString() + "</A>&nbsp;");
 									break;
 								case "datetime":
-									string myDate = DateTime.Parse(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()).ToString("yyyy-MM-dd t");
+									string myDate = DateTime.Parse(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
 									show.Append( myDate.ToString() + "&nbsp;");
 									break;
 								case "date":
@@ -1297,7 +1297,7 @@ namespace priroren
 				show.Append("</td>");
 				show.Append("</tr>	");
 				
-				show.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + mysearch_con.ToString() + "\">");
+				show.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(mysearch_con.ToString()) + "\">");
 				show.Append("</table>");
 				show.Append("</form>");
 				show.Append(JavaScript(myPageNum.ToString(),_webPath.ToString()));

@@ -412,7 +412,7 @@ namespace priroren
                                                 break;
 
                                             case "datetime":
-                                                UrlValue = DateTime.Parse(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString()).ToString("yyyy-MM-dd t");
+                                                UrlValue = DateTime.Parse(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
                                                 sb.Append(UrlValue.ToString());
                                                 break;
 
@@ -629,7 +629,7 @@ namespace priroren
 					sb.Append("</td>");
 					sb.Append("</tr>	");
 
-				sb.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + strOrders.ToString() + "\">");
+				sb.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(strOrders.ToString()) + "\">");
 				sb.Append("</table>");//大框表格 
 				sb.Append("</form>");
 				sb.Append(JavaScript(pageCount.ToString(),_webPath.ToString()));

@@ -583,7 +583,7 @@ public class solriDor_v2
 		/*********进行查询参数变量显示开始******=============*/
 		str_search.Append("<input type=\"hidden\" name=\"flag_date\" value=\"\"> ");
 		str_search.Append("<input type=\"hidden\" name=\"s_field\" value=\"\"> ");
-		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + strSearch_con.ToString() + "\">");
+		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(strSearch_con.ToString()) + "\">");
 		str_search.Append("<input type=\"hidden\" name=\"issubmit\" value=\"\">");
 		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + strOrders.ToString() + "\">");
 		str_search.Append("</table></form> ");
@@ -1045,7 +1045,7 @@ public class solriDor_v2
 		/*********进行查询参数变量显示开始******=============*/
 		str_search.Append("<input type=\"hidden\" name=\"flag_date\" value=\"\"> ");
 		str_search.Append("<input type=\"hidden\" name=\"s_field\" value=\"\"> ");
-		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + strSearch_con.ToString() + "\">");
+		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(strSearch_con.ToString()) + "\">");
 		str_search.Append("<input type=\"hidden\" name=\"issubmit\" value=\"\">");
 		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + strOrders.ToString() + "\">");
 		str_search.Append("</table></form> ");
@@ -1221,7 +1221,7 @@ public class solriDor_v2
 		
 		/*********进行查询参数变量显示开始******=============*/
 		str_search.Append("<input type=\"hidden\" name=\"flag_date\" value=\"\"> ");
-		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + strSearch_con.ToString() + "\">");
+		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(strSearch_con.ToString()) + "\">");
 		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + strOrders.ToString() + "\">");
 		str_search.Append("</td> </tr> </table> </form> ");
 		/*********查询参数变量显示结束******=============*/
@@ -1945,7 +1945,7 @@ public class solriDor_v2
 								break;
 							//**日期时间,主要用会议日期***
 							case "datetime":
-									circParam=System.DateTime.Parse(DataView_Pagelist.Table.Rows[i][showFieldValue[j].ToString()].ToString()).ToString("yyyy-MM-dd t");
+									circParam=System.DateTime.Parse(DataView_Pagelist.Table.Rows[i][showFieldValue[j].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
 									strTmp.Append(circParam.ToString()+"&nbsp;");
 									break;
 							//**日期,主要用会议日期***
@@ -2139,7 +2139,7 @@ public class solriDor_v2
 			
 			
 			//记录下次查询条件
-			strTmp.Append("<input type=\"hidden\" name=\"search_con\" value=\""+mySql.ToString()+"\">");
+			strTmp.Append("<input type=\"hidden\" name=\"search_con\" value=\""+HttpUtility.HtmlAttributeEncode(mySql.ToString())+"\">");
 			strTmp.Append("</form>");
 			//javascript输出
 			strTmp.Append(JavaScript(PageNumberCount.ToString(),_webPath.ToString()));

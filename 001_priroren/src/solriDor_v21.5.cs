@@ -926,7 +926,7 @@ namespace priroren
 									break;
 								case "datetime":
 									
-									myLink=DateTime.Parse (Readers[showFieldValue[k].ToString ()].ToString ()).ToString ("yyyy-MM-dd t");
+									myLink=DateTime.Parse (Readers[showFieldValue[k].ToString ()].ToString ()).ToString ("yyyy-MM-dd HH:mm");
 									sb.Append(myLink.ToString()+"&nbsp;");
 									break;
 								case "date":
@@ -1031,7 +1031,7 @@ namespace priroren
 					sb.Append("</tr>"); 
 					sb.Append("</table> "); 
 				}
-				sb.Append("<input type=\"hidden\" name=\"search_con\" value=\""+whereSearch.ToString()+"\">");
+				sb.Append("<input type=\"hidden\" name=\"search_con\" value=\""+HttpUtility.HtmlAttributeEncode(whereSearch.ToString())+"\">");
 				sb.Append("</form>"); 
 				sb.Append("</td>");
 				sb.Append("             </tr>");

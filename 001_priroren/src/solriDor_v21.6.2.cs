@@ -998,7 +998,7 @@ namespace priroren
                                         Sb_html.Append(" <label style='cursor:hand'  onclick=\"" + onclickscript11 + "\" class=\"linkdetail\" >" + Reader[sFieldValue[k].ToString()].ToString() + "</label>&nbsp;");
                                         break;
                                     case "datetime":
-                                        nextPageUrl = DateTime.Parse(Reader[sFieldValue[k].ToString()].ToString()).ToString("yyyy-MM-dd t");
+                                        nextPageUrl = DateTime.Parse(Reader[sFieldValue[k].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
                                         Sb_html.Append(nextPageUrl.ToString() + "&nbsp;");
 
                                         break;
@@ -1222,7 +1222,7 @@ namespace priroren
                     }
 
 
-                    Sb_html.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + searchCon.ToString() + "\">");
+                    Sb_html.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(searchCon.ToString()) + "\">");
                     Sb_html.Append("</form>");
                     Sb_html.Append("</td>");
                     Sb_html.Append("             </tr>");

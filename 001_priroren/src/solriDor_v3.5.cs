@@ -1071,7 +1071,7 @@ namespace priroren
                                     break;
 
                                 case "datetime":
-                                    Value = System.DateTime.Parse(dr[list_showFieldValue[i].ToString()].ToString()).ToString("yyyy-MM-dd t");
+                                    Value = System.DateTime.Parse(dr[list_showFieldValue[i].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
                                     builder.Append(Value.ToString() + "&nbsp;");
                                     break;
                                 case "date":
@@ -1292,7 +1292,7 @@ namespace priroren
                     builder.Append("</table> ");
                 }//end of 没有记录
 
-                builder.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + strWhere.ToString() + "\">");
+                builder.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + System.Web.HttpUtility.HtmlAttributeEncode(strWhere.ToString()) + "\">");
                 builder.Append("</form>");
                 builder.Append("</td></tr></table>");//完成显示
                 builder.Append("</table></td>");

@@ -1216,7 +1216,7 @@ namespace priroren
                                //-----------------------
                                // 连接方式，类型，参数
                                case "datetime":
-                                   myLinkStr = DateTime.Parse(myReader[_showFieldValue[i].ToString()].ToString()).ToString("yyyy-MM-dd t");
+                                   myLinkStr = DateTime.Parse(myReader[_showFieldValue[i].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
                                    sb.Append(myLinkStr.ToString() + "&nbsp;");
 
                                    break;
@@ -1350,7 +1350,7 @@ namespace priroren
                    sb.Append("</table> ");
                }
 
-               sb.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + search_condition.ToString() + "\">");
+               sb.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(search_condition.ToString()) + "\">");
 
                sb.Append("</form>");
 

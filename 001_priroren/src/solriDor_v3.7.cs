@@ -1004,7 +1004,7 @@ namespace priroren
 									break;
 							
 								case "datetime":                                       //显示日期和时间
-									string dtime=DateTime.Parse(myReader[s_showFieldValues[i].ToString()].ToString()).ToString("yyyy-MM-dd t");
+									string dtime=DateTime.Parse(myReader[s_showFieldValues[i].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
 									sbTableData.Append(dtime.ToString()+"&nbsp;");
 									break ;
 								case "date": 
@@ -1212,7 +1212,7 @@ namespace priroren
 					sbTableData.Append("</tr>");
 					sbTableData.Append("</table> ");
 				}
-				sbTableData.Append("<input type=\"hidden\" name=\"search_con\" value=\""+curCondition.ToString()+"\">");
+				sbTableData.Append("<input type=\"hidden\" name=\"search_con\" value=\""+HttpUtility.HtmlAttributeEncode(curCondition.ToString())+"\">");
 				sbTableData.Append("</form>");
 				sbTableData.Append("</td>");
 				sbTableData.Append("             </tr>") ;

@@ -502,7 +502,7 @@ namespace priroren
 					txtBuilder.Append("</tr>");
 					txtBuilder.Append("</table> ");
 			}
-				txtBuilder.Append("<input type=\"hidden\" name=\"search_con\" value=\""+_sqlCondition.ToString()+"\">");
+				txtBuilder.Append("<input type=\"hidden\" name=\"search_con\" value=\""+HttpUtility.HtmlAttributeEncode(_sqlCondition.ToString())+"\">");
 				txtBuilder.Append("</form>");	
 				txtBuilder.Append(JavaScript_Search(zongshu.ToString(),_webPath.ToString()));
 				myCommand.Dispose();
