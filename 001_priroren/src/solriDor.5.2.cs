@@ -67,7 +67,7 @@ namespace priroren
 						{
 							string x_s_field = de.Value.ToString();
 							int x_pos = x_s_field.IndexOf(" and");
-							if (x_pos >0)
+							if (x_pos >0 && x_s_field.Substring(x_s_field.LastIndexOf(" and")).Trim() == "and")
 							{
 								myS_field = de.Value.ToString().Substring(0,de.Value.ToString().Length-4);
 							}
@@ -145,7 +145,10 @@ namespace priroren
 			}
 			else
 			{
-				curpage = int.Parse(mycurpage);
+				if (!int.TryParse(mycurpage, out curpage))
+				{
+					curpage = 1;
+				}
 			}
 			//排序
 			if(myOrders.ToString()=="")
@@ -184,7 +187,7 @@ namespace priroren
 					mywherex = _mySql.ToLower().ToString();
 				}
 			}
-			if (myOrder.ToString()!="")
+			if (myOrder.ToString()!="" && System.Text.RegularExpressions.Regex.IsMatch(myOrder.ToString(), @"^\s*order\s+by\s+[\w\.\[\]]+(\s+(asc|desc))?(\s*,\s*[\w\.\[\]]+(\s+(asc|desc))?)*\s*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
 			{
 				myorderby = myOrder.ToString();
 			}
@@ -210,7 +213,7 @@ namespace priroren
 				}
 				else
 				{
-					my_sql = aa + mysearch_con.ToString() + " where " + bb + "  "+ mygroupby + " " + myorderby ;
+					my_sql = aa + " where " + bb + mysearch_con.ToString() + "  "+ mygroupby + " " + myorderby ;
 				}
 			}
 			else
@@ -230,9 +233,10 @@ namespace priroren
 			string myUrl="";
 			StringBuilder show = new StringBuilder();
 
+			telvaRa aDB = null;
 			try
 			{
-				telvaRa aDB = new telvaRa();
+				aDB = new telvaRa();
 				//通过适配器获取数据集
 
 				SqlCommand myselectcmd = new SqlCommand(my_sql,aDB.Connection);
@@ -716,13 +720,13 @@ namespace priroren
 										for(int i=1;i<mylink.Length;i++)
 										{
 											string[] myval = mylink[i].Split('*');
-											if (mylink[0].IndexOf("?",0,mylink[0].Length-1)>0) //最后一位不允许为"?",表示无参数
+											if (i > 1 || mylink[0].IndexOf("?",0,mylink[0].Length-1)>0) //最后一位不允许为"?",表示无参数
 											{
-												myhref = mylink[0].ToString() + "&" + myval[i].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
+												myhref = (i > 1 ? myhref : mylink[0].ToString()) + "&" + myval[0].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
 											}
 											else
 											{
-												myhref = mylink[0].ToString() + "?" + myval[i].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
+												myhref = mylink[0].ToString() + "?" + myval[0].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
 
 											}
 										}
@@ -742,13 +746,13 @@ namespace priroren
                                         for (int i = 1; i < mylink.Length; i++)
                                         {
                                             string[] myval = mylink[i].Split('*');
-                                            if (mylink[0].IndexOf("?", 0, mylink[0].Length - 1) > 0) //最后一位不允许为"?",表示无参数
+                                            if (i > 1 || mylink[0].IndexOf("?", 0, mylink[0].Length - 1) > 0) //最后一位不允许为"?",表示无参数
                                             {
-                                                myhref = mylink[0].ToString() + "&" + myval[i].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
+                                                myhref = (i > 1 ? myhref : mylink[0].ToString()) + "&" + myval[0].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
                                             }
                                             else
                                             {
-                                                myhref = mylink[0].ToString() + "?" + myval[i].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
+                                                myhref = mylink[0].ToString() + "?" + myval[0].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
 
                                             }
                                         }
@@ -796,13 +800,13 @@ namespace priroren
 										for(int i=1;i<mylink.Length;i++)
 										{
 											string[] myval = mylink[i].Split('*');
-											if (mylink[0].IndexOf("?",0,mylink[0].Length-1)>0) //最后一位不允许为"?",表示无参数
+											if (i > 1 || mylink[0].IndexOf("?",0,mylink[0].Length-1)>0) //最后一位不允许为"?",表示无参数
 											{
-												myhref = mylink[0].ToString() + "&" + myval[i].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
+												myhref = (i > 1 ? myhref : mylink[0].ToString()) + "&" + myval[0].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
 											}
 											else
 											{
-												myhref = mylink[0].ToString() + "?" + myval[i].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
+												myhref = mylink[0].ToString() + "?" + myval[0].ToString() + "=" + HttpUtility.UrlEncode(myTableData.Table.Rows[rowIndex][myval[1]].ToString());
 
 											}
 										}
@@ -1327,6 +1331,13 @@ namespace priroren
 			{
 				string myErrFile = "显示数据列表";
 				Log.addErrLog(myErrFile,"显示数据列表出错![" + ex.Source + "][" + ex.Message + "]sql语句:" + _mySql.ToString() + "" );
+			}
+			finally
+			{
+				if (aDB != null)
+				{
+					aDB.closeDB();
+				}
 			}
 			return show.ToString(); 
 		}
