@@ -599,7 +599,7 @@ namespace priroren
                                     {//like后结束日期、结束后开始日期
                                         // The value is everything after the space-and-quote pair,
                                         // minus the last character (the closing quote).
-                                        searchText += ",&nbsp&nbsp结束日期=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, expression.Length - expression.IndexOf(" '") - 3));
+                                        searchText += ",&nbsp&nbsp结束日期=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, Math.Max(0, expression.Length - expression.IndexOf(" '") - 3)));
                                     }
                                 }
                                 else
@@ -609,7 +609,7 @@ namespace priroren
                                         // For the first start-date clause, the length term
                                         // subtracts 3, dropping only the closing quote after the
                                         // value.
-                                        searchText += ",&nbsp&nbsp" + strText[i] + "=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, expression.Length - expression.IndexOf(" '") - 3));
+                                        searchText += ",&nbsp&nbsp" + strText[i] + "=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, Math.Max(0, expression.Length - expression.IndexOf(" '") - 3)));
                                     }
                                     else
                                     {
@@ -617,7 +617,7 @@ namespace priroren
                                         // quote and the trailing space that the last clause keeps.
                                         // For "Qty = '5' " (length 10, " '" at 5), Substring(7, 1)
                                         // gives "5".
-                                        searchText += ",&nbsp&nbsp" + strText[i] + "=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, expression.Length - expression.IndexOf(" '") - 4));
+                                        searchText += ",&nbsp&nbsp" + strText[i] + "=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, Math.Max(0, expression.Length - expression.IndexOf(" '") - 4)));
                                     }
                                 }
                             }

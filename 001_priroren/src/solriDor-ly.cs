@@ -644,7 +644,7 @@ namespace priroren
 							if(numi>0)
 							{
 								//查询条件是模糊匹配
-								searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(numi+3,s1.Length-(numi+3)-2));
+								searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(numi+3,Math.Max(0, s1.Length-(numi+3)-2)));
 							}//if
 							else
 							{
@@ -660,11 +660,11 @@ namespace priroren
 								{
 									if(sz_showFieldNames[mm]=="开始日期")
 									{
-										searchText=searchText+",&nbsp&nbsp结束日期="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,s1.Length-s1.IndexOf(" '")-3));
+										searchText=searchText+",&nbsp&nbsp结束日期="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,Math.Max(0, s1.Length-s1.IndexOf(" '")-3)));
 									}
 									else
 									{
-										searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,s1.Length-s1.IndexOf(" '")-4));
+										searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,Math.Max(0, s1.Length-s1.IndexOf(" '")-4)));
 									}
 								}
 								else
@@ -675,7 +675,7 @@ namespace priroren
 										// not including the last character: for s1 "k = 'abcd'"
 										// (length 10, " '" at 3), Substring(5, 10-3-3) gives
 										// "abcd".
-										searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,s1.Length-s1.IndexOf(" '")-3));
+										searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,Math.Max(0, s1.Length-s1.IndexOf(" '")-3)));
 									}
 									else
 									{
@@ -683,7 +683,7 @@ namespace priroren
 										// = 'abcd'" gives Substring(5, 3) = "abc", so the whole
 										// value comes out only when one extra character follows
 										// the closing quote.
-										searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,s1.Length-s1.IndexOf(" '")-4));
+										searchText=searchText+",&nbsp&nbsp"+sz_showFieldNames[mm]+"="+HttpUtility.HtmlEncode(s1.Substring(s1.IndexOf(" '")+2,Math.Max(0, s1.Length-s1.IndexOf(" '")-4)));
 									}
 								}
 							}//else

@@ -686,7 +686,7 @@ namespace priroren
 							int _flag1 = _ss.IndexOf(" '%");
 							if (_flag1 > 0)
 							{
-								searchText = searchText + ",&nbsp&nbsp" + showFieldName_items[i] + "=" + HttpUtility.HtmlEncode(_ss.Substring(_flag1 + 3, _ss.Length - (_flag1 + 3) - 2));
+								searchText = searchText + ",&nbsp&nbsp" + showFieldName_items[i] + "=" + HttpUtility.HtmlEncode(_ss.Substring(_flag1 + 3, Math.Max(0, _ss.Length - (_flag1 + 3) - 2)));
 							}
 							else
 							{
@@ -700,7 +700,7 @@ namespace priroren
 								{
 									if (showFieldName_items[i] == "开始日期")
 									{
-										searchText = searchText + ",&nbsp&nbsp结束日期=" + HttpUtility.HtmlEncode(_ss.Substring(_ss.IndexOf(" '") + 2, _ss.Length - _ss.IndexOf(" '") - 3));
+										searchText = searchText + ",&nbsp&nbsp结束日期=" + HttpUtility.HtmlEncode(_ss.Substring(_ss.IndexOf(" '") + 2, Math.Max(0, _ss.Length - _ss.IndexOf(" '") - 3)));
 									}
 								}
 								else
@@ -709,13 +709,13 @@ namespace priroren
 									{
 										// "d >= 'abc'" (length 10) has " '" at 4, giving
 										// Substring(6, 10 - 4 - 3) = "abc".
-										searchText = searchText + ",&nbsp&nbsp" + showFieldName_items[i] + "=" + HttpUtility.HtmlEncode(_ss.Substring(_ss.IndexOf(" '") + 2, _ss.Length - _ss.IndexOf(" '") - 3));
+										searchText = searchText + ",&nbsp&nbsp" + showFieldName_items[i] + "=" + HttpUtility.HtmlEncode(_ss.Substring(_ss.IndexOf(" '") + 2, Math.Max(0, _ss.Length - _ss.IndexOf(" '") - 3)));
 									}
 									else
 									{
 										// Other fields start at the same place but take one
 										// character fewer, length minus the " '" index minus 4.
-										searchText = searchText + ",&nbsp&nbsp" + showFieldName_items[i] + "=" + HttpUtility.HtmlEncode(_ss.Substring(_ss.IndexOf(" '") + 2, _ss.Length - _ss.IndexOf(" '") - 4));
+										searchText = searchText + ",&nbsp&nbsp" + showFieldName_items[i] + "=" + HttpUtility.HtmlEncode(_ss.Substring(_ss.IndexOf(" '") + 2, Math.Max(0, _ss.Length - _ss.IndexOf(" '") - 4)));
 									}
 								}
 							}

@@ -249,7 +249,7 @@ namespace priroren
 							searchText=searchText+"&nbsp&nbsp"+myFieldName[m]+"="+HttpUtility.HtmlEncode(_newSearchField.Substring(int_new_index+3,_newSearchField.Length-int_new_index-5));
 						}else
 						{
-							searchText=searchText+"&nbsp&nbsp"+myFieldName[m]+"="+HttpUtility.HtmlEncode(_newSearchField.Substring(_newSearchField.IndexOf(" '")+2,_newSearchField.Length-_newSearchField.IndexOf(" '")-4));
+							searchText=searchText+"&nbsp&nbsp"+myFieldName[m]+"="+HttpUtility.HtmlEncode(_newSearchField.Substring(_newSearchField.IndexOf(" '")+2,Math.Max(0, _newSearchField.Length-_newSearchField.IndexOf(" '")-4)));
 						}
 					}
 					

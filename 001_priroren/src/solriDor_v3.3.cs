@@ -783,7 +783,7 @@ namespace priroren
                             int okls = tmp_str11.IndexOf(" '%");
                             if (okls > 0)
                             {
-                                searchText = searchText + ",&nbsp;&nbsp;" + showFieldName[i] + "=" + HttpUtility.HtmlEncode(tmp_str11.Substring(okls + 3, tmp_str11.Length - (okls + 3) - 2));
+                                searchText = searchText + ",&nbsp;&nbsp;" + showFieldName[i] + "=" + HttpUtility.HtmlEncode(tmp_str11.Substring(okls + 3, Math.Max(0, tmp_str11.Length - (okls + 3) - 2)));
                             }
                             else
                             {
@@ -801,20 +801,20 @@ namespace priroren
                                         // Drops only the closing quote. For "k = 'abcde'",
                                         // IndexOf(" '") is 3 and 11 − 3 − 3 = 5 characters from
                                         // position 5 give "abcde".
-                                        searchText = searchText + ",&nbsp;&nbsp;结束日期=" + HttpUtility.HtmlEncode(tmp_str11.Substring(tmp_str11.IndexOf(" '") + 2, tmp_str11.Length - tmp_str11.IndexOf(" '") - 3));
+                                        searchText = searchText + ",&nbsp;&nbsp;结束日期=" + HttpUtility.HtmlEncode(tmp_str11.Substring(tmp_str11.IndexOf(" '") + 2, Math.Max(0, tmp_str11.Length - tmp_str11.IndexOf(" '") - 3)));
                                     }
                                 }
                                 else
                                 {
                                     if (showFieldName[i] == "开始日期")
                                     {
-                                        searchText = searchText + ",&nbsp;&nbsp;" + showFieldName[i] + "=" + HttpUtility.HtmlEncode(tmp_str11.Substring(tmp_str11.IndexOf(" '") + 2, tmp_str11.Length - tmp_str11.IndexOf(" '") - 3));
+                                        searchText = searchText + ",&nbsp;&nbsp;" + showFieldName[i] + "=" + HttpUtility.HtmlEncode(tmp_str11.Substring(tmp_str11.IndexOf(" '") + 2, Math.Max(0, tmp_str11.Length - tmp_str11.IndexOf(" '") - 3)));
                                     }
                                     else
                                     {
                                         // Drops the last two characters. For "k = 'abcde'", 11 − 3
                                         // − 4 = 4 characters from position 5 give "abcd".
-                                        searchText = searchText + ",&nbsp;&nbsp;" + showFieldName[i] + "=" + HttpUtility.HtmlEncode(tmp_str11.Substring(tmp_str11.IndexOf(" '") + 2, tmp_str11.Length - tmp_str11.IndexOf(" '") - 4));
+                                        searchText = searchText + ",&nbsp;&nbsp;" + showFieldName[i] + "=" + HttpUtility.HtmlEncode(tmp_str11.Substring(tmp_str11.IndexOf(" '") + 2, Math.Max(0, tmp_str11.Length - tmp_str11.IndexOf(" '") - 4)));
                                     }
                                 }
                             }
