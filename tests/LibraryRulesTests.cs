@@ -15,6 +15,7 @@ namespace Eip.Tests
             Assert.Equal("零圆整", XConvert.ToRMB(0m));
             Assert.Equal("壹拾圆零伍分", XConvert.ToRMB(10.05m));
             Assert.Equal("壹亿圆整", XConvert.ToRMB(100000000m));
+            Assert.Equal("壹亿零壹仟贰佰叁拾肆圆整", XConvert.ToRMB(100001234m));
             Assert.Equal("伍分", XConvert.ToRMB(0.05m));
             Assert.StartsWith("负", new XConvert().ToRMB(-3.2));
         }

@@ -23,6 +23,7 @@ namespace Eip.Tests
             Assert.Equal(1, found[0].AppNo);
             EipRole r = found[0];
             r.RoleName = name + "改"; r.AppNo = 2;
+            Assert.Equal(0, r.Departments.Count);
             r.Update();
             Assert.Equal(2, Portal.Scalar("select app_no from eip_united_role where role_name = @n", "@n", name + "改"));
             Assert.Equal(name + "改", EipRole.FindByClause("role_no = " + r.RoleID)[0].RoleName);
