@@ -182,7 +182,7 @@ namespace Eip.Tests
             Assert.Contains("src=\"km_detail_readlog.aspx?modname=km&amp;edid=1&quot; onload=&quot;x\"", page);
         }
 
-        // 与网格 solriDor_v21 相同的调用：存储过程 Paging，参数名与 SqlDbType 相同；idName 为旧式调用才带
+        // 与网格 DataGridPager_v21 相同的调用：存储过程 Paging，参数名与 SqlDbType 相同；idName 为旧式调用才带
         static List<object[]> Paging(SqlConnection con, int getCount, int page, string order, string idName, string where)
         {
             SqlCommand comm = new SqlCommand("Paging", con);

@@ -8,7 +8,7 @@ using System.Web;
 
 namespace priroren
 {
-    public partial class belteVia
+    public partial class DataGridPagerCopy
     {
         /// <summary>
         /// Builds the advanced-search form for a list page and returns it as HTML. Each entry of

@@ -23,7 +23,7 @@ namespace priroren
     /// 類別 - 生成表格
     /// 版本 - v1.1
     /// </summary>
-    public partial class belteVia
+    public partial class DataGridPagerCopy
     {
 
         #region 檢索欄位列表

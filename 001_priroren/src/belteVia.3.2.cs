@@ -11,7 +11,7 @@ namespace priroren {
     using System.Security.Cryptography;
     using calroLor.base1.shareMis;
 
-    public partial class belteVia {
+    public partial class DataGridPagerCopy {
         /// <summary>
         /// Each entry of _htItems must be a Hashtable holding "showFieldName", "showFieldValue" and
         /// "DateTime" keys. Every value ToString() is called on must be non-null. The form posts

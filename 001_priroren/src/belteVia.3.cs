@@ -6,9 +6,9 @@ using System.Collections;
 namespace priroren
 {
 	/// <summary>
-	/// solriDor 的摘要说明。
+	/// DataGridPager 的摘要说明。
 	/// </summary>
-	public partial class belteVia
+	public partial class DataGridPagerCopy
 	{
 		#region 网页数据表格
 		/// <summary>
@@ -219,7 +219,7 @@ namespace priroren
 			StringBuilder data_html=new StringBuilder();
 			try
 			{
-				telvaRa runsql=new telvaRa();
+				DataAccess runsql=new DataAccess();
 				SqlCommand myCommand = new SqlCommand(mySql,runsql.Connection); 
 				myCommand.Connection=runsql.Connection;
 				myCommand.CommandText=mySql;

@@ -13,7 +13,7 @@ namespace priroren
 	/// 数据显示列表类 v1.1
 	/// 特别功能：支持column查询条件传给search_con
 	/// </summary>
-    public partial class belteVia
+    public partial class DataGridPagerCopy
     {
 
         public string datagrid_show_nopage(string _titleName, string _mySql, string _webPath, string _btnText, ArrayList _htItems, string _tableWidth, Hashtable _htItemsRequest)
@@ -219,7 +219,7 @@ namespace priroren
             System.Text.StringBuilder sbhtml = new System.Text.StringBuilder();
             try
             {
-                telvaRa DB = new telvaRa();
+                DataAccess DB = new DataAccess();
                 SqlCommand cmd = new SqlCommand(mySql, DB.Connection);
                 cmd.Connection = DB.Connection;
                 cmd.CommandText = mySql;

@@ -6,7 +6,7 @@ using System.Collections;
 using System.Text;
 namespace priroren
 {
-	public partial class belteVia 
+	public partial class DataGridPagerCopy 
 	{
 		public string datagrid_show(string _titleName,string _mySql,int _pageSize,string _webPath,string _btnText,ArrayList _htItems,string _tableWidth,Hashtable _htItemsRequest)
 		{
@@ -216,7 +216,7 @@ namespace priroren
 				int i=0;
 				int x=0;
 				int y=0;
-				telvaRa myADB=new telvaRa();
+				DataAccess myADB=new DataAccess();
 				SqlCommand myCommand=new SqlCommand(mysql,myADB.Connection );
 				myCommand.Connection=myADB.Connection;
 				myCommand.CommandText=mysql;           

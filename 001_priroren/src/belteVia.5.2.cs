@@ -15,7 +15,7 @@ using System.Xml.XPath;
 
 namespace priroren
 {
-    public partial class belteVia
+    public partial class DataGridPagerCopy
     {
         public string datagrid_show(string _titleName, string _mySql, int _pageSize, string _webPath, string _btnText, System.Collections.ArrayList _htItems, string _tableWidth, System.Collections.Hashtable _htItemsRequest)
         {

@@ -7,7 +7,7 @@ using System.Text;
 
 namespace priroren
 {
-	public partial class belteVia
+	public partial class DataGridPagerCopy
 	{
 		public string datagrid_show_open (string _titleName,string _mySql,int _pageSize,string _webPath,string _btnText,ArrayList _htItems,string _tableWidth,Hashtable _htItemsRequest)
 		{

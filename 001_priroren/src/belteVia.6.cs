@@ -8,7 +8,7 @@ using System.Timers;
 
 namespace priroren
 {
-    public partial class belteVia
+    public partial class DataGridPagerCopy
     {
         /// <summary>
         /// 显示数据列表
@@ -196,7 +196,7 @@ namespace priroren
             StringBuilder sb = new StringBuilder();
             try
             {
-                telvaRa adb = new telvaRa();
+                DataAccess adb = new DataAccess();
 
                 SqlCommand cmd = new SqlCommand(execStr, adb.Connection);
                 cmd.Connection = adb.Connection;

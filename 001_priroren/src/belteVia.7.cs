@@ -11,9 +11,9 @@ using System.Text;
 namespace priroren
 {
 	/// <summary>
-	/// solriDor 的摘要说明。
+	/// DataGridPager 的摘要说明。
 	/// </summary>
-	public class belteVia 
+	public class DataGridPagerCopy 
 	{
 
 		#region 搜索条件值
@@ -26,7 +26,7 @@ namespace priroren
 		/// <summary>
 		/// 构造方法
 		/// </summary>
-		public belteVia()
+		public DataGridPagerCopy()
 		{
 
 		}

@@ -19,9 +19,9 @@ namespace priroren
 	using System.Web;
 
 	/// <summary>
-	/// belteVia 数据网格。
+	/// DataGridPagerCopy 数据网格。
 	/// </summary>
-	public partial class belteVia
+	public partial class DataGridPagerCopy
 	{
         /// <summary>
         /// _htItems must hold one Hashtable per search field, read through the keys linkUrl,

@@ -4,12 +4,12 @@ using System.Data.SqlClient;
 using System.Collections;
 namespace priroren
 {
-    public partial class belteVia
+    public partial class DataGridPagerCopy
 	{		
 		private string searchText="";
 		#region Constructors
 
-		public belteVia()
+		public DataGridPagerCopy()
 		{
 		}
 		#endregion	

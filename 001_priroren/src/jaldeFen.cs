@@ -8,11 +8,11 @@ using System.Web;
 namespace priroren
 {
 	/// <summary>
-	/// jaldeFen权限管理的类
+	/// RightManager权限管理的类
 	/// </summary>
-	public class jaldeFen
+	public class RightManager
 	{
-		public jaldeFen()
+		public RightManager()
 		{
 
 		}

@@ -1,9 +1,9 @@
 namespace priroren
 {
 	/// <summary>
-	/// 数据库访问类 telvaRa 的另一个名字
+	/// 数据库访问类 DataAccess 的另一个名字
 	/// </summary>
-	public class larkADB : telvaRa
+	public class larkADB : DataAccess
 	{
 	}
 }

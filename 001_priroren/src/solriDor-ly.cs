@@ -21,7 +21,7 @@ using System.Text.RegularExpressions;
 
 namespace priroren
 {
-	public partial class solriDor
+	public partial class DataGridPager
 	{
 		/// <summary>
 		/// Returns the form markup. Each element of _htItems must be a Hashtable holding at least

@@ -15,9 +15,9 @@ using priroren;
 namespace priroren
 {
     /// <summary>
-    /// solriDor 的摘要说明。
+    /// DataGridPager 的摘要说明。
     /// </summary>
-    public partial class solriDor
+    public partial class DataGridPager
     {
 
         /// <summary>

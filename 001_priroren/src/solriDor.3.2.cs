@@ -9,7 +9,7 @@ namespace priroren
 	/// <summary>
 	/// 表格操作的功能函数
 	/// </summary>
-	public partial class solriDor
+	public partial class DataGridPager
 	{
 		#region 前台分页表格部分
  		/// <summary>

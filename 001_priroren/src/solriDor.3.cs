@@ -8,12 +8,12 @@ using System.Collections;
 namespace priroren
 {
 	/// <summary>
-	/// 类名：solriDor
-	/// 描述：solriDor类主要用来显示数据列表的内容
+	/// 类名：DataGridPager
+	/// 描述：DataGridPager类主要用来显示数据列表的内容
 	/// 版本：1.0
 	/// 建立日期：2005-1-12
 	/// </summary>
-	public partial class solriDor
+	public partial class DataGridPager
 	{
 		#region 根据搜索条件以及内容来显示符合要求的数据列表
         /// <summary>
@@ -256,7 +256,7 @@ namespace priroren
 			try
 			{
 				//ADB SQL数据库连接类
-				telvaRa oADB=new telvaRa();
+				DataAccess oADB=new DataAccess();
 				SqlCommand objCommand=new SqlCommand(newMySql.ToString(),oADB.Connection);			
 				objCommand.Connection=oADB.Connection;
 				objCommand.CommandText=newMySql.ToString();

@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 
 namespace priroren
 {
-	public partial class solriDor
+	public partial class DataGridPager
 	{
 
 		public string datagrid_show_nopage(string _titleName, string _mySql, string _webPath, string _btnText, ArrayList _htItems, string _tableWidth, Hashtable _htItemsRequest) {
@@ -202,7 +202,7 @@ namespace priroren
 			{
 				//显示数据列表
 
-				priroren.telvaRa lark = new priroren.telvaRa();
+				priroren.DataAccess lark = new priroren.DataAccess();
 				SqlCommand objCmd=new SqlCommand(execSql,lark.Connection);
 				objCmd.Connection = lark.Connection;
 				objCmd.CommandText=execSql;

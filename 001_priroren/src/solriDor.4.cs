@@ -7,7 +7,7 @@ using System.Data.SqlClient;
 
 namespace priroren
 {
-	public partial class solriDor
+	public partial class DataGridPager
 	{
 		public string datagrid_show(string _titleName,string _mySql,int _pageSize,string _webPath,string _btnText,ArrayList _htItems,string _tableWidth,Hashtable _htItemsRequest)
 		{

@@ -12,7 +12,7 @@ using System.Security;
 
 namespace priroren
 {
-	public partial class solriDor 
+	public partial class DataGridPager 
 	{
 		public string datagrid_show(string _titleName,string _mySql,int _pageSize,string _webPath,string _btnText,ArrayList _htItems,string _tableWidth,Hashtable _htItemsRequest)
 		{
@@ -233,10 +233,10 @@ namespace priroren
 			string myUrl="";
 			StringBuilder show = new StringBuilder();
 
-			telvaRa aDB = null;
+			DataAccess aDB = null;
 			try
 			{
-				aDB = new telvaRa();
+				aDB = new DataAccess();
 				//通过适配器获取数据集
 
 				SqlCommand myselectcmd = new SqlCommand(my_sql,aDB.Connection);

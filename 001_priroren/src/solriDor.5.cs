@@ -8,7 +8,7 @@ using System.Web;
 
 namespace priroren
 {
-	public partial class solriDor
+	public partial class DataGridPager
 	{
 		/// <summary>
 		/// 显示公用数据列表
@@ -183,9 +183,9 @@ namespace priroren
 			try
 			{
 				Hashtable htItem_Open=null;
-				telvaRa TelvaRa = new telvaRa();
-				SqlCommand objCommand = new SqlCommand(strSql, TelvaRa.Connection);
-                objCommand.Connection = TelvaRa.Connection;
+				DataAccess dataAccess = new DataAccess();
+				SqlCommand objCommand = new SqlCommand(strSql, dataAccess.Connection);
+                objCommand.Connection = dataAccess.Connection;
                 objCommand.CommandText = strSql;
 				SqlDataAdapter objAdapter = new SqlDataAdapter(objCommand);
 				DataSet objDataSet = new DataSet();
@@ -194,7 +194,7 @@ namespace priroren
 				int i = 0;
 				int j = 0;
 
-				int recCount = TelvaRa.GetRecordCount(strSql);
+				int recCount = dataAccess.GetRecordCount(strSql);
 				int pageCount = 0;
 				if (recCount % _pageSize > 0)
 				{
@@ -650,8 +650,8 @@ namespace priroren
                 {
                     objCommand.Dispose();
                 }
-				TelvaRa.closeDB();
-				TelvaRa = null;
+				dataAccess.closeDB();
+				dataAccess = null;
 			}
 			catch(Exception e)
 			{

@@ -9,10 +9,10 @@ using System.Web.UI.HtmlControls;
 
 namespace priroren
 {
-    public class solriDor
+    public class DataGridPager
     {
         private string searchText = "";
-        public solriDor() { }
+        public DataGridPager() { }
 
         private void showAttFile(string _strSQL)
         {

@@ -5,17 +5,17 @@ namespace priroren{
 	using System.Web;
 
 
-	#region solriDor 分页及查询控制
+	#region DataGridPager 分页及查询控制
 	/// <summary>
 	/// DataGrid分页及查询控制类
 	/// </summary>
-	public partial class solriDor{
+	public partial class DataGridPager{
 		string searchText="";
 		#region 默认构造函数
 		/// <summary>
-		/// solriDor的构造函数
+		/// DataGridPager的构造函数
 		/// </summary>
-		public solriDor(){
+		public DataGridPager(){
 			
 		}
 		#endregion

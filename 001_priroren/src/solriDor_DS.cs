@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 
 namespace priroren
 {
-	public partial class solriDor
+	public partial class DataGridPager
 	{
 		public string datagrid_show_open(string _titleName, string _mySql, int _pageSize, string _webPath, string _btnText, System.Collections.ArrayList _htItems, string _tableWidth, System.Collections.Hashtable  _htItemsRequest)
 		{
@@ -171,10 +171,10 @@ namespace priroren
 			StringBuilder listData = new StringBuilder();
 
 
-			telvaRa thisADO = null;
+			DataAccess thisADO = null;
 			try
 			{
-				thisADO = new telvaRa();
+				thisADO = new DataAccess();
 
 
 				SqlCommand cmd = new SqlCommand(this_Sql, thisADO.Connection);

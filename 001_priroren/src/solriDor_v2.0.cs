@@ -7,12 +7,12 @@ namespace priroren
 	using System.Web;
 
 	/// <summary>
-	/// Summary description for solriDor.
+	/// Summary description for DataGridPager.
 	/// </summary>
-	public class solriDor_v2
+	public class DataGridPager_v2
 	{
 		string searchText="";
-		public solriDor_v2()
+		public DataGridPager_v2()
 		{
 		}
 		
@@ -1439,7 +1439,7 @@ namespace priroren
 	 			#region 获取页码及页面输入内容---并组成查询字符串  
 			//==============分页显示===================
 			
-			telvaRa db=new telvaRa();
+			DataAccess db=new DataAccess();
 			#region 获取记录下标、答出页面大小、查询语句等
 			//=========================================
 			

@@ -10,12 +10,12 @@ using priroren;
 //显示列表*****
 namespace priroren
 {
-public class solriDor_v2
+public class DataGridPager_v2
 {
 	
 	private string searchText = "";
 	//初始化
-	public solriDor_v2()
+	public DataGridPager_v2()
 	{
 	}
 	

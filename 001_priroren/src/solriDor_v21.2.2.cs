@@ -11,7 +11,7 @@ using System.Data.SqlClient;
 using System.Text;
 
 namespace priroren {
-    public partial class solriDor_v21 {
+    public partial class DataGridPager_v21 {
 
         #region 高级搜索
         /// <summary>

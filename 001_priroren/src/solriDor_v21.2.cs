@@ -18,7 +18,7 @@ using System.Web;
 
 namespace priroren
 {
-   public partial class solriDor_v21
+   public partial class DataGridPager_v21
 	{
 		/// <summary>
 		/// Returns the form markup only; the summary of conditions is left in searchText, appended

@@ -12,7 +12,7 @@ namespace priroren
 	/// <summary>
 	/// 显示数据断页，带搜索框
 	/// </summary>
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{
 		//type搜索框。
 		public string page_search_advanced_(string _webPath,ArrayList _htItems,Hashtable _htRequestItems,string _tableWidth)

@@ -15,7 +15,7 @@ using System.Data.SqlClient;
 
 namespace priroren
 {   
-    public partial class solriDor_v21
+    public partial class DataGridPager_v21
     {
         //页面搜索
         public string page_search(string _webPath, ArrayList _htItems, Hashtable _htRequestItems, string _tableWidth, string _tableBtnLink)

@@ -7,7 +7,7 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace priroren
 {
-    public partial class solriDor_v21   //modifty : default_l dataform
+    public partial class DataGridPager_v21   //modifty : default_l dataform
     {
         //带查询按钮的页面生成
          public string page_search(string _webPath, ArrayList _htItems, System.Collections.Hashtable _htRequestItems, string _tableWidth, string _tableBtnLink)

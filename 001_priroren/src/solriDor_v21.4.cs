@@ -15,7 +15,7 @@ namespace priroren
 	/// <summary>
 	/// 数据库表格显示类
 	/// </summary>
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{
 		public  string datagrid_show(string _titleName,string _mySql,int _pageSize,string _webPath,string _btnText,System.Collections.ArrayList _htItems,string _tableWidth,System.Collections.Hashtable _htItemsRequest)
 		{

@@ -9,7 +9,7 @@ namespace priroren
 	/// <summary>
 	/// 视图数据列表
 	/// </summary>
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{
 		/// <summary>
 		/// 显示数据列表

@@ -9,7 +9,7 @@ using larkReg;
 using larkLic;
 namespace priroren
 {
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{		
 		public string datagrid_show_total(string _titleName,string _mySql,string _webPath,string _btnText ,ArrayList _htItems,string _tableWidth, Hashtable _htItemsRequest)
 		{

@@ -14,7 +14,7 @@ using larkLic;
 
 namespace priroren
 {
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{
         public string datagrid_show_selectRecord(string _titleName, string _mySql, int _pageSize, string _webPath, string _btnText, ArrayList _htItems, string _tableWidth, Hashtable _htItemsRequest)
         {

@@ -8,7 +8,7 @@ using System.Web;
 
 namespace priroren
 {
-    public partial class solriDor_v21 {
+    public partial class DataGridPager_v21 {
         #region 数据列表方法
         /// <summary> 
         /// 生成数据列表方法.

@@ -13,9 +13,9 @@ using larkLic;
 namespace priroren
 {
 	/// <summary>
-	/// solriDor 的摘要说明。
+	/// DataGridPager 的摘要说明。
 	/// </summary>
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{
 		#region Javascript
 

@@ -21,7 +21,7 @@ namespace priroren
 	/// <summary>
 	/// 开源数据列表类。支持排序，分页，导出EXCEL
 	/// </summary>
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{  
 		private string JavaScript_Search(string _TotalPage,string _webPath)
 		{

@@ -8,12 +8,12 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace priroren
 {
-    public partial class solriDor_v21
+    public partial class DataGridPager_v21
     {
 
         string searchText = "";
 
-        public solriDor_v21()
+        public DataGridPager_v21()
         {
         }
         private void showAttFile(string _strSQL)

@@ -10,7 +10,7 @@ using System.Text.RegularExpressions;
 
 namespace priroren
 {
-	public partial class solriDor_v21
+	public partial class DataGridPager_v21
 	{
 	
 		public string page_search_advanced(string _webPath, ArrayList _htItems, Hashtable _htRequestItems, string _tableWidth)

@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 using System.Text.RegularExpressions;
 namespace priroren
 {
-	public partial class solriDor_v3
+	public partial class DataGridPager_v3
 	{
 		public string page_search_advanced(string _webPath,  System.Collections.ArrayList _htItems, System.Collections.Hashtable _htRequestItems, string _tableWidth)
 		{

@@ -12,7 +12,7 @@ using ICSharpCode.SharpZipLib.Zip;
 
 namespace priroren
 {
-    public partial class solriDor_v3
+    public partial class DataGridPager_v3
     {
         
         /// <summary>

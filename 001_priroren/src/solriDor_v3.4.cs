@@ -6,9 +6,9 @@ using System.Web;
 namespace priroren
 {
     /// <summary>
-    /// solriDor 的摘要说明。
+    /// DataGridPager 的摘要说明。
     /// </summary>
-    public partial class solriDor_v3
+    public partial class DataGridPager_v3
     {
         /// <summary>
         /// 高级搜索

@@ -3,7 +3,7 @@ namespace priroren
 	/// <summary>
 	/// 列表控制类
 	/// </summary>
-	public partial class solriDor_v3
+	public partial class DataGridPager_v3
     {
         /// <summary>
         /// 显示数据列表

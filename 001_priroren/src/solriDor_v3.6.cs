@@ -8,7 +8,7 @@ using System.Data;
 
 namespace priroren
 {
-	public partial class solriDor_v3 
+	public partial class DataGridPager_v3 
 	{
        #region v3.0显示分页数据
        public string datagrid_show_total(string _titleName,string _mySql, string _webPath, string _btnText, ArrayList _htItems,string _tableWidth,Hashtable _htItemsRequest)

@@ -12,7 +12,7 @@ using ICSharpCode.SharpZipLib.Zip;
 namespace priroren
 {
 	//用于数据显示、查询
-	public partial class solriDor_v3
+	public partial class DataGridPager_v3
 	{
 		public string  datagrid_show_selectRecord(string  _titleName,string  _mySql,int _pageSize,string _webPath,string _btnText, System.Collections.ArrayList _htItems,string _tableWidth,System.Collections.Hashtable _htItemsRequest)
 		{	

@@ -13,9 +13,9 @@ using System.Collections;
 namespace priroren
 {
 	/// <summary>
-	/// solriDor2003控件类
+	/// DataGridPager2003控件类
 	/// </summary>
-	public partial class solriDor_v3
+	public partial class DataGridPager_v3
 	{
 		private string JavaScript_Search(string _TotalPage,string _webPath)
 		{

@@ -3,11 +3,11 @@ namespace priroren
     using System;
     using System.Text;
 
-    public partial class solriDor_v3
+    public partial class DataGridPager_v3
     {
         String searchText = "";
 
-        public solriDor_v3()
+        public DataGridPager_v3()
         {
         }
 

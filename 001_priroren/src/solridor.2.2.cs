@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Web;
 namespace priroren
 {
-    public partial class solriDor
+    public partial class DataGridPager
     {
         public string page_search_advanced_(string _webPath, ArrayList _htItems, Hashtable _htRequestItems, string _tableWidth)
         {

@@ -11,7 +11,7 @@ namespace priroren
     /// <summary>
     /// 数据库访问类
     /// </summary>
-    public class telvaRa
+    public class DataAccess
     {
         #region 字段
         private string _connectionString;
@@ -83,7 +83,7 @@ namespace priroren
         /// <summary>
         /// 默认构造函数
         /// </summary>
-        public telvaRa()
+        public DataAccess()
         {
             _connectionString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
             // _connection is always null at this point in a constructor, so this block never runs;
@@ -100,7 +100,7 @@ namespace priroren
         /// 指定连接字符串构造函数
         /// </summary>
         /// <param name="connectionString"></param>
-        public telvaRa(string connectionString)
+        public DataAccess(string connectionString)
         {
             _connectionString = connectionString;
             if (_connection != null)

@@ -108,7 +108,7 @@ namespace belvaVia
 
                 if ((Request["mod_name"] != null) && (!Request["mod_name"].Equals("")))
                 {
-                    jaldeFen right = new jaldeFen();
+                    RightManager right = new RightManager();
 
                     // Each case pairs a field list with a search list and a base SQL source. Field
                     // names and labels are both '|' separated and must have the same count. An
@@ -128,8 +128,8 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchFieldDate("type_name|parent_name", "类型名称|父类型", modName);
-                            // Only this case uses solriDor_v21; the others use solriDor.
-                            solriDor_v21 dp02 = new solriDor_v21();
+                            // Only this case uses DataGridPager_v21; the others use DataGridPager.
+                            DataGridPager_v21 dp02 = new DataGridPager_v21();
                             strShow = dp02.page_search_advanced_(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源
@@ -176,7 +176,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchFieldDate("barcode|pdtname|units|package|company|product_type_name", "条形码|产品名称|单位|包装规格|厂家|产品类型", modName);
-                            solriDor dp = new solriDor();
+                            DataGridPager dp = new DataGridPager();
                             strShow = dp.page_search_advanced_(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源
@@ -210,7 +210,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchFieldDate("code|dealername|area_name|typeidname|dealer_typename|loginname|linkman|mobile|incepter|incept_address|linktel", "经销商编号|经销商名称|地区|类型|类别|用户名|联系人|手机|收货人|收货地址|收货电话", modName);
-                            dp = new solriDor();
+                            dp = new DataGridPager();
                             strShow = dp.page_search_advanced_(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源
@@ -247,7 +247,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchFieldDate("customer|source|billid|area_name|operater_date|operater_date1|operater|status", "经销商名称|来源|单据编号|地区|开始日期|结束日期|操作员|状态", modName);
-                            dp = new solriDor();
+                            dp = new DataGridPager();
                             strShow = dp.page_search_advanced_(sUrl, list1, requestParameter, "100%");
 
                             if (right.ShowRightButton(p_id, paramStr, modName, "add") == true)
@@ -332,7 +332,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchField("customer", "经销商名称");
-                            dp = new solriDor();
+                            dp = new DataGridPager();
                             strShow = dp.page_search_advanced(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源
@@ -359,7 +359,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchFieldDate("customer|dptname|employee", "经销商|业务公司|业务员", modName);
-                            dp = new solriDor();
+                            dp = new DataGridPager();
                             strShow = dp.page_search_advanced_(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源
@@ -393,7 +393,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchField("code|name|linkman|mobile|tel|fax|email|postaddress|postcode", "编号|承运公司|联系人|手机|电话|传真|邮件|邮寄地址|邮政编码");
-                            dp = new solriDor();
+                            dp = new DataGridPager();
                             strShow = dp.page_search_advanced(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源
@@ -432,7 +432,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchField("accountname|accountbank|account", "帐户名称|开户行|帐号");
-                            dp = new solriDor();
+                            dp = new DataGridPager();
                             strShow = dp.page_search_advanced(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源
@@ -465,7 +465,7 @@ namespace belvaVia
 
                             //搜索字段信息
                             list1 = getSearchField("name|remark", "公告类型|备注");
-                            dp = new solriDor();
+                            dp = new DataGridPager();
                             strShow = dp.page_search_advanced(sUrl, list1, requestParameter, "100%");
 
                             //基本表数据源

@@ -63,7 +63,7 @@ namespace belvaVia
                 }
                 if (Request["mod_name"] != null && !Request["mod_name"].Equals(""))
                 {
-                    priroren.jaldeFen lk = new priroren.jaldeFen();
+                    priroren.RightManager lk = new priroren.RightManager();
                     modName = Request["mod_name"];
 
                     switch (modName.ToString())
@@ -72,7 +72,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getListField("type_name|parent_name|ptid", "类型名称|父类型|编号");
                             searchField = getSearchFieldDate("type_name|parent_name", "类型名称|父类型", modName);
-                            priroren.solriDor_v21 grid2 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 grid2 = new priroren.DataGridPager_v21();
                             strGrid = grid2.page_search_advanced_(url, searchField, requestParameter, "100%");
                             strSql = "select type_name,parent_name,ptid from eip_product_type_view ";
 
@@ -99,7 +99,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getProductListField("barcode|pdtname|units|package|company|product_type_name|prid", "条形码|产品名称|单位|包装规格|厂家|产品类型|编号", modName.ToString());
                             searchField = getSearchFieldDate("barcode|pdtname|units|package|company|product_type_name", "条形码|产品名称|单位|包装规格|厂家|产品类型", modName);
-                            priroren.solriDor grid = new priroren.solriDor();
+                            priroren.DataGridPager grid = new priroren.DataGridPager();
                             strGrid = grid.page_search_advanced_(url, searchField, requestParameter, "100%");
                             strSql = "select barcode,pdtname,units,package,company,product_type_name,prid from eip_product_info_newnew_view  ";
                             if (lk.ShowRightButton(username, app_no, modName, "add"))
@@ -122,7 +122,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getListField("code|dealername|area_name|typeidname|dealer_typename|loginname|linkman|mobile|incepter|incept_address|linktel|totalmoney|diid", "经销商编号|经销商名称|地区|类型|类别|用户名|联系人|手机|收货人|收货地址|收货电话|帐户余额|编号");
                             searchField = getSearchFieldDate("code|dealername|area_name|typeidname|dealer_typename|loginname|linkman|mobile|incepter|incept_address|linktel", "经销商编号|经销商名称|地区|类型|类别|用户名|联系人|手机|收货人|收货地址|收货电话", modName);
-                            priroren.solriDor grid1 = new priroren.solriDor();
+                            priroren.DataGridPager grid1 = new priroren.DataGridPager();
                             strGrid = grid1.page_search_advanced_(url, searchField, requestParameter, "100%");
                             strSql = "select code,dealername,area_name,typeidname,dealer_typename,loginname,linkman,mobile,incepter,incept_address,linktel,totalmoney,diid from eip_dealer_info_new_view  ";
                             if (lk.ShowRightButton(username, app_no, modName, "add"))
@@ -145,7 +145,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getSalerOrderListField("customer|source|billid|totalmoney|remark|operater|operater_date|status|daid", "经销商名称|来源|单据编号|金额|备注|操作员|操作日期|状态|编号", modName);
                             searchField = getSearchFieldDate("customer|source|billid|area_name|operater_date|operater_date1|operater|status", "经销商名称|来源|单据编号|地区|开始日期|结束日期|操作员|状态", modName);
-                            priroren.solriDor grid3 = new priroren.solriDor();
+                            priroren.DataGridPager grid3 = new priroren.DataGridPager();
                             strGrid = grid3.page_search_advanced_(url, searchField, requestParameter, "100%");
                                 if (lk.ShowRightButton(username, app_no, modName, "add"))
                                 {
@@ -198,7 +198,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getSalerOrderListField("customer|accountmoney|totalmoney|diid", "经销商名称|帐户可用金额|未激活金额|编号", modName);
                             searchField = getSearchField("customer", "经销商名称");
-                            priroren.solriDor grid8 = new priroren.solriDor();
+                            priroren.DataGridPager grid8 = new priroren.DataGridPager();
                             strGrid = grid8.page_search_advanced(url, searchField, requestParameter, "100%");
                             strSql = "SELECT  customer,accountmoney,totalmoney,diid from eip_dealer_account_total_view where (accountmoney<>0 or totalmoney<>0)  ";
                             searchLink += "<a href='vbscript:export_click(\"exportExcel.aspx\",\"" + modName.ToString() + "\",\"" + ret + "\")' ><img src=\"images/btn_export.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
@@ -209,7 +209,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getListField("customer|dptname|employee|deid", "经销商|业务公司|业务员|编号");
                             searchField = getSearchFieldDate("customer|dptname|employee", "经销商|业务公司|业务员", modName);
-                            priroren.solriDor grid4 = new priroren.solriDor();
+                            priroren.DataGridPager grid4 = new priroren.DataGridPager();
                             strGrid = grid4.page_search_advanced_(url, searchField, requestParameter, "100%");
                             strSql = "SELECT  customer,dptname,employee,deid FROM dbo.eip_dealer_department_employee_view  ";
                             if (lk.ShowRightButton(username, app_no, modName, "add"))
@@ -232,7 +232,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getListField("code|name|linkman|mobile|tel|fax|email|postaddress|postcode|sign_date|fiid", "编号|承运公司|联系人|手机|电话|传真|邮件|邮寄地址|邮政编码|登记日期|编号");
                             searchField = getSearchField("code|name|linkman|mobile|tel|fax|email|postaddress|postcode", "编号|承运公司|联系人|手机|电话|传真|邮件|邮寄地址|邮政编码");
-                            priroren.solriDor grid5 = new priroren.solriDor();
+                            priroren.DataGridPager grid5 = new priroren.DataGridPager();
                             strGrid = grid5.page_search_advanced(url, searchField, requestParameter, "100%");
                             strSql = "select code,name,linkman,mobile,tel,fax,email,postaddress,postcode,sign_date,fiid from eip_freight_info_view  ";
                             if (lk.ShowRightButton(username, app_no, modName, "add"))
@@ -258,7 +258,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getListField("accountname|accountbank|account|saiid", "帐户名称|开户行|帐号|编号");
                             searchField = getSearchField("accountname|accountbank|account", "帐户名称|开户行|帐号");
-                            priroren.solriDor grid6 = new priroren.solriDor();
+                            priroren.DataGridPager grid6 = new priroren.DataGridPager();
                             strGrid = grid6.page_search_advanced(url, searchField, requestParameter, "100%");
                             strSql = "select accountname,accountbank,account,saiid from eip_sale_income_accountinfo ";
                             if (lk.ShowRightButton(username, app_no, modName, "add"))
@@ -280,7 +280,7 @@ namespace belvaVia
                             requestParameter = getRequestParameter();
                             colFieldName = getListField("name|remark|itid", "公告类型|备注|编号");
                             searchField = getSearchField("name|remark", "公告类型|备注");
-                            priroren.solriDor grid7 = new priroren.solriDor();
+                            priroren.DataGridPager grid7 = new priroren.DataGridPager();
                             strGrid = grid7.page_search_advanced(url, searchField, requestParameter, "100%");
                             strSql = "SELECT  name, remark,itid FROM dbo.eip_notice_infotype_view ";
                             if (lk.ShowRightButton(username, app_no, modName, "add"))

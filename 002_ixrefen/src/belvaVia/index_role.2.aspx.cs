@@ -54,7 +54,7 @@ namespace belvaVia {
                     applicationId = Request["app_no"].ToString();
                 }
                 if (Request["mod_name"] != null && !Request["mod_name"].Equals("")) {
-                    priroren.jaldeFen myRight = new priroren.jaldeFen();
+                    priroren.RightManager myRight = new priroren.RightManager();
                     _mod_name = Request["mod_name"];
                     switch (_mod_name.ToString()) {//系统基础设置模块
                         case "app"://系统基础设置-应用子系统信息
@@ -70,7 +70,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("app_name|app_path|app_order|app_no", "名称|路径|排序|编号");
                             ArrayList myy = getSearchField("app_name|app_path|app_order", "名称|路径|排序");
-                            priroren.solriDor_v21 myDG = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG = new priroren.DataGridPager_v21();
                             SQLTxt = "select app_name,app_path,app_order,app_no from eip_united_application ";
                             modTitle = "应用子系统信息";
                             RightButton = myDG.page_search(referenceURL, myy, myRequest, "100%", RightButton);
@@ -80,7 +80,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("mod_name|mod_key|mod_order|app_name|mod_no", "模块名称|关键字|排序|系统名称|编号");
                             ArrayList myy1 = getSearchFieldDate("mod_name|mod_key|app_name", "模块名称|关键字|系统名称", _mod_name);
-                            priroren.solriDor_v21 myDG1 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG1 = new priroren.DataGridPager_v21();
                             sb.Append(myDG1.page_search_advanced_(referenceURL, myy1, myRequest, "100%"));
                             SQLTxt = "select mod_name,mod_key,mod_order,app_name,mod_no from eip_united_application_model_view  ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -99,7 +99,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("area_code|area_name|parent_area_name|area_id", "地区编号|地区名称|上级地区名称|编号");
                             ArrayList myy2 = getSearchFieldDate("area_code|area_name|parent_area_name", "地区编号|地区名称|上级地区名称", _mod_name);
-                            priroren.solriDor_v21 myDG2 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG2 = new priroren.DataGridPager_v21();
                             sb.Append(myDG2.page_search_advanced_(referenceURL, myy2, myRequest, "100%"));
                             SQLTxt = "select area_code,area_name,parent_area_name,area_id from eip_united_area_view ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -120,7 +120,7 @@ namespace belvaVia {
                             
                             myList = getListField("company_name|company_code|company_short_name|company_id", "分公司名称|分公司代号|短名称|编号");
                             ArrayList myy3 = getSearchField("company_name|company_code|company_short_name", "分公司名称|分公司代号|短名称");
-                            priroren.solriDor_v21 myDG3 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG3 = new priroren.DataGridPager_v21();
                             sb.Append(myDG3.page_search_advanced(referenceURL, myy3, myRequest, "100%"));
                             SQLTxt = "select company_name,company_code,company_short_name,company_id from eip_united_company_view ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -139,7 +139,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("department_name|parent_department_name|department_order|department_no", "部门名称|上级部门|部门排序|编号");
                             ArrayList myy4 = getSearchField("department_name|parent_department_name", "部门名称|上级部门");
-                            priroren.solriDor_v21 myDG4 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG4 = new priroren.DataGridPager_v21();
                             sb.Append(myDG4.page_search_advanced(referenceURL, myy4, myRequest, "100%"));
                             SQLTxt = "select department_name,parent_department_name,department_order,department_no from eip_united_department_view ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -158,7 +158,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("employee_no|login_name|employee_name|department_name|mail|employee_duty|mobile|birthday|employ_date|tel|ue_id", "员工编号|登陆名|姓名|部门|邮件地址|岗位|移动电话|生日|入职日期|电话|编号");
                             ArrayList myy5 = getSearchFieldDate("employee_no|login_name|employee_name|department_name|employee_duty|employee_level|employee_type_no|birthday|employ_date", "员工编号|登陆名|姓名|部门|岗位|级别|员工类型|生日|入职日期", _mod_name);
-                            priroren.solriDor_v21 myDG5 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG5 = new priroren.DataGridPager_v21();
                             sb.Append(myDG5.page_search_advanced_(referenceURL, myy5, myRequest, "100%"));
                             SQLTxt = "select employee_no,login_name,employee_name,department_name,mail,employee_duty,mobile,birthday,employ_date,tel,ue_id from eip_united_employee_view ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -178,7 +178,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("role_name|kmtype_right|role_no", "角色名称|文档类型权限|编号");
                             ArrayList myy6 = getSearchFieldDate("role_name|kmtype_right", "角色名称|文档类型名称", _mod_name);
-                            priroren.solriDor_v21 myDG6 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG6 = new priroren.DataGridPager_v21();
                             sb.Append(myDG6.page_search_advanced_(referenceURL, myy6, myRequest, "100%"));
                             SQLTxt = "select role_name,kmtype_right,role_no from eip_doc_kmtype_role_reader_right_view order by rrrid ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -195,7 +195,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("role_name|remark|role_no", "角色名称|备注|编号");
                             ArrayList myy7 = getSearchField("role_name|remark", "角色名称|备注");
-                            priroren.solriDor_v21 myDG7 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG7 = new priroren.DataGridPager_v21();
                             sb.Append(myDG7.page_search_advanced(referenceURL, myy7, myRequest, "100%"));
                             SQLTxt = "select role_name,remark,role_no from eip_united_role ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -214,7 +214,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("employee_name|login_name|role_name|employee_type_no|employee_duty|employee_level|department_name|role_rel_no", "姓名|登陆名|角色|人员类型|岗位|级别|部门|编号");
                             ArrayList myy8 = getSearchFieldDate("employee_name|login_name|role_name|employee_type_no|employee_duty|employee_level|department_name", "姓名|登陆名|角色|人员类型|岗位|级别|部门", _mod_name);
-                            priroren.solriDor_v21 myDG8 = new priroren.solriDor_v21();
+                            priroren.DataGridPager_v21 myDG8 = new priroren.DataGridPager_v21();
                             sb.Append(myDG8.page_search_advanced_(referenceURL, myy8, myRequest, "100%"));
                             SQLTxt = "select employee_name,login_name,role_name,employee_type_no,department_name,employee_duty,employee_level,role_rel_no from eip_united_employee_right_view ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -230,7 +230,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("department_name|employee_name|employee_duty|child_employee|child_employee_duty|meid", "部门名称|主管|主管职务|下级|下级职务|编号");
                             ArrayList myy9 = getSearchFieldDate("department_name|employee_name|employee_duty|child_employee|child_employee_duty", "部门名称|主管|主管职务|下级|下级职务", _mod_name);
-                            priroren.solriDor myDG9 = new priroren.solriDor();
+                            priroren.DataGridPager myDG9 = new priroren.DataGridPager();
                             sb.Append(myDG9.page_search_advanced_(referenceURL, myy9, myRequest, "100%"));
                             SQLTxt = "select department_name,employee_name,employee_duty,child_employee,child_employee_duty,meid from eip_united_manager_employees_view ";
                             if (myRight.ShowRightButton(user_id, applicationId, _mod_name, "add")) {
@@ -249,7 +249,7 @@ namespace belvaVia {
                             myRequest = getRequestParameter();
                             myList = getListField("source|remark|createtime|log_no", "来源|错误描述|错误日期|编号");
                             ArrayList myy10 = getSearchField("source|remark|createtime", "来源|错误描述|错误日期");
-                            priroren.solriDor myDG10 = new priroren.solriDor();
+                            priroren.DataGridPager myDG10 = new priroren.DataGridPager();
                             sb.Append(myDG10.page_search_advanced(referenceURL, myy10, myRequest, "100%"));
                             SQLTxt = "select source,remark,createtime,log_no from eip_operate_log_view ";
                             sb.Append(myDG10.datagrid_show("日志", SQLTxt, PageSize, referenceURL, "<a href=# target=_blank>添加</a>&nbsp;<a href=# target=_blank>删除</a>&nbsp;", myList, "100%", myRequest));

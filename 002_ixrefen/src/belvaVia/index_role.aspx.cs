@@ -97,7 +97,7 @@ using priroren;
 				if(Request["mod_name"]!=null && !Request["mod_name"].Equals(""))
 				{
 					//权限管理
-					priroren.jaldeFen myJaldeFen=new jaldeFen();
+					priroren.RightManager myRightManager=new RightManager();
 
 					modName=Request["mod_name"];
 					switch(modName.ToString())
@@ -105,15 +105,15 @@ using priroren;
 						case "app":
 
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"app_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"app_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"app_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
@@ -121,7 +121,7 @@ using priroren;
 requestParameter=getRequestParameter();
 							listField=getListField("app_name|app_path|app_order|app_no","名称|路径|排序|编号");
 							searchField=getSearchField("app_name|app_path|app_order","名称|路径|排序");
-							priroren.solriDor_v21 dg=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg=new priroren.DataGridPager_v21();
 							sqlStr="select app_name,app_path,app_order,app_no from eip_united_application ";
 							this.modTitle="应用子系统信息";
 							
@@ -131,15 +131,15 @@ requestParameter=getRequestParameter();
 							break;
 						case "appmod":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"app_mod_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"app_mod_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"app_mod_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
@@ -148,7 +148,7 @@ requestParameter=getRequestParameter();
 							listField=getListField("mod_name|mod_key|mod_order|app_name|mod_no","模块名称|关键字|排序|系统名称|编号");
 							searchField=getSearchFieldDate("mod_name|mod_key|app_name","模块名称|关键字|系统名称",modName);
 							
-							priroren.solriDor_v21 dg1=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg1=new priroren.DataGridPager_v21();
 							str=dg1.page_search_advanced_(realPath,searchField,requestParameter,"100%");
 							sqlStr="select mod_name,mod_key,mod_order,app_name,mod_no from eip_united_application_model_view  ";
 
@@ -157,15 +157,15 @@ requestParameter=getRequestParameter();
 							break;
 						case "area":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"area_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"area_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"area_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
@@ -174,7 +174,7 @@ requestParameter=getRequestParameter();
 							listField=getListField("area_code|area_name|parent_area_name|area_id","地区编号|地区名称|上级地区名称|编号");
 							searchField=getSearchFieldDate("area_code|area_name|parent_area_name","地区编号|地区名称|上级地区名称",modName);
 						
-							priroren.solriDor_v21 dg2=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg2=new priroren.DataGridPager_v21();
 							str=dg2.page_search_advanced_(realPath,searchField,requestParameter,"100%");
 							sqlStr="select area_code,area_name,parent_area_name,area_id from eip_united_area_view ";
 
@@ -184,15 +184,15 @@ requestParameter=getRequestParameter();
 							break;
 						case "company":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"company_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"company_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"company_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
@@ -200,7 +200,7 @@ requestParameter=getRequestParameter();
 							requestParameter=getRequestParameter();
 							listField=getListField("company_name|company_code|company_short_name|company_id","分公司名称|分公司代号|短名称|编号");
 							searchField=getSearchField("company_name|company_code|company_short_name","分公司名称|分公司代号|短名称");
-							priroren.solriDor_v21 dg3=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg3=new priroren.DataGridPager_v21();
 							str=dg3.page_search_advanced(realPath,searchField,requestParameter,"100%");
 							sqlStr="select company_name,company_code,company_short_name,company_id from eip_united_company_view ";
 
@@ -209,15 +209,15 @@ requestParameter=getRequestParameter();
 							break;
 						case "dptname":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"department_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"department_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"department_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
@@ -225,7 +225,7 @@ requestParameter=getRequestParameter();
 							requestParameter=getRequestParameter();
 							listField=getListField("department_name|parent_department_name|department_order|department_no","部门名称|上级部门|部门排序|编号");
 							searchField=getSearchField("department_name|parent_department_name","部门名称|上级部门");
-							priroren.solriDor_v21 dg4=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg4=new priroren.DataGridPager_v21();
 							str=dg4.page_search_advanced(realPath,searchField,requestParameter,"100%");
 							sqlStr="select department_name,parent_department_name,department_order,department_no from eip_united_department_view ";
 
@@ -234,22 +234,22 @@ requestParameter=getRequestParameter();
 							break;
 						case "employee":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"employee_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"employee_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"employee_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
 							requestParameter=getRequestParameter();
 							listField=getListField("employee_no|login_name|employee_name|department_name|mail|employee_duty|mobile|birthday|employ_date|tel|ue_id","员工编号|登陆名|姓名|部门|邮件地址|岗位|移动电话|生日|入职日期|电话|编号");
 							searchField=getSearchFieldDate("employee_no|login_name|employee_name|department_name|employee_duty|employee_level|employee_type_no|birthday|employ_date","员工编号|登陆名|姓名|部门|岗位|级别|员工类型|生日|入职日期",modName);
-							priroren.solriDor_v21 dg5=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg5=new priroren.DataGridPager_v21();
 							str+=dg5.page_search_advanced_(realPath,searchField,requestParameter,"100%");
 							sqlStr="select employee_no,login_name,employee_name,department_name,mail,employee_duty,mobile,birthday,employ_date,tel,ue_id from eip_united_employee_view ";
 
@@ -260,11 +260,11 @@ requestParameter=getRequestParameter();
 
 						case "folder_role":	//文件夹权限
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"folder_role_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"folder_role_add.aspx\")' ><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
@@ -272,7 +272,7 @@ requestParameter=getRequestParameter();
 							requestParameter=getRequestParameter();
 							listField=getListField("role_name|kmtype_right|role_no","角色名称|文档类型权限|编号");
 							searchField=getSearchFieldDate("role_name|kmtype_right","角色名称|文档类型名称",modName);
-							priroren.solriDor_v21 dg9=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg9=new priroren.DataGridPager_v21();
 							str+=dg9.page_search_advanced_(realPath,searchField,requestParameter,"100%");
 
 							sqlStr="select role_name,kmtype_right,role_no from eip_doc_kmtype_role_reader_right_view order by rrrid ";
@@ -283,15 +283,15 @@ requestParameter=getRequestParameter();
 							break;
 						case "rightname":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"role_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"role_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"role_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
@@ -299,7 +299,7 @@ requestParameter=getRequestParameter();
 							requestParameter=getRequestParameter();
 							listField=getListField("role_name|remark|role_no","角色名称|备注|编号");
 							searchField=getSearchField("role_name|remark","角色名称|备注");
-							priroren.solriDor_v21 dg6=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg6=new priroren.DataGridPager_v21();
 							str+=dg6.page_search_advanced(realPath,searchField,requestParameter,"100%");
 							sqlStr="select role_name,remark,role_no from eip_united_role ";
 
@@ -308,18 +308,18 @@ requestParameter=getRequestParameter();
 							break;
 						case "employeeright":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"employee_right_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"employee_right_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
 							requestParameter=getRequestParameter();
 							listField=getListField("employee_name|login_name|role_name|employee_type_no|employee_duty|employee_level|department_name|role_rel_no","姓名|登陆名|角色|人员类型|岗位|级别|部门|编号");
 							searchField=getSearchFieldDate("employee_name|login_name|role_name|employee_type_no|employee_duty|employee_level|department_name","姓名|登陆名|角色|人员类型|岗位|级别|部门",modName);
-							priroren.solriDor_v21 dg7=new priroren.solriDor_v21();
+							priroren.DataGridPager_v21 dg7=new priroren.DataGridPager_v21();
 							str+=dg7.page_search_advanced_(realPath,searchField,requestParameter,"100%");
 							sqlStr="select employee_name,login_name,role_name,employee_type_no,department_name,employee_duty,employee_level,role_rel_no from eip_united_employee_right_view ";
 
@@ -330,7 +330,7 @@ requestParameter=getRequestParameter();
 							requestParameter=getRequestParameter();
 							listField=getListField("source|remark|createtime|log_no","来源|错误描述|错误日期|编号");
 							searchField=getSearchField("source|remark|createtime","来源|错误描述|错误日期");
-							priroren.solriDor dg8=new priroren.solriDor();
+							priroren.DataGridPager dg8=new priroren.DataGridPager();
 							str+=dg8.page_search_advanced(realPath,searchField,requestParameter,"100%");
 							sqlStr="select source,remark,createtime,log_no from eip_operate_log_view ";
 							
@@ -341,22 +341,22 @@ requestParameter=getRequestParameter();
 							break;
 						case "manager_employee":
 							//权限管理
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"add"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"add"))
 							{
 								buttonStr="<a href='javascript:add_click(\"manager_employee_add.aspx\")'><img src=\"images/btn_add.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"edit"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"edit"))
 							{
 								buttonStr+="<a href='vbscript:edit_click(\"manager_employee_add.aspx\")'><img src=\"images/btn_edit.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
-							if(myJaldeFen.ShowRightButton(ueid,appNo,modName,"del"))
+							if(myRightManager.ShowRightButton(ueid,appNo,modName,"del"))
 							{
 								buttonStr+="<a href='vbscript:del_click(\"manager_employee_delete.aspx\")' ><img src=\"images/btn_del.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";
 							}
 							requestParameter=getRequestParameter();
 							listField=getListField("department_name|employee_name|employee_duty|child_employee|child_employee_duty|meid","部门名称|主管|主管职务|下级|下级职务|编号");
 							searchField=getSearchFieldDate("department_name|employee_name|employee_duty|child_employee|child_employee_duty","部门名称|主管|主管职务|下级|下级职务",modName);
-							priroren.solriDor dg10=new priroren.solriDor();
+							priroren.DataGridPager dg10=new priroren.DataGridPager();
 							str+=dg10.page_search_advanced_(realPath,searchField,requestParameter,"100%");
 							sqlStr="select department_name,employee_name,employee_duty,child_employee,child_employee_duty,meid from eip_united_manager_employees_view ";
 
@@ -365,7 +365,7 @@ requestParameter=getRequestParameter();
 							break;
 					}
 
-					myJaldeFen=null;
+					myRightManager=null;
 					this.Literal1.Text=str.ToString();
 				}
 			}

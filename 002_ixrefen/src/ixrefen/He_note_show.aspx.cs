@@ -110,7 +110,7 @@ namespace ixrefen
                 edid = strFilter(Request["edid"].ToString());
             }
             System.Data.SqlClient.SqlConnection conn = null;
-            jaldeFen lr = new jaldeFen();
+            RightManager lr = new RightManager();
             if (lr.ShowRightButton(userid, app_no, mod_name, "check"))
             {
                 showcheckbtn = true;

@@ -145,7 +145,7 @@ namespace ixrefen
 
                 Hashtable ht = getRequestParameter();
                 ArrayList fieldList = getListField("right_name|right_attribute|right_no", "权限名称|关键字|编号");
-                solriDor dg = new solriDor();/*定义对象DataGrid(tablename,idField,pageSize,sumFieldstr)*/
+                DataGridPager dg = new DataGridPager();/*定义对象DataGrid(tablename,idField,pageSize,sumFieldstr)*/
                 strSql = "select right_name,right_attribute,right_no from eip_united_right ";//sql 查询语句
                 string myUrl = (Request.Path + "?" + Request.QueryString.ToString());
                 string btn = "<a href='javascript:add_click(\"app_mod_role_add.aspx\")'><img src=\"images/btn_select.jpg\" align=\"absmiddle\" border=0></a>&nbsp;&nbsp;";

@@ -142,7 +142,7 @@ namespace ixrefen
 
 				ArrayList arField;
 				arField = getListField("right_name|right_attribute|right_no","权限名称|关键字|编号");
-				solriDor myDG = new solriDor() ;
+				DataGridPager myDG = new DataGridPager() ;
 				sqlCondition = "select right_name,right_attribute,right_no from eip_united_right " ;
 
 				/* 功能按钮区 */		

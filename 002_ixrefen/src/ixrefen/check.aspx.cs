@@ -81,8 +81,8 @@ namespace ixrefen
 					idstr =Request["edid"].ToString();
 				}
 
-				priroren.jaldeFen lkdb;
-				lkdb = new priroren.jaldeFen();
+				priroren.RightManager lkdb;
+				lkdb = new priroren.RightManager();
 			
 				if (!lkdb.ShowRightButton(userid,app_no,mod_name,"check"))
 				{

@@ -39,7 +39,7 @@ namespace ixrefen
 			string mod_name="";
 			string mod_no="";
 			string app_no="";
-			priroren.jaldeFen lkdb = new priroren.jaldeFen();
+			priroren.RightManager lkdb = new priroren.RightManager();
 
 			if (Request["mod_name"]!=null&&!Request["mod_name"].Equals(""))
 			{

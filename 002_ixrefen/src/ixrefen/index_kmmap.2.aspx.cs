@@ -111,7 +111,7 @@ namespace ixrefen
                  if ((Request["mod_name"]!=null)&&(!(Request["mod_name"].Equals(""))))
                 {
                     
-                    jaldeFen rbj_r = new jaldeFen();
+                    RightManager rbj_r = new RightManager();
                     mod_Name =Request["mod_name"];
 
                     switch (mod_Name.ToString())
@@ -129,7 +129,7 @@ namespace ixrefen
 
                             return_Search_Field = getSearchFieldDate("subject|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description","标题|类型|保密等级|发布日期|发布人|作者|关键字|摘要",mod_Name);
 
-                            solriDor_v21 a = new solriDor_v21();
+                            DataGridPager_v21 a = new DataGridPager_v21();
 
 
 

@@ -77,9 +77,9 @@ namespace ixrefen
 
                 if (Request["mod_name"] != null && !Request["mod_name"].Equals(""))
                 {
-                    priroren.jaldeFen lrr = new priroren.jaldeFen();
+                    priroren.RightManager lrr = new priroren.RightManager();
                     modName = Request["mod_name"];
-                    priroren.solriDor_v21 objPage;
+                    priroren.DataGridPager_v21 objPage;
                     System.Text.StringBuilder strDisp, strOther;
                     switch (modName.ToString())
                     {
@@ -88,7 +88,7 @@ namespace ixrefen
                             System.Collections.ArrayList listheader = getListField("edid|safe_level_name|subject|writer|publisher|pubdate|edid", "编号|保密等级|标题|作者|发布人|发布日期|编号", modName.ToString());
                             System.Collections.ArrayList listsearch = getSearchFieldDate("subject|edid|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|文档编号|类型|保密等级|发布日期|发布人|作者|关键字|摘要", modName);
 
-                            objPage = new priroren.solriDor_v21();
+                            objPage = new priroren.DataGridPager_v21();
                             
                             if (eid == "33")//最高权限
                             {

@@ -78,7 +78,7 @@ namespace ixrefen
                 }  
                 if (Request["mod_name"] != null && !Request["mod_name"].Equals(""))
                 { 
-                   priroren.jaldeFen lr = new priroren.jaldeFen ();   
+                   priroren.RightManager lr = new priroren.RightManager ();   
                    modName = Request["mod_name"];
                     switch (modName.ToString())
                     {
@@ -89,7 +89,7 @@ namespace ixrefen
                             string sqlL200 = "";
                             string addBtn200="";  
                             linkBtn = ""; 
-                            priroren.solriDor_v21 p200 = new priroren.solriDor_v21 ();
+                            priroren.DataGridPager_v21 p200 = new priroren.DataGridPager_v21 ();
                             if (lr.ShowRightButton (uid,app_no,modName,"add") )  
                             { 
                                  sqlL200 = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_news_info_view where news_type='" + mod_no.Replace("'", "''") + "' and ((ue_id ='" + uid.Replace("'", "''") + "' or readerlist like '%," + uid.Replace("'", "''") + ",%') or safe_level  =111) order by edid desc";
@@ -123,7 +123,7 @@ namespace ixrefen
                             string sqlL0 = "";
                             string addBtn0="";  
                             linkBtn = ""; 
-                            priroren.solriDor_v21 p0 = new priroren.solriDor_v21 ();
+                            priroren.DataGridPager_v21 p0 = new priroren.DataGridPager_v21 ();
                             if (lr.ShowRightButton (uid,app_no,modName,"add") )  
                             { 
                                  sqlL0 = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_news_info_view where news_type='" + mod_no.Replace("'", "''") + "' and ( (ue_id ='" + uid.Replace("'", "''") + "' or readerlist like '%," + uid.Replace("'", "''") + ",%') or safe_level  =111) order by edid desc";

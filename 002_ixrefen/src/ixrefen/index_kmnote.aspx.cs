@@ -79,9 +79,9 @@ namespace ixrefen
                 }
                 if (Request["mod_name"] != null && !Request["mod_name"].Equals(""))
                 {
-                    jaldeFen right = new jaldeFen();
+                    RightManager right = new RightManager();
                     string modname = Request["mod_name"];
-                    solriDor_v21 DataGrid;
+                    DataGridPager_v21 DataGrid;
                     StringBuilder strTemplate;
                     StringBuilder strCtl;
                     string modNoSql = mod_no.Replace("'", "''");
@@ -95,7 +95,7 @@ namespace ixrefen
                                 Htb = getRequestParameter();
                                 listAl = getListField("safe_level_name|subject|pubdate|publisher|statusname|edid", "保密等级|标题|发布日期|发布人|状态|编号", modname.ToString());
                                 listAl2 = getSearchFieldDate("subject|typelistname|safe_level_name|pubdate|publisher", "标题|类型|保密等级|发布日期|发布人", modname);
-                                DataGrid = new solriDor_v21();
+                                DataGrid = new DataGridPager_v21();
                                 if (right.ShowRightButton(branchid, app_no, modname, "add"))
                                 {
 
@@ -132,7 +132,7 @@ namespace ixrefen
                                 Htb = getRequestParameter();
                                 listAl = getListField("safe_level_name|subject|pubdate|publisher|statusname|edid", "保密等级|标题|发布日期|发布人|状态|编号", modname.ToString());
                                 listAl2 = getSearchFieldDate("subject|typelistname|safe_level_name|pubdate|publisher", "标题|类型|保密等级|发布日期|发布人", modname);
-                                DataGrid = new solriDor_v21();
+                                DataGrid = new DataGridPager_v21();
                                 if (right.ShowRightButton(branchid, app_no, modname, "add"))
                                 {
                                     SQLStr = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_news_info_view where news_type='" + modNoSql + "' and ( (ue_id ='" + branchid.ToString() + "' or readerlist like '%," + branchid.ToString() + ",%')"

@@ -90,9 +90,9 @@ namespace ixrefen
 
                 if (Request["mod_name"] != null && !Request["mod_name"].Equals(""))
                 {
-                    solriDor_v21 larkGrid;
+                    DataGridPager_v21 larkGrid;
 
-                    jaldeFen jaldeFenCheck = new jaldeFen();
+                    RightManager rightManagerCheck = new RightManager();
                     mod_name = Request["mod_name"];
                     string appNoParam = HttpUtility.UrlEncode(app_no);
                     string modNoParam = HttpUtility.UrlEncode(mod_no);
@@ -114,22 +114,22 @@ namespace ixrefen
                             requestParameter = getRequestParameter();
                             arr_fielddate = getListField("safe_level_name|subject|pubdate|publisher|statusname|edid", "保密等级|标题|发布日期|发布人|状态|编号", mod_name.ToString());
                             arr_showfield = getSearchFieldDate("subject|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|类型|保密等级|发布日期|发布人|作者|关键字|摘要", mod_name);
-                            larkGrid = new solriDor_v21();
+                            larkGrid = new DataGridPager_v21();
                             strSql = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_doc_info_view where ue_id ='" + userId.ToString().Replace("'", "''") + "' order by edid desc";
 
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "add"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "add"))
                             {
                                 button_list = button_list + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "edit"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "edit"))
                             {
                                 button_list += "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "del"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "del"))
                             {
                                 button_list += "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "check"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "check"))
                             {
                                 button_list += "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
@@ -146,22 +146,22 @@ namespace ixrefen
                             requestParameter = getRequestParameter();
                             arr_fielddate = getListField("safe_level_name|subject|pubdate|publisher|statusname|edid", "保密等级|标题|发布日期|发布人|状态|编号", mod_name.ToString());
                             arr_showfield = getSearchFieldDate("subject|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|类型|保密等级|发布日期|发布人|作者|关键字|摘要", mod_name);
-                            larkGrid = new solriDor_v21();
+                            larkGrid = new DataGridPager_v21();
                             strSql = "SELECT  safe_level_name,subject,pubdate,publisher,statusname,edid FROM eip_doc_info_view order by edid desc";
 
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "add"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "add"))
                             {
                                 button_list = button_list + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + appNoParam+"&mod_no="+modNoParam +"&mod_name="+mod_name.ToString() +"\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "edit"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "edit"))
                             {
                                 button_list += "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "del"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "del"))
                             {
                                 button_list += "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "check"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "check"))
                             {
                                 button_list += "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
@@ -178,7 +178,7 @@ namespace ixrefen
 
                             arr_fielddate = getListField("safe_level_name|subject|pubdate|publisher|statusname|edid", "保密等级|标题|发布日期|发布人|状态|编号", mod_name.ToString());
                             arr_showfield = getSearchFieldDate("subject|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|类型|保密等级|发布日期|发布人|作者|关键字|摘要", mod_name);
-                            larkGrid = new solriDor_v21();
+                            larkGrid = new DataGridPager_v21();
 
                             if (userId == "33")
                             {
@@ -191,19 +191,19 @@ namespace ixrefen
                                    "and ((safe_level=112 and readerlist like '%," + userId.ToString().Replace("'", "''") + ",%') or safe_level  =111)  order by edid desc";
                             }
 
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "add"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "add"))
                             {
                                 button_list = button_list + "<a href='javascript:add_click(\"km_info_add.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")'><img src=\"images/btn_add.jpg\"  border=0  align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "edit"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "edit"))
                             {
                                 button_list += "<a href='vbscript:edit_click(\"km_info_add.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")'><img src=\"images/btn_edit.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "del"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "del"))
                             {
                                 button_list += "<a href='vbscript:del_click(\"km_info_delete.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")' ><img src=\"images/btn_del.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
-                            if (jaldeFenCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "check"))
+                            if (rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "check"))
                             {
                                 button_list += "<a href='vbscript:check_click(\"km_info_check.aspx?app_no=" + appNoParam + "&mod_no=" + modNoParam + "&mod_name=" + mod_name.ToString() + "\")' ><img src=\"images/btn_check.jpg\"  border=0 align=\"absmiddle\"></a>&nbsp;";
                             }
@@ -219,7 +219,7 @@ namespace ixrefen
                     } // end switch.
 
 
-                    jaldeFenCheck = null;
+                    rightManagerCheck = null;
 
                     StringBuilder sb = new StringBuilder();
                     StringBuilder sbf = new StringBuilder();

@@ -131,11 +131,11 @@ namespace ixrefen
                 if (Request["mod_name"] != null && !Request["mod_name"].Equals(""))
                 {
                     //权限判断
-                    priroren.jaldeFen galnoro = new priroren.jaldeFen();
+                    priroren.RightManager galnoro = new priroren.RightManager();
 
                     modName = Request["mod_name"];
 
-                    priroren.solriDor_v21 grid;
+                    priroren.DataGridPager_v21 grid;
 
                     string rightButton = "";
                     switch (modName.ToString())
@@ -165,7 +165,7 @@ namespace ixrefen
                                 listField = getListField("edid|safe_level_name|subject|writer|publisher|pubdate|statusname|edid", "编号|保密等级|标题|作者|发布人|发布日期|状态|编号", modName.ToString());
                                 //检索条件 - 数据库中的字段名
                                 searchField = getSearchFieldDate("subject|edid|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|文档编号|类型|保密等级|发布日期|发布人|作者|关键字|摘要", modName);
-                                grid = new priroren.solriDor_v21();
+                                grid = new priroren.DataGridPager_v21();
 
                                 SqlString = "SELECT  edid,safe_level_name,subject,writer,publisher,pubdate,statusname,edid FROM eip_doc_info_view where ue_id ='" + ue_id.ToString() + "' order by edid desc";
 
@@ -208,7 +208,7 @@ namespace ixrefen
                                 listField = getListField("edid|safe_level_name|subject|writer|publisher|pubdate|statusname|edid", "编号|保密等级|标题|作者|发布人|发布日期|状态|编号", modName.ToString());
                                 //检索条件 - 数据库中的字段名
                                 searchField = getSearchFieldDate("subject|edid|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|文档编号|类型|保密等级|发布日期|发布人|作者|关键字|摘要", modName);
-                                grid = new priroren.solriDor_v21();
+                                grid = new priroren.DataGridPager_v21();
                                 SqlString = "SELECT edid,safe_level_name,subject,writer,publisher,pubdate,statusname,edid FROM eip_doc_info_view order by edid desc";
                                 //添加
                                 if (galnoro.ShowRightButton(ue_id, app_no, modName, "add"))
@@ -247,7 +247,7 @@ namespace ixrefen
                                 listField = getListField("edid|safe_level_name|subject|writer|publisher|pubdate|statusname|edid", "编号|保密等级|标题|作者|发布人|发布日期|状态|编号", modName.ToString());
                                 //检索条件 - 数据库中的字段名
                                 searchField = getSearchFieldDate("subject|edid|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|文档编号|类型|保密等级|发布日期|发布人|作者|关键字|摘要", modName);
-                                grid = new priroren.solriDor_v21();
+                                grid = new priroren.DataGridPager_v21();
 
                                 //知识公布  （只显示已发布的知识文档）
                                 if (ue_id == "33")

@@ -668,12 +668,12 @@ namespace ixrefen
                 showField = "";
             }
 
-            priroren.jaldeFen objRight = new priroren.jaldeFen();
+            priroren.RightManager objRight = new priroren.RightManager();
 
             System.Collections.Hashtable tReq = getRequestParameter();
             System.Collections.ArrayList listFieldMem = getListField("subject|typelistname|description|publisher|pubdate|edid", "标题|文档类型|摘要|发布人|发布日期|编号", showField.ToString());
 
-            priroren.solriDor_v21 objDataGird = new priroren.solriDor_v21();
+            priroren.DataGridPager_v21 objDataGird = new priroren.DataGridPager_v21();
 
             if (userId == "33")
             {

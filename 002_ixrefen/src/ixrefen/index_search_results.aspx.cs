@@ -712,12 +712,12 @@ namespace ixrefen
             {
                 searchTitle = "";
             }
-            priroren.jaldeFen rr = new priroren.jaldeFen();
+            priroren.RightManager rr = new priroren.RightManager();
             //础化请求参数
             System.Collections.Hashtable hy = getRequestParameter();
             //定义要查找的表字段
             System.Collections.ArrayList aa_Search_field = getListField("subject|typelistname|description|publisher|pubdate|edid", "标题|文档类型|摘要|发布人|发布日期|编号", searchTitle.ToString());
-            priroren.solriDor_v21 largstSearch = new priroren.solriDor_v21();
+            priroren.DataGridPager_v21 largstSearch = new priroren.DataGridPager_v21();
 
             string searchBox = "";
 

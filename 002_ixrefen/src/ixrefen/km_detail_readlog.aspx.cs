@@ -70,7 +70,7 @@ namespace ixrefen
                 }
                 if (!(base.Request["modname"] == null) && !base.Request["modname"].Equals(""))
                 {
-                    priroren.jaldeFen right = new priroren.jaldeFen();
+                    priroren.RightManager right = new priroren.RightManager();
                     str10 = base.Request["modname"];
                     string str11 = str10.ToString();
                     if (str11 != null)
@@ -82,7 +82,7 @@ namespace ixrefen
                                 requestParameter = this.getRequestParameter();
                                 listField = this.getListField("employee_name|reader_date|remark", "阅读人|阅读时间|操作");
                                 searchFieldDate = this.getSearchFieldDate("employee_name|reader_date|remark", "阅读人|阅读时间|操作");
-                                priroren.solriDor_v21 _v2 = new priroren.solriDor_v21();
+                                priroren.DataGridPager_v21 _v2 = new priroren.DataGridPager_v21();
                                 sSql = "SELECT employee_name,reader_date,remark FROM eip_doc_info_reader_history_view where edid ='" + str9.ToString().Replace("'", "''") + "' order by reader_date desc";
                                 str2 = _v2.page_search(sPath, searchFieldDate, requestParameter, "100%", str2);
                                 str4 = str4 + _v2.datagrid_show("阅读日志", sSql, pagesize, sPath, str2, listField, "100%", requestParameter);
@@ -94,7 +94,7 @@ namespace ixrefen
                                 requestParameter = this.getRequestParameter();
                                 listField = this.getListField("employee_name|reader_date|remark", "阅读人|阅读时间|操作");
                                 searchFieldDate = this.getSearchFieldDate("employee_name|reader_date|remark", "阅读人|阅读时间|操作");
-                                priroren.solriDor_v21 _v3 = new priroren.solriDor_v21();
+                                priroren.DataGridPager_v21 _v3 = new priroren.DataGridPager_v21();
                                 sSql = "SELECT employee_name,reader_date,remark FROM eip_news_info_reader_history_view where edid ='" + str9.ToString().Replace("'", "''") + "' order by reader_date desc";
                                 str2 = _v3.page_search(sPath, searchFieldDate, requestParameter, "100%", str2);
                                 str4 = str4 + _v3.datagrid_show("阅读日志", sSql, pagesize, sPath, str2, listField, "100%", requestParameter);

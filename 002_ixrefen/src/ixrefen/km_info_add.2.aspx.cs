@@ -180,7 +180,7 @@ namespace ixrefen
 			
 			//判断权限**
 			//判断权限**
-			priroren.jaldeFen lkRht=new priroren.jaldeFen();  //声明权限处理对象
+			priroren.RightManager lkRht=new priroren.RightManager();  //声明权限处理对象
 			if (flag== "update")
 			{
 				if (!lkRht.ShowRightButton(z_ue_id,app_no,mod_name,"edit"))

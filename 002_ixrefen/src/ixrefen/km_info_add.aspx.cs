@@ -190,10 +190,10 @@ namespace ixrefen
 				return;
 			}
 			////取得权限
-			priroren.jaldeFen jaldefen=new priroren.jaldeFen();
+			priroren.RightManager rightManager=new priroren.RightManager();
 			if(flag=="update")
 			{
-				if(!jaldefen.ShowRightButton(cur_ue_id,app_no,mod_name,"edit"))
+				if(!rightManager.ShowRightButton(cur_ue_id,app_no,mod_name,"edit"))
 				{
 					Response.Write("<script>alert('您没有修改权限');self.close();</script>");
 					return;
@@ -201,7 +201,7 @@ namespace ixrefen
 			}
 			else
 			{
-				if(!jaldefen.ShowRightButton(cur_ue_id,app_no,mod_name,"add"))
+				if(!rightManager.ShowRightButton(cur_ue_id,app_no,mod_name,"add"))
 				{
 					Response.Write("<script>alert('您没有添加权限');self.close();</script>");
 					return;

@@ -86,7 +86,7 @@ namespace ixrefen
 				}
 
 				//判断核准权限
-				jaldeFen lkr=new jaldeFen ();
+				RightManager lkr=new RightManager ();
 				if(lkr.ShowRightButton (ue_id,app_no,mod_name,"check")==false)
 				{
 					Response.Write("<script>alert('您没有审核权限');self.close();</script>");

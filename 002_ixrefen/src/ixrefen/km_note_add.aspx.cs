@@ -182,7 +182,7 @@ namespace ixrefen
             }
             else
             {
-                priroren.jaldeFen eRights = new priroren.jaldeFen();
+                priroren.RightManager eRights = new priroren.RightManager();
 
 
                 if (flag == "update")

@@ -78,7 +78,7 @@ namespace ixrefen
                 {
                     staff_id = Request["edid"].ToString();
                 }
-                jaldeFen lr = new jaldeFen();
+                RightManager lr = new RightManager();
                 
                 if (!lr.ShowRightButton(userid, app_no, mod_name, "del"))
                 {

@@ -114,7 +114,7 @@ namespace ixrefen
 			}
 
 			//判断核准权限
-			jaldeFen lkr=new jaldeFen ();
+			RightManager lkr=new RightManager ();
 			if(lkr.ShowRightButton (ue_id,app_no,mod_name,"check")==true)
 			{
 				showcheckbtn=true;

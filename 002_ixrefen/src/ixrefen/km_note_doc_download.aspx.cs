@@ -38,7 +38,7 @@ namespace ixrefen
 			string mod_name="";
 			string mod_no="";
 			string app_no="";
-			priroren.jaldeFen lkRight=new priroren.jaldeFen();
+			priroren.RightManager lkRight=new priroren.RightManager();
 			if(Request["mod_name"]!=null && !Request["mod_name"].Equals("")) 
 			{
 				mod_name=Request["mod_name"];

@@ -180,7 +180,7 @@ namespace priroren.Orgnize.EipUnited
             productType.ProductTypeName = (sr["name"] != System.DBNull.Value) ? sr["name"].ToString() : "";
             productType.ProductTypeLevel = (((sr["level"] != System.DBNull.Value) && (!sr["level"].ToString().Equals(""))) ? int.Parse(sr["level"].ToString()) : 0);
             productType.ParentProductTypeCode = (sr["pid"] != System.DBNull.Value) ? sr["pid"].ToString() : "";
-            telvaRa adb = new telvaRa();
+            DataAccess adb = new DataAccess();
             int count = 0;
             count = adb.GetRecordCount("select count(*) as total from eip_product_info_view where ptid=" + productType.ProductTypeCode);
             if (count > 0)
