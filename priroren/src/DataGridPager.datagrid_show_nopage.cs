@@ -178,7 +178,7 @@ namespace priroren
 				}
 				else
 				{
-					execSql=showSql+searchCondition.ToString()+" where " +subConditionStr+"  "+groupByStr+" "+IsSubStr;
+					execSql=showSql+" where " +subConditionStr+searchCondition.ToString()+"  "+groupByStr+" "+IsSubStr;
 				}
 			}else{
 				execSql=showSql+searchCondition.ToString()+"  "+groupByStr+" "+IsSubStr;

@@ -161,7 +161,7 @@ namespace priroren
 				}
 				else
 				{
-					strSql = p_str1.ToString() + strOrders.ToString()+ " where " + p_str2 +" "+strWH;
+					strSql = p_str1.ToString() + " where " + p_str2+ strOrders.ToString() +" "+strWH;
 				}
 			}
 			else

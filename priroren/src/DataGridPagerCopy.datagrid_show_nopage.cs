@@ -196,7 +196,7 @@ namespace priroren
 				}
 				else
 				{
-					mySql = sql_maintext + search_first.ToString() + " where " + sql_text + "  " +sqlstr_colombox + " " + sqlstr_last;
+					mySql = sql_maintext + " where " + sql_text + search_first.ToString() + "  " +sqlstr_colombox + " " + sqlstr_last;
 				}
 			}
 			else

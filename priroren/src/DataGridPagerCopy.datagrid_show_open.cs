@@ -174,7 +174,7 @@ namespace priroren
                 }
                 else
                 {
-                    execStr = execStr1.ToString() + search_con.ToString() + " where " + execStr2.ToString() + " " + execMySql.ToString();
+                    execStr = execStr1.ToString() + " where " + execStr2.ToString() + search_con.ToString() + " " + execMySql.ToString();
                 }
             }
             else

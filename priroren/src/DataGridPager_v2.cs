@@ -1415,7 +1415,7 @@ public class DataGridPager_v2
 			if(mySql.ToLower().IndexOf("where ")>0)
 				newSql=tmpSql_table+mySql.ToString()+" and "+tmpSql_where+" "+baseSql_group+" "+baseSql;
 			else
-				newSql=tmpSql_table+mySql.ToString()+" where "+tmpSql_where+"  "+baseSql_group+" "+baseSql;
+				newSql=tmpSql_table+" where "+tmpSql_where+mySql.ToString()+"  "+baseSql_group+" "+baseSql;
 		}else
 		{	
 			newSql = tmpSql_table +mySql.ToString() +"  "+ baseSql_group+" "+ baseSql;

@@ -231,7 +231,7 @@ namespace priroren
 				}
 				else
 				{
-					selectStr=strWhere2+search_con.ToString() +" where "+ strWhere3+"  "+ groupStr + " "+ orderStr;
+					selectStr=strWhere2+" where "+ strWhere3 +search_con.ToString()+"  "+ groupStr + " "+ orderStr;
 				}
 			}
 			else

@@ -228,7 +228,7 @@ namespace priroren
                     }
                     else
                     {
-                        _mySql1 = _Fieldname + searchCon.ToString() + " where " + _Where + "  " + _mySqlgroup + " " + Order;
+                        _mySql1 = _Fieldname + " where " + _Where + searchCon.ToString() + "  " + _mySqlgroup + " " + Order;
                     }
                 }
                 else

@@ -193,7 +193,7 @@ namespace priroren
 				}
 				else
 				{
-					sqlNew= sql1 +whereSearch.ToString ()+" where "+sql2+"  "+sqlGroup+" "+sqlOrder;
+					sqlNew= sql1 +" where "+sql2+whereSearch.ToString ()+"  "+sqlGroup+" "+sqlOrder;
 				}
 			}
 			else

@@ -201,7 +201,7 @@ namespace priroren
                 }
                 else
                 {
-                    mySql = ssql + strWhere.ToString() + " where " + tmpWhere + "  " + oStr + " " + orderString;
+                    mySql = ssql + " where " + tmpWhere + strWhere.ToString() + "  " + oStr + " " + orderString;
                 }
             }
             else

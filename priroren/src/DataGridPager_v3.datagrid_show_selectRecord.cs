@@ -214,7 +214,7 @@ namespace priroren
 				}
 				else
 				{
-					str_sql=str_leftsql+curCondition.ToString( )+" where "+str_condition+"  "+str_groupby+" "+str_orderby;
+					str_sql=str_leftsql+" where "+str_condition+curCondition.ToString( )+"  "+str_groupby+" "+str_orderby;
 				}
 			}
 			else

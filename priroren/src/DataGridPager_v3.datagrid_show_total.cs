@@ -248,7 +248,7 @@ namespace priroren
                }
                else
                {
-                   mySql = _pos_sql_head + search_condition.ToString() + " where " + _pos_sql_foot + "  " + mySql_group + " " + mySql_orders;
+                   mySql = _pos_sql_head + " where " + _pos_sql_foot + search_condition.ToString() + "  " + mySql_group + " " + mySql_orders;
                }
            }
            else
