@@ -106,7 +106,7 @@ namespace priroren
 
                 }
                 str_options = str_options + "<option value='" + str_showFieldValue[i].ToString() + "'>" + str_showFieldName[i].ToString() + "</option>";
-                if (str_flag_date[i].ToString() == "t")
+                if (str_flag_date[i] == "t")
                 {
                     s_value = s_value + str_showFieldValue[i].ToString() + ",";
                 }

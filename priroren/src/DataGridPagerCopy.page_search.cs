@@ -126,7 +126,7 @@ namespace priroren
                 // Only the exact value "t" marks a date field. Example: entries with values "id"
                 // (DateTime "f") and "created" (DateTime "t") give finalDate "created,", with a
                 // trailing comma.
-                if (items_date[i].ToString() == "t")
+                if (items_date[i] == "t")
                 {
                     finalDate = finalDate + items_fieldvalue[i].ToString() + ",";
                 }

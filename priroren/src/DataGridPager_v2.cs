@@ -1194,7 +1194,7 @@ public class DataGridPager_v2
 	
 			//标签在类show里显示
 			ss =ss+"<option value='"+ showFieldValue[i].ToString() + "'>" + showFieldName[i].ToString() + "</option>";
-			if (showFieldValueFormat[i].ToString() =="t")
+			if (showFieldValueFormat[i] =="t")
 			{
 				t_value=t_value+showFieldValue[i].ToString()+",";
 			}

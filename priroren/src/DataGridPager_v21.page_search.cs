@@ -91,7 +91,7 @@ namespace priroren
                 // Only the exact value "t" marks a date field. For fields a, b, c where only a and
                 // c carry "t", the list becomes "a,c,", with a comma after every value, including
                 // the last.
-                if (s_DateTime[i].ToString() == "t")
+                if (s_DateTime[i] == "t")
                 {
                     tmpFlagA = tmpFlagA + s_fieldsValue[i].ToString() + ",";
                 }
