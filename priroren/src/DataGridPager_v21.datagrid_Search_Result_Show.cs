@@ -484,7 +484,7 @@ namespace priroren
 						{
 							strItem.Append("<TABLE width=98% border=0 align=\"center\" cellPadding=0 cellSpacing=0>");
 							strItem.Append("<TR >");
-							strItem.Append("          <TD   height=25 colspan=\"2\" style=\"color:#333333\" > <label style='cursor:hand;' onclick=\"window.open('km_info_detail.aspx?flag=detail&edid="+reader[show_Item_Value[5].ToString()].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" ><u>"+reader[show_Item_Value[0].ToString()].ToString()+"</u></label>"+"&nbsp;&nbsp;&nbsp;【&nbsp;"+reader[show_Item_Value[1].ToString()].ToString().Substring(2,reader[show_Item_Value[1].ToString()].ToString().Length-2).Replace(",,",",")+"&nbsp;】</TD>");
+							strItem.Append("          <TD   height=25 colspan=\"2\" style=\"color:#333333\" > <label style='cursor:hand;' onclick=\"window.open('km_info_detail.aspx?flag=detail&edid="+reader[show_Item_Value[5].ToString()].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" ><u>"+reader[show_Item_Value[0].ToString()].ToString()+"</u></label>"+"&nbsp;&nbsp;&nbsp;【&nbsp;"+System.Web.HttpUtility.HtmlEncode(reader[show_Item_Value[1].ToString()].ToString().Substring(2,reader[show_Item_Value[1].ToString()].ToString().Length-2).Replace(",,",","))+"&nbsp;】</TD>");
 							isNew=reader[show_Item_Value[2].ToString()].ToString() ;
 							for (int l=0;l<allItemCount;l++)
 							{
@@ -496,7 +496,7 @@ namespace priroren
 							strItem.Append("        </TR>");		
 							//搜索时显示的内容
 							strItem.Append("        <TR >");
-							strItem.Append("          <TD   height=25 colspan=\"2\">("+reader[show_Item_Value[3].ToString()].ToString()+"&nbsp;&nbsp;&nbsp;&nbsp;"+reader[show_Item_Value[4].ToString()].ToString()+")</TD>");
+							strItem.Append("          <TD   height=25 colspan=\"2\">("+System.Web.HttpUtility.HtmlEncode(reader[show_Item_Value[3].ToString()].ToString())+"&nbsp;&nbsp;&nbsp;&nbsp;"+System.Web.HttpUtility.HtmlEncode(reader[show_Item_Value[4].ToString()].ToString())+")</TD>");
 							strItem.Append("        </TR>");		
 							strItem.Append("       <TR>");
 							strItem.Append("          <TD  colspan=\"2\" background=images/line.gif></TD>");

@@ -146,7 +146,10 @@ namespace priroren
 			}
 			else
 			{
-				EIP_pageIndex=Int32.Parse(_URL);
+				if(!int.TryParse(_URL,out EIP_pageIndex))
+				{
+					EIP_pageIndex=1;
+				}
 			}
 			int orderIndex=0;
 			string _textSqlCondition="";
@@ -235,7 +238,7 @@ namespace priroren
 				{
 						select_table=_textSqlCondition.ToLower();
 						select_orderField_index=select_table.ToLower().IndexOf(",");
-						if (select_orderField_index==0)
+						if (select_orderField_index>0)
 						{
 							select_orderField=select_table.ToLower().Substring(0,select_orderField_index);
 							select_orderField_index=select_orderField.ToLower().IndexOf("select ");
@@ -418,10 +421,11 @@ namespace priroren
 					//封面用表格列
 					txtBuilder.Append("          <TD   height=25 colspan=\"2\" style=\"color:#333333\" > <label style='cursor:hand;' onclick=\"window.open('km_info_detail.aspx?flag=detail&edid="+reader1[txtidField[5].ToString()].ToString()+"','showx','menubar=0,status=0,location=0,toolbar=0,titlebar=1,scrollbars=1,resizable=1','');\" ><u>"+reader1[txtidField[0].ToString()].ToString()+"</u></label>");
 					
-					txtBuilder.Append("&nbsp;&nbsp;&nbsp;【&nbsp;"+reader1[txtidField[1].ToString()].ToString().Substring(2,reader1[txtidField[1].ToString()].ToString().Length-2).Replace(",,",",")+"&nbsp;】</TD>");
+					txtBuilder.Append("&nbsp;&nbsp;&nbsp;【&nbsp;"+HttpUtility.HtmlEncode(reader1[txtidField[1].ToString()].ToString().Substring(2,reader1[txtidField[1].ToString()].ToString().Length-2).Replace(",,",","))+"&nbsp;】</TD>");
 					db_contex=reader1[txtidField[2].ToString()].ToString();
 					for (int i=0;i<search_nums;i++)
 					{
+						if (SearchStrings[i].Length>0)
 						db_contex=db_contex.Replace(SearchStrings[i].ToString(),"<font color=red>"+SearchStrings[i].ToString()+"</font>");
 					}
 					//封面用表格行
@@ -433,7 +437,7 @@ namespace priroren
 					//封面用表格行
 					txtBuilder.Append("        <TR >");
 					//封面用表格列
-					txtBuilder.Append("          <TD   height=25 colspan=\"2\">("+reader1[txtidField[3].ToString()].ToString()+"&nbsp;&nbsp;&nbsp;&nbsp;"+reader1[txtidField[4].ToString()].ToString()+")</TD>");
+					txtBuilder.Append("          <TD   height=25 colspan=\"2\">("+HttpUtility.HtmlEncode(reader1[txtidField[3].ToString()].ToString())+"&nbsp;&nbsp;&nbsp;&nbsp;"+HttpUtility.HtmlEncode(reader1[txtidField[4].ToString()].ToString())+")</TD>");
 					//封面用表格行表
 
 					txtBuilder.Append("        </TR>");
