@@ -622,17 +622,20 @@ namespace priroren
 					Regex reg1=new Regex("(" + " and " + ")");
 					string[] arr_returns=reg1.Split(" "+sz_search_field.ToString());
 					// The field key is searched with a leading space so it matches where a word
-					// starts. It is still a plain substring test, so the key "code" also matches a
-					// part beginning "codeType".
+					// starts, and must end where the word ends, so the key "code" does not match
+					// a part beginning "codeType".
 					string sz=" "+sz_showFieldValues[mm].ToString();
 					for(int nn=0;nn<arr_returns.Length;nn++)
 					{
 						// Prefixing two spaces puts whitespace before every part, so a key at the
 						// very start of a part is found at index 1 or 2 and passes the > 0 test; a
 						// match at index 0 cannot happen.
-						int iaa=("  "+arr_returns[nn]).IndexOf(sz);
+						// The name must not run on into a longer name.
+						string sz_padded="  "+arr_returns[nn];
+						int iaa=sz_padded.IndexOf(sz);
+						int iaa_end=iaa+sz.Length;
 						//找到了这个条件位于条件表达式中的位置
-						if(iaa>0)
+						if(iaa>0 && (iaa_end>=sz_padded.Length || !(char.IsLetterOrDigit(sz_padded[iaa_end]) || sz_padded[iaa_end]=='_')))
 						{
 							//截取联合条件的内容
 							string s1=arr_returns[nn];

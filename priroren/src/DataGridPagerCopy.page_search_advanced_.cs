@@ -570,9 +570,12 @@ namespace priroren
                         // The two-space padding means a match at the very start of a clause still
                         // returns an index above zero. For example, "   Title like '%ab%'" finds "
                         // Title" at 2, so index > 0 simply means the field was found.
-                        int index = ("  " + searchCon[k]).IndexOf(item);
+                        // The name must not run on into a longer name.
+                        string padded = "  " + searchCon[k];
+                        int index = padded.IndexOf(item);
+                        int indexEnd = index + item.Length;
 
-                        if (index > 0)
+                        if (index > 0 && (indexEnd >= padded.Length || !(char.IsLetterOrDigit(padded[indexEnd]) || padded[indexEnd] == '_')))
                         {
                             string expression = searchCon[k];//找到字段,初始为 Expire >= '2007-05-06'
                             // A quote followed by % marks a like clause. In " Title like '%ab%'"

@@ -270,7 +270,7 @@ namespace priroren
 
 					for(int j=0;j<strSplitArr.Length;j++)
 					{
-						int num=(" "+strSplitArr[j]).IndexOf(fieldstr);
+						int num=Regex.IsMatch(strSplitArr[j],"^\\s*"+Regex.Escape(fieldstr)+"(?!\\w)")?1:-1;
 						if(num>0)
 						{
 							string tempStr =  strSplitArr[j];

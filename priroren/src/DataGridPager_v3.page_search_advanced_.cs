@@ -773,8 +773,11 @@ namespace priroren
                     {
                         // The extra padding puts any match at position 1 or later, so a condition
                         // that starts with the field name still passes the ix > 0 test.
-                        int ix = ("  " + split[i1]).IndexOf(strGrep);
-                        if (ix > 0)
+                        // The name must not run on into a longer name.
+                        string padded = "  " + split[i1];
+                        int ix = padded.IndexOf(strGrep);
+                        int ixEnd = ix + strGrep.Length;
+                        if (ix > 0 && (ixEnd >= padded.Length || !(char.IsLetterOrDigit(padded[ixEnd]) || padded[ixEnd] == '_')))
                         {
                             string tmp_str11 = split[i1];
                             // A " '%" marks a like-pattern. The value is taken between " '%" and
@@ -791,10 +794,10 @@ namespace priroren
                                 // Every entry starts with ",&nbsp;&nbsp;", so o > 0 means an entry
                                 // with this label is already present. While it is present, a
                                 // second matching condition for that labelled field is shown under
-                                // the other date label, and non-like conditions for other fields
-                                // add nothing.
+                                // the other date label; non-like conditions for other fields are
+                                // shown under their own names below.
                                 int o = searchText.IndexOf("开始日期");
-                                if (o > 0)
+                                if (o > 0 && showFieldName[i] == "开始日期")
                                 {
                                     if (showFieldName[i] == "开始日期")
                                     {
