@@ -130,6 +130,8 @@ namespace priroren
                     string connStr = ConfigurationManager.AppSettings["ConnectionString"];
                     cn.ConnectionString = connStr;
                     cn.Open();
+                    try
+                    {
                     string strSql = "";
                     // For "select" fields, linkUrl holds the SQL text whose result supplies the
                     // options.
@@ -159,8 +161,12 @@ namespace priroren
                         ddlcmd.Dispose();
                         ddlcmd = null;
                     }
+                    }
+                    finally
+                    {
                     cn.Close();
                     cn.Dispose();
+                    }
                     cn = null;
                 }
 
@@ -436,6 +442,8 @@ namespace priroren
                     string connStr = ConfigurationManager.AppSettings["ConnectionString"];
                     cn.ConnectionString = connStr;
                     cn.Open();
+                    try
+                    {
                     string strSql = "";
                     strSql = strLinkUrl[j].ToString();
                     if (strSql != "")
@@ -455,8 +463,12 @@ namespace priroren
                         ddlcmd.Dispose();
                         ddlcmd = null;
                     }
+                    }
+                    finally
+                    {
                     cn.Close();
                     cn.Dispose();
+                    }
                     cn = null;
                 }
                 // The last field's cells are appended without a closing </tr>.
@@ -597,12 +609,16 @@ namespace priroren
                                 {
                                     // Once a start-date entry exists, a second field with the
                                     // start-date label is shown under the end-date label. Non-like
-                                    // clauses of other fields are not added from this point on.
+                                    // clauses of other fields are shown under their own names.
                                     if (strText[i] == "开始日期")
                                     {//like后结束日期、结束后开始日期
                                         // The value is everything after the space-and-quote pair,
                                         // minus the last character (the closing quote).
                                         searchText += ",&nbsp&nbsp结束日期=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, Math.Max(0, expression.Length - expression.IndexOf(" '") - 3)));
+                                    }
+                                    else
+                                    {
+                                        searchText += ",&nbsp&nbsp" + strText[i] + "=" + HttpUtility.HtmlEncode(expression.Substring(expression.IndexOf(" '") + 2, Math.Max(0, expression.Length - expression.IndexOf(" '") - 4)));
                                     }
                                 }
                                 else
