@@ -1071,7 +1071,7 @@ public class DataGridPager_v2
 						else
 						{
 							int iz11=searchText.IndexOf("开始日期");
-							if(iz11>0)
+							if(iz11>0 && showFieldName[i]=="开始日期")
 							{
 								if(showFieldName[i]=="开始日期")
 								{
