@@ -51,7 +51,7 @@ namespace priroren
 						{
 							string s_f=de.Value.ToString();
 							int len_z=s_f.IndexOf(" and");
-                            if (len_z > 0)
+                            if (len_z > 0 && s_f.Substring(s_f.LastIndexOf(" and")).Trim() == "and")
                             {
                                 s_field = de.Value.ToString().Substring(0, de.Value.ToString().Length - 4);
                             }

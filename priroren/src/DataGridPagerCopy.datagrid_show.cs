@@ -76,7 +76,7 @@ namespace priroren
                                 tempSearchText = de.Value.ToString();
                                 int tempPos;
                                 tempPos = tempSearchText.IndexOf(" and");
-                                if (tempPos > 0)
+                                if (tempPos > 0 && tempSearchText.Substring(tempSearchText.LastIndexOf(" and")).Trim() == "and")
                                     searchField = de.Value.ToString().Substring(0, de.Value.ToString().Length - 4);
                                 else
                                     searchField = de.Value.ToString();

@@ -66,7 +66,7 @@ namespace priroren
 						{
 							string s_value=s.Value.ToString();
 							int and_stat=s_value.IndexOf(" and");
-							if(and_stat>0)
+							if(and_stat>0 && s_value.Substring(s_value.LastIndexOf(" and")).Trim() == "and")
 							{
 								s_execute = s.Value.ToString().Substring(0,s.Value.ToString().Length-4);
 							}

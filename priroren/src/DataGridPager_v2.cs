@@ -1286,7 +1286,7 @@ public class DataGridPager_v2
 					{
 						string tmp=de.Value.ToString();
 						int t_values=tmp.IndexOf(" and");
-						if (t_values >0)
+						if (t_values >0 && tmp.Substring(tmp.LastIndexOf(" and")).Trim() == "and")
 						{
 							//如果没有字动生成查询条件的sql
 							str_s_field=de.Value.ToString().Substring(0,de.Value.ToString().Length-4);

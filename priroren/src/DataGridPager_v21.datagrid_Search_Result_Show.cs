@@ -123,7 +123,7 @@ namespace priroren
 						{
 							string ss=var.Value.ToString();
 							int ishave=ss.IndexOf(" and");
-							if	(ishave>0)
+							if	(ishave>0 && ss.Substring(ss.LastIndexOf(" and")).Trim() == "and")
 							{
 								s_field=var.Value.ToString().Substring(0,var.Value.ToString().Length-4);//查询字段
 							}

@@ -82,7 +82,7 @@ namespace priroren
                             {
                                 string myStr = newItem.Value.ToString();
                                 int intI = myStr.IndexOf(" and");
-                                if (intI > 0)
+                                if (intI > 0 && myStr.Substring(myStr.LastIndexOf(" and")).Trim() == "and")
                                 {
                                     conditionField = newItem.Value.ToString().Substring(0, newItem.Value.ToString().Length - 4);
                                 }

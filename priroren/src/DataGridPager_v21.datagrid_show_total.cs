@@ -66,7 +66,7 @@ namespace priroren
 						{
 							string searField = item.Value.ToString();
 							int len = searField.IndexOf(" and");
-							if (len > 0)
+							if (len > 0 && searField.Substring(searField.LastIndexOf(" and")).Trim() == "and")
 							{
 								searchText=item.Value.ToString().Substring(0,item.Value.ToString().Length -4);
 							}

@@ -116,7 +116,7 @@ namespace priroren
 						{
 							string currentStr = de.Value.ToString() ;
 							int andIndex = currentStr.IndexOf(" and");
-							if (andIndex >0){
+							if (andIndex >0 && currentStr.Substring(currentStr.LastIndexOf(" and")).Trim() == "and"){
 								_search_field = de.Value.ToString().Substring(0,de.Value.ToString().Length-4);
 							}
 							else {

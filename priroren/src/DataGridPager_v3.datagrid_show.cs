@@ -70,7 +70,7 @@ namespace priroren
                         {
                             string strTemp = o_key.Value.ToString();
                             int strTempPos = strTemp.IndexOf(" and");
-                            if (strTempPos > 0)
+                            if (strTempPos > 0 && strTemp.Substring(strTemp.LastIndexOf(" and")).Trim() == "and")
                             {
                                 searchtext = o_key.Value.ToString().Substring(0, o_key.Value.ToString().Length - 4);
                             }

@@ -70,7 +70,7 @@ namespace priroren
 						{
 							string tStr1=d.Value.ToString();
 							int iloc=tStr1.IndexOf(" and");
-							if(iloc>0)
+							if(iloc>0 && tStr1.Substring(tStr1.LastIndexOf(" and")).Trim() == "and")
 							{
 								s_field=d.Value.ToString().Substring(0,d.Value.ToString().Length-4);
 							}

@@ -77,7 +77,7 @@ namespace priroren
                        {
                            String tempstr = _h.Value.ToString();
                            int strpos = tempstr.IndexOf(" and");
-                           if (strpos > 0)
+                           if (strpos > 0 && tempstr.Substring(tempstr.LastIndexOf(" and")).Trim() == "and")
                            {
                                s_field = _h.Value.ToString().Substring(0, _h.Value.ToString().Length - 4);
                            }
