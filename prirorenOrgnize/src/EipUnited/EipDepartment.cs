@@ -312,7 +312,10 @@ namespace priroren.Orgnize.EipUnited
             }
 
             if(bIsNew)
+            {
                 this.m_Conn.Close();
+                this.m_Conn = null;
+            }
         }
 
         #region Equitable
