@@ -573,13 +573,13 @@ namespace priroren
 										for(int i1=1; i1<s_linkUrl.Length;i1++)
 										{
 											string[] s_linkUrl_key = s_linkUrl[i1].Split('*');
-											if(s_linkUrl[0].IndexOf("?",0,s_linkUrl[0].Length-1) >0 )
+											if (i1 > 1 || s_linkUrl[0].IndexOf("?",0,s_linkUrl[0].Length-1) >0 )
 											{
-												linkUrl=s_linkUrl[0].ToString()+"&"+s_linkUrl_key[i1].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
+												linkUrl = (i1 > 1 ? linkUrl : s_linkUrl[0].ToString()) + "&" + s_linkUrl_key[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
 											}
 											else
 											{
-												linkUrl=s_linkUrl[0].ToString()+"?"+s_linkUrl_key[i1].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
+												linkUrl = s_linkUrl[0].ToString() + "?" + s_linkUrl_key[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
 											}
 											
 										}
@@ -600,13 +600,13 @@ namespace priroren
 										for(int i1=1; i1<s_linkUrl.Length;i1++)
 										{
 											string[] s_linkUrl_key = s_linkUrl[i1].Split('*');
-											if(s_linkUrl[0].IndexOf("?",0,s_linkUrl[0].Length-1) >0 )
+											if (i1 > 1 || s_linkUrl[0].IndexOf("?",0,s_linkUrl[0].Length-1) >0 )
 											{
-												linkUrl=s_linkUrl[0].ToString()+"&"+s_linkUrl_key[i1].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
+												linkUrl = (i1 > 1 ? linkUrl : s_linkUrl[0].ToString()) + "&" + s_linkUrl_key[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
 											}
 											else
 											{
-												linkUrl=s_linkUrl[0].ToString()+"?"+s_linkUrl_key[i1].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
+												linkUrl = s_linkUrl[0].ToString() + "?" + s_linkUrl_key[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
 											}
 											
 										}
@@ -627,13 +627,13 @@ namespace priroren
 										for(int i1=1; i1<s_linkUrl.Length;i1++)
 										{
 											string[] s_linkUrl_key = s_linkUrl[i1].Split('*');
-											if(s_linkUrl[0].IndexOf("?",0,s_linkUrl[0].Length-1) >0 )
+											if (i1 > 1 || s_linkUrl[0].IndexOf("?",0,s_linkUrl[0].Length-1) >0 )
 											{
-												linkUrl=s_linkUrl[0].ToString()+"&"+s_linkUrl_key[i1].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
+												linkUrl = (i1 > 1 ? linkUrl : s_linkUrl[0].ToString()) + "&" + s_linkUrl_key[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
 											}
 											else
 											{
-												linkUrl=s_linkUrl[0].ToString()+"?"+s_linkUrl_key[i1].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
+												linkUrl = s_linkUrl[0].ToString() + "?" + s_linkUrl_key[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dvFlowList.Table.Rows[i][s_linkUrl_key[1]].ToString())+"";
 											}
 											
 										}

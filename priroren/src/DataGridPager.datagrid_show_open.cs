@@ -360,10 +360,10 @@ namespace priroren
                                                     for (int k = 1; k < str_1.Length; k++)
                                                     {
                                                         string[] str_2 = str_1[k].Split('*');
-                                                        if (str_1[0].IndexOf("?", 0, (str_1[0].Length) - 1) > 0)
+                                                        if (k > 1 || str_1[0].IndexOf("?", 0, (str_1[0].Length) - 1) > 0)
                                                         {
 
-                                                            UrlValue = str_1[0].ToString() + "&" + str_2[0].ToString() + "=" + HttpUtility.UrlEncode(ds.Table.Rows[i][str_2[1]].ToString());
+                                                            UrlValue = (k > 1 ? UrlValue : str_1[0].ToString()) + "&" + str_2[0].ToString() + "=" + HttpUtility.UrlEncode(ds.Table.Rows[i][str_2[1]].ToString());
 
                                                         }
                                                         else
@@ -390,10 +390,10 @@ namespace priroren
                                                     for (int k = 1; k < str_1.Length; k++)
                                                     {
                                                         string[] str_2 = str_1[k].Split('*');
-                                                        if (str_1[0].IndexOf("?", 0, (str_1[0].Length) - 1) > 0)
+                                                        if (k > 1 || str_1[0].IndexOf("?", 0, (str_1[0].Length) - 1) > 0)
                                                         {
 
-                                                            UrlValue = str_1[0].ToString() + "&" + str_2[0].ToString() + "=" + HttpUtility.UrlEncode(ds.Table.Rows[i][str_2[1]].ToString());
+                                                            UrlValue = (k > 1 ? UrlValue : str_1[0].ToString()) + "&" + str_2[0].ToString() + "=" + HttpUtility.UrlEncode(ds.Table.Rows[i][str_2[1]].ToString());
 
                                                         }
                                                         else

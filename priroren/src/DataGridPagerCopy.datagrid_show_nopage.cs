@@ -592,13 +592,13 @@ namespace priroren
 										for(int aj=1;aj<aurl.Length;aj++)
 										{
 											string[] murl=aurl[aj].Split('*');
-											if(aurl[0].IndexOf("?",0,aurl[0].Length-1)>0)
+											if (aj > 1 || aurl[0].IndexOf("?",0,aurl[0].Length-1)>0)
 											{
-												orderas=aurl[0].ToString()+"&"+murl[aj].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
+												orderas = (aj > 1 ? orderas : aurl[0].ToString()) + "&" + murl[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
 											}
 											else
 											{
-												orderas=aurl[0].ToString()+"?"+murl[aj].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
+												orderas = aurl[0].ToString() + "?" + murl[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
 											}
 										}
 									}
@@ -617,13 +617,13 @@ namespace priroren
 										for(int aj=1;aj<aurl.Length;aj++)
 										{
 											string[] murl=aurl[aj].Split('*');
-											if(aurl[0].IndexOf("?",0,aurl[0].Length-1)>0)
+											if (aj > 1 || aurl[0].IndexOf("?",0,aurl[0].Length-1)>0)
 											{
-												orderas=aurl[0].ToString()+"&"+murl[aj].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
+												orderas = (aj > 1 ? orderas : aurl[0].ToString()) + "&" + murl[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
 											}
 											else
 											{
-												orderas=aurl[0].ToString()+"?"+murl[aj].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
+												orderas = aurl[0].ToString() + "?" + murl[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
 											}
 										}
 									}
@@ -642,13 +642,13 @@ namespace priroren
 										for(int aj=1;aj<aurl.Length;aj++)
 										{
 											string[] murl=aurl[aj].Split('*');
-											if(aurl[0].IndexOf("?",0,aurl[0].Length-1)>0)
+											if (aj > 1 || aurl[0].IndexOf("?",0,aurl[0].Length-1)>0)
 											{
-												orderas=aurl[0].ToString()+"&"+murl[aj].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
+												orderas = (aj > 1 ? orderas : aurl[0].ToString()) + "&" + murl[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
 											}
 											else
 											{
-												orderas=aurl[0].ToString()+"?"+murl[aj].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
+												orderas = aurl[0].ToString() + "?" + murl[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(myView.Table.Rows[i][murl[1]].ToString())+"";
 											}
 										}
 									}

@@ -1859,12 +1859,12 @@ public class DataGridPager_v2
 									for (int l=1;l<links.Length;l++)
 									{
 										string[] keys=links[l].Split('*');
-										if (links[0].IndexOf("?",0, links[0].Length-1)>0)
+										if (l > 1 || links[0].IndexOf("?",0, links[0].Length-1)>0)
 										{
-											circParam=links[0].ToString()+"&"+keys[l].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
+											circParam = (l > 1 ? circParam : links[0].ToString()) + "&" + keys[0].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
 										}else
 										{
-											circParam=links[0].ToString()+"?"+keys[l].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
+											circParam = links[0].ToString() + "?" + keys[0].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
 										}
 									}
 								}else{
@@ -1880,12 +1880,12 @@ public class DataGridPager_v2
 									for (int l=1;l<links.Length;l++)
 									{
 										string[] keys=links[l].Split('*');
-										if (links[0].IndexOf("?",0, links[0].Length-1)>0)
+										if (l > 1 || links[0].IndexOf("?",0, links[0].Length-1)>0)
 										{
-											circParam=links[0].ToString()+"&"+keys[l].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
+											circParam = (l > 1 ? circParam : links[0].ToString()) + "&" + keys[0].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
 										}else
 										{
-											circParam=links[0].ToString()+"?"+keys[l].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
+											circParam = links[0].ToString() + "?" + keys[0].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
 										}
 									}
 								}else{
@@ -1927,12 +1927,12 @@ public class DataGridPager_v2
 									for (int l=1;l<links.Length;l++)
 									{
 										string[] keys=links[l].Split('*');
-										if (links[0].IndexOf("?",0, links[0].Length-1)>0)
+										if (l > 1 || links[0].IndexOf("?",0, links[0].Length-1)>0)
 										{
-											circParam=links[0].ToString()+"&"+keys[l].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
+											circParam = (l > 1 ? circParam : links[0].ToString()) + "&" + keys[0].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
 										}else
 										{
-											circParam=links[0].ToString()+"?"+keys[l].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
+											circParam = links[0].ToString() + "?" + keys[0].ToString()+"="+HttpUtility.UrlEncode(DataView_Pagelist.Table.Rows[i][keys[1]].ToString());
 										}
 									}
 								}else{

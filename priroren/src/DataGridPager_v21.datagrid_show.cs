@@ -973,13 +973,13 @@ namespace priroren
 										for (int k=1 ;k<linkUrlArrays.Length ;k++)
 										{
 											string[] linkUrlArrays2=linkUrlArrays[k].Split('*');
-											if (linkUrlArrays[0].IndexOf("?",0,linkUrlArrays[0].Length-1)>0)
+											if (k > 1 || linkUrlArrays[0].IndexOf("?",0,linkUrlArrays[0].Length-1)>0)
 											{
-												linkt=linkUrlArrays[0].ToString()+"&"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt = (k > 1 ? linkt : linkUrlArrays[0].ToString()) + "&" + linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 											else
 											{
-												linkt=linkUrlArrays[0].ToString()+"?"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt = linkUrlArrays[0].ToString() + "?" + linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 										}
 									}
@@ -1037,13 +1037,13 @@ namespace priroren
 										for (int k=1 ;k<linkUrlArrays.Length ;k++)
 										{
 											string[] linkUrlArrays2=linkUrlArrays[k].Split('*');
-											if (linkUrlArrays[0].IndexOf("?",0,linkUrlArrays[0].Length-1)>0)
+											if (k > 1 || linkUrlArrays[0].IndexOf("?",0,linkUrlArrays[0].Length-1)>0)
 											{
-												linkt=linkUrlArrays[0].ToString()+"&"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt = (k > 1 ? linkt : linkUrlArrays[0].ToString()) + "&" + linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 											else
 											{
-												linkt=linkUrlArrays[0].ToString()+"?"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt = linkUrlArrays[0].ToString() + "?" + linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 										}
 									}
@@ -1065,13 +1065,13 @@ namespace priroren
 										for (int k=1 ;k<linkUrlArrays.Length ;k++)
 										{
 											string[] linkUrlArrays2=linkUrlArrays[k].Split('*');
-											if (linkUrlArrays[0].IndexOf("?",0,linkUrlArrays[0].Length-1)>0)
+											if (k > 1 || linkUrlArrays[0].IndexOf("?",0,linkUrlArrays[0].Length-1)>0)
 											{
-												linkt=linkUrlArrays[0].ToString()+"&"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt = (k > 1 ? linkt : linkUrlArrays[0].ToString()) + "&" + linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 											else
 											{
-												linkt=linkUrlArrays[0].ToString()+"?"+linkUrlArrays2[k].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
+												linkt = linkUrlArrays[0].ToString() + "?" + linkUrlArrays2[0].ToString()+"="+System.Web.HttpUtility.UrlEncode(dr[linkUrlArrays2[1]].ToString());
 											}
 										}
 									}

@@ -852,14 +852,14 @@ namespace priroren
                                             for (int n = 1; n < my_Str_a.Length; n++)
                                             {
                                                 string[] my_Str_b = my_Str_a[n].Split('*');
-                                                if (my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
+                                                if (n > 1 || my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "&" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = (n > 1 ? nextPageUrl : my_Str_a[0].ToString()) + "&" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
 
                                                 else
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
                                             }
                                         }
@@ -880,14 +880,14 @@ namespace priroren
                                             for (int n = 1; n < my_Str_a.Length; n++)
                                             {
                                                 string[] my_Str_b = my_Str_a[n].Split('*');
-                                                if (my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
+                                                if (n > 1 || my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "&" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = (n > 1 ? nextPageUrl : my_Str_a[0].ToString()) + "&" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
 
                                                 else
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
                                             }
                                         }
@@ -945,14 +945,14 @@ namespace priroren
                                             for (int n = 1; n < my_Str_a.Length; n++)
                                             {
                                                 string[] my_Str_b = my_Str_a[n].Split('*');
-                                                if (my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
+                                                if (n > 1 || my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "&" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = (n > 1 ? nextPageUrl : my_Str_a[0].ToString()) + "&" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
 
                                                 else
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
                                             }
                                         }
@@ -975,14 +975,14 @@ namespace priroren
                                             for (int n = 1; n < my_Str_a.Length; n++)
                                             {
                                                 string[] my_Str_b = my_Str_a[n].Split('*');
-                                                if (my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
+                                                if (n > 1 || my_Str_a[0].IndexOf("?", 0, my_Str_a[0].Length - 1) > 0)
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "&" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = (n > 1 ? nextPageUrl : my_Str_a[0].ToString()) + "&" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
 
                                                 else
                                                 {
-                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[n].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
+                                                    nextPageUrl = my_Str_a[0].ToString() + "?" + my_Str_b[0].ToString() + "=" + HttpUtility.UrlEncode(Reader[my_Str_b[1]].ToString());
                                                 }
                                             }
                                         }

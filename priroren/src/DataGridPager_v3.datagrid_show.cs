@@ -943,13 +943,13 @@ namespace priroren
                                         {
                                             string[] hf_list = hf_list_linkUrl[hf].Split('*');
 
-                                            if (hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
+                                            if (hf > 1 || hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "&" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = (hf > 1 ? linkUrl : hf_list_linkUrl[0].ToString()) + "&" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                             else
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                         }
                                     }//if如果不带参数则直接跳转.
@@ -967,13 +967,13 @@ namespace priroren
                                         {
                                             string[] hf_list = hf_list_linkUrl[hf].Split('*');
 
-                                            if (hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
+                                            if (hf > 1 || hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "&" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = (hf > 1 ? linkUrl : hf_list_linkUrl[0].ToString()) + "&" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                             else
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                         }
                                     }//if如果不带参数则直接跳转.
@@ -1022,13 +1022,13 @@ namespace priroren
                                         {
                                             string[] hf_list = hf_list_linkUrl[hf].Split('*');
 
-                                            if (hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
+                                            if (hf > 1 || hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "&" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = (hf > 1 ? linkUrl : hf_list_linkUrl[0].ToString()) + "&" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                             else
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                         }
                                     }//if如果不带参数则直接跳转.
@@ -1050,13 +1050,13 @@ namespace priroren
                                         {
                                             string[] hf_list = hf_list_linkUrl[hf].Split('*');
 
-                                            if (hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
+                                            if (hf > 1 || hf_list_linkUrl[0].IndexOf("?", 0, hf_list_linkUrl[0].Length - 1) > 0)
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "&" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = (hf > 1 ? linkUrl : hf_list_linkUrl[0].ToString()) + "&" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                             else
                                             {
-                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[hf].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
+                                                linkUrl = hf_list_linkUrl[0].ToString() + "?" + hf_list[0].ToString() + "=" + System.Web.HttpUtility.UrlEncode(dr[hf_list[1]].ToString());
                                             }
                                         }
                                     }//if如果不带参数则直接跳转.

@@ -956,13 +956,13 @@ namespace priroren
 										for(int j=1;j< webaddress31.Length;j++)
 										{
 											string [] webaddressArg31=webaddress31[j].Split('*');
-											if(webaddress31[0].IndexOf("?",0,webaddress31[0].Length-1)>0)
+											if (j > 1 || webaddress31[0].IndexOf("?",0,webaddress31[0].Length-1)>0)
 											{
-												webaddress3=webaddress31[0].ToString()+"&"+webaddressArg31[j].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg31[1]].ToString());
+												webaddress3 = (j > 1 ? webaddress3 : webaddress31[0].ToString()) + "&" + webaddressArg31[0].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg31[1]].ToString());
 											}
 											else
 											{
-												webaddress3=webaddress31[0].ToString()+"?"+webaddressArg31[j].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg31[1]].ToString());
+												webaddress3 = webaddress31[0].ToString() + "?" + webaddressArg31[0].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg31[1]].ToString());
 											}
 										}
 									}
@@ -983,13 +983,13 @@ namespace priroren
 										for(int j=1;j< webaddress41.Length;j++)
 										{
 											string [] webaddressArg41=webaddress41[j].Split('*');
-											if(webaddress41[0].IndexOf("?",0,webaddress41[0].Length-1)>0)
+											if (j > 1 || webaddress41[0].IndexOf("?",0,webaddress41[0].Length-1)>0)
 											{
-												webaddress4=webaddress41[0].ToString()+"&"+webaddressArg41[j].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg41[1]].ToString());
+												webaddress4 = (j > 1 ? webaddress4 : webaddress41[0].ToString()) + "&" + webaddressArg41[0].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg41[1]].ToString());
 											}
 											else
 											{
-												webaddress4=webaddress41[0].ToString()+"?"+webaddressArg41[j].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg41[1]].ToString());
+												webaddress4 = webaddress41[0].ToString() + "?" + webaddressArg41[0].ToString()+"="+HttpUtility.UrlEncode(myReader[webaddressArg41[1]].ToString());
 											}
 										}
 									}
