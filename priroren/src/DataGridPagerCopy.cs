@@ -458,7 +458,7 @@ namespace priroren
 							t = "none";
 						}
 						strResult.Append("<br><input name=\"but_back\" type=\"image\" src=\"images/return.jpg\"  border=\"0\" style=\"display:"+ t  +"\" onclick=\"f_goback()\">");
-						strResult.Append("</div></td></tr>");
+						strResult.Append("</div></td></tr><tr>");
 						
 					}	
 					else
@@ -467,7 +467,7 @@ namespace priroren
 						{
 							strResult.Append("<td width=\"14%\" height=\"21\" valign=\"baseline\" ><div align=\"right\">" + _showFieldName[i].ToString() + "：</div></td>");
 							strResult.Append("<td width=\"8%\" valign=\"baseline\"><input name=\"" + _showFieldValue[i].ToString() + "\" type=\"text\" class=\"list1\" id=\"" + _showFieldValue[i].ToString() + "\" size=\"14\" ></td>");
-							strResult.Append("</tr>");
+							strResult.Append("</tr><tr>");
 						}
 						else
 						{

@@ -274,7 +274,7 @@ namespace priroren
                     // Clicking the back button calls f_goback(), which the hosting page must
                     // provide.
                     sbString.Append("<br><input name=\"but_back\" type=\"image\" src=\"images/return.jpg\"  border=\"0\" style=\"display:" + sss + "\" onclick=\"f_goback()\">");//仅当执行高级查询后 返回按钮才显示
-                    sbString.Append("</div></td></tr>");
+                    sbString.Append("</div></td></tr><tr>");
                 }
                 else
                 {
@@ -336,9 +336,9 @@ namespace priroren
                                 sbString.Append("<td width=\"8%\" valign=\"baseline\"><input name=\"" + strShowFieldValue[j].ToString() + "\" type=\"text\" class=\"list1\" id=\"" + strShowFieldValue[j].ToString() + "\" size=\"14\" myType=\"string\"></td>");
                                 break;
                         }
-                        // Only the i == 0 branch writes an opening <tr>; this branch writes the
-                        // closing tag after its single field.
-                        sbString.Append("</tr>");
+                        // Only the i == 0 branch writes an opening <tr>; this branch closes the
+                        // row after its single field and opens the next one.
+                        sbString.Append("</tr><tr>");
                         j++;
                     }
                     else
