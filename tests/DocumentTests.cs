@@ -116,6 +116,7 @@ namespace Eip.Tests
             Assert.Equal(1, History(own, "下载附件:" + f));
             Assert.Contains("您没有下载权限", zhang.Get(url + own + "&id=" + Difid(own)));
             Assert.StartsWith("内容", Encoding.UTF8.GetString(zhang.GetBytes(url + shared + "&id=" + Difid(shared))));
+            Assert.DoesNotContain("内容" + f, Encoding.UTF8.GetString(zhang.GetBytes(url + shared + "&id=" + Difid(own))));
         }
 
         [Fact]
@@ -124,6 +125,8 @@ namespace Eip.Tests
             Portal p = Portal.SignIn();
             string f = Uid() + ".txt";
             int edid = AddDocument(p, "doc" + Uid(), "33|super", f), difid = Difid(edid);
+            Assert.Contains("您没有删除权限", Portal.SignIn("zhang", "zhang").Get("km_info_doc_del.aspx?mod_name=km_checkpubinfo&edid=" + edid + "&id=" + difid));
+            Assert.Equal(1, Portal.Count("select count(*) from eip_doc_info_files where difid=@d", "@d", difid));
             Assert.Contains("window.close()", p.Get("km_info_doc_del.aspx?mod_name=km_mypubinfo&edid=" + edid + "&id=" + difid));
             Assert.Equal(0, Portal.Count("select count(*) from eip_doc_info_files where difid=@d", "@d", difid) + Portal.Count("select count(*) from eip_doc_info_files_content where difid=@d", "@d", difid));
             Assert.Equal(1, History(edid, "删除附件：" + f));
@@ -173,6 +176,7 @@ namespace Eip.Tests
                 "index_search_results.aspx?search_text=Hello+World&KeyMatch=2&keyInclude=3&notInclude=&pubdate=30&app_no=3&mod_no=7&mod_name=km_seach",
                 "km_detail_readlog.aspx?modname=km&edid=1" })
                 Assert.Contains("系统未注册", p.Get(url));
+            Assert.Contains("您没有审核权限", Portal.SignIn("zhang", "zhang").Get("index_kmpub.aspx?app_no=2&mod_no=4&mod_name=km_checkpubinfo"));
         }
 
         [Fact]

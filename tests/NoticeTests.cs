@@ -135,6 +135,10 @@ namespace Eip.Tests
             Assert.Contains("self.close()", p.Get("km_note_delete.aspx?" + Q + "&id=" + edid));
             Assert.Equal(0, Portal.Count("select (select count(*) from eip_news_info where edid=@e)+(select count(*) from eip_news_info_reader where edid=@e)+(select count(*) from eip_news_info_files where edid=@e)", "@e", edid));
             Assert.Equal(1, History(edid, "删除"));
+            int other = Add(p, NewSubject());
+            Portal.Scalar("update eip_news_info set mod_name='notice_new' where edid=@e", "@e", other);
+            Assert.Contains("您没有删除权限", Portal.SignIn("zhang", "zhang").Get("km_note_delete.aspx?" + Q + "&id=" + other));
+            Assert.Equal(1, Portal.Count("select count(*) from eip_news_info where edid=@e", "@e", other));
         }
 
         [Fact]

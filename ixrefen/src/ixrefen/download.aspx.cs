@@ -84,10 +84,11 @@ namespace ixrefen
 					}
 					else
 					{
-						sqlstr="SELECT a.filename, a.mime, b.content FROM dbo.eip_doc_info_files a INNER JOIN dbo.eip_doc_info_files_content b ON a.difid = b.difid where a.difid=@id";
+						sqlstr="SELECT a.filename, a.mime, b.content FROM dbo.eip_doc_info_files a INNER JOIN dbo.eip_doc_info_files_content b ON a.difid = b.difid where a.difid=@id and a.edid=@edid";
 					}
 					myCommand.CommandText=sqlstr;
 					myCommand.Parameters.AddWithValue("@id", Request["id"].ToString());
+					if (edid!="") myCommand.Parameters.AddWithValue("@edid", edid);
 					SqlDataReader myReader = myCommand.ExecuteReader();
 
 					MemoryStream m = new MemoryStream();

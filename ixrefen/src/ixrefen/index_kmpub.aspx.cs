@@ -202,6 +202,12 @@ namespace ixrefen
                         // 知识审核
                         case "km_checkpubinfo":
                             {
+                                // 审核列表列出全部文档，只给有审核权限的人
+                                if (!galnoro.ShowRightButton(ue_id, app_no, modName, "check"))
+                                {
+                                    Response.Write("<script>alert('您没有审核权限');</script>");
+                                    break;
+                                }
                                 Condition = getRequestParameter();
 
                                 //检索和取字 - 显示中文字段

@@ -143,6 +143,12 @@ namespace ixrefen
                         }
                         case "km_checkpubinfo":
                         {
+                            // 审核列表列出全部文档，只给有审核权限的人
+                            if (!rightManagerCheck.ShowRightButton(userId, app_no, mod_name.ToString(), "check"))
+                            {
+                                Response.Write("<script>alert('您没有审核权限');</script>");
+                                break;
+                            }
                             requestParameter = getRequestParameter();
                             arr_fielddate = getListField("safe_level_name|subject|pubdate|publisher|statusname|edid", "保密等级|标题|发布日期|发布人|状态|编号", mod_name.ToString());
                             arr_showfield = getSearchFieldDate("subject|typelistname|safe_level_name|pubdate|publisher|topic_words|writer|description", "标题|类型|保密等级|发布日期|发布人|作者|关键字|摘要", mod_name);

@@ -54,6 +54,12 @@ namespace ixrefen
                 {
                     edid = Request["edid"].ToString().Replace("'", "''");
                 }
+
+                if (!new RightManager().ShowRightButton(ue_id, "", mod_name, edid == "" ? "add" : "edit"))
+                {
+                    Response.Write("<script>alert('您没有删除权限');self.close();</script>");
+                    return;
+                }
                                 
                 try
                 {                    

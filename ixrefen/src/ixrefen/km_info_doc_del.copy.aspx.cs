@@ -56,6 +56,11 @@ namespace ixrefen
 				{
 					mod_name=Request["edid"].ToString();
 				}
+				if (!new priroren.RightManager().ShowRightButton(ue_id,"",app_no,mod_name=="" ? "add" : "edit"))
+				{
+					Response.Write("<script>alert('您没有删除权限');self.close();</script>");
+					return;
+				}
 				try
 				{
 					priroren.larkADB lkadb=new priroren.larkADB(); //声明数据库处理对象

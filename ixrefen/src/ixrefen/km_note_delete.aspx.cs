@@ -1,4 +1,7 @@
 using System;
+using System.Configuration;
+using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -87,6 +90,22 @@ namespace ixrefen
                 }
                 try
                 {
+                    // 只删除属于所查权限模块的记录
+                    using (SqlConnection mconn = new SqlConnection(ConfigurationManager.AppSettings["ConnectionString"]))
+                    {
+                        mconn.Open();
+                        foreach (string one in staff_id.Split(','))
+                        {
+                            SqlCommand mcmd = new SqlCommand("select count(*) from eip_news_info where edid=@edid and mod_name<>@mod_name", mconn);
+                            mcmd.Parameters.Add("@edid", SqlDbType.VarChar).Value = one;
+                            mcmd.Parameters.Add("@mod_name", SqlDbType.VarChar).Value = mod_name;
+                            if (one != "" && Convert.ToInt32(mcmd.ExecuteScalar()) > 0)
+                            {
+                                Response.Write("<script>alert('您没有删除权限');self.close();</script>");
+                                return;
+                            }
+                        }
+                    }
 
                     larkADB ap = new larkADB();
                    

@@ -51,6 +51,11 @@ namespace ixrefen
                 {
                     edid = Request["edid"].ToString();
                 }
+                if (!new RightManager().ShowRightButton(branchid, "", mod_name, edid == "" ? "add" : "edit"))
+                {
+                    Response.Write("<script>alert('您没有删除权限');self.close();</script>");
+                    return;
+                }
                 try
                 {
                     long difid;
