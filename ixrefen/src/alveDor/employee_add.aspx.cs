@@ -389,7 +389,7 @@ namespace alveDor
                             strString.Append("<tr>");
                             strString.Append("	<td width=\"20%\" align=\"center\"><div align=\"right\">部&nbsp;&nbsp;&nbsp; 门<font color=\"red\">*</font></div></td>");
                             strString.Append("	<td width=\"31%\" align=\"center\"><div align=\"left\"> ");
-                            strString.Append("		<input name=\"dpt_name" + i + "\" style=\"width:150px\" type=\"text\" id=\"dpt_name" + i + "\" onkeydown=\"onKeydown();\" value=\"" + sqlDataReader["department_name"].ToString() + "\" size=\"18\" maxlength=\"50\" isNull=\"false\" myType=\"string\" Description=\"部门名称\" readonly>");
+                            strString.Append("		<input name=\"dpt_name" + i + "\" style=\"width:150px\" type=\"text\" id=\"dpt_name" + i + "\" onkeydown=\"onKeydown();\" value=\"" + HttpUtility.HtmlAttributeEncode(sqlDataReader["department_name"].ToString()) + "\" size=\"18\" maxlength=\"50\" isNull=\"false\" myType=\"string\" Description=\"部门名称\" readonly>");
                             strString.Append("		<a href=\"#\" onClick=\"selectDepartment(dpt_name" + i + ",dpt_id" + i + ",'');\"><IMG  src=\"images/btn_select.jpg\" border=\"0\" align=absmiddle></a> </div>");
 
                             strString.Append("		</div>");
@@ -409,7 +409,7 @@ namespace alveDor
                                     {
                                         strOption = strOption + " selected ";
                                     }
-                                    strOption = strOption + ">" + sqlDataReader1["name"].ToString() + "</option>";
+                                    strOption = strOption + ">" + HttpUtility.HtmlEncode(sqlDataReader1["name"].ToString()) + "</option>";
                                 }
                                 sqlDataReader1.Close();
                                 strString.Append(strOption);
@@ -470,7 +470,7 @@ namespace alveDor
                     {
                         employee_duty = employee_duty + " selected ";
                     }
-                    employee_duty = employee_duty + ">" + ds.Tables[0].Rows[row]["name"].ToString() + "</option>";
+                    employee_duty = employee_duty + ">" + HttpUtility.HtmlEncode(ds.Tables[0].Rows[row]["name"].ToString()) + "</option>";
                 }
                 ds.Clear();
                 ds.Dispose();
@@ -489,7 +489,7 @@ namespace alveDor
                     {
                         employee_level = employee_level + " selected ";
                     }
-                    employee_level = employee_level + ">" + dslevel.Tables[0].Rows[row]["name"].ToString() + "</option>";
+                    employee_level = employee_level + ">" + HttpUtility.HtmlEncode(dslevel.Tables[0].Rows[row]["name"].ToString()) + "</option>";
                 }
                 dslevel.Clear();
                 dslevel.Dispose();
@@ -508,7 +508,7 @@ namespace alveDor
                     {
                         employee_type_no = employee_type_no + " selected ";
                     }
-                    employee_type_no = employee_type_no + ">" + dsemptype.Tables[0].Rows[row]["name"].ToString() + "</option>";
+                    employee_type_no = employee_type_no + ">" + HttpUtility.HtmlEncode(dsemptype.Tables[0].Rows[row]["name"].ToString()) + "</option>";
                 }
                 dsemptype.Clear();
                 dsemptype.Dispose();
