@@ -19,6 +19,22 @@ namespace priroren{
 			
 		}
 		#endregion
+		#region 查询条件与排序的检查
+		// 一个条件项：字段 比较符 '值'（单引号写成两个）或数字，可带括号；字段不以数字开头
+		const string ConditionTerm=@"[\s(]*[^\W\d][\w\.\[\]]*\s*(=|<>|<=|>=|<|>|(not\s+)?like)\s*('([^']|'')*'|-?\d+(\.\d+)?)[\s)]*";
+		/// <summary>
+		/// 查询表单和翻页链接带来的查询条件是否只由条件项以 and 连成（前面可有 where 或 and），连不出 or 与基础条件相并
+		/// </summary>
+		public static bool IsSearchCondition(string _condition){
+			return System.Text.RegularExpressions.Regex.IsMatch(_condition,@"^\s*(where\b|and\b)?"+ConditionTerm+@"(\band\b"+ConditionTerm+@")*$",System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+		}
+		/// <summary>
+		/// 排序链接带来的排序是否为 order by 字段 [asc|desc] 的列表
+		/// </summary>
+		public static bool IsOrderBy(string _orders){
+			return System.Text.RegularExpressions.Regex.IsMatch(_orders,@"^\s*order\s+by\s+[\w\.\[\]]+(\s+(asc|desc))?(\s*,\s*[\w\.\[\]]+(\s+(asc|desc))?)*\s*$",System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+		}
+		#endregion
 		#region 相关文件
 		private void showAttFile( string _strSQL){
 

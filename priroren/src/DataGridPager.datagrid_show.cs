@@ -138,6 +138,10 @@ namespace priroren
 					}
 				}
 			}
+			if (mysearch_con!="" && !IsSearchCondition(mysearch_con))
+			{
+				mysearch_con = "";
+			}
 			//赋值第二页页数
 			if(mycurpage=="")
 			{
@@ -736,7 +740,7 @@ namespace priroren
 										myhref = linkUrl[columnIndex].ToString();
 									}
 
-									show.Append(" <A  href='" + myhref.ToString() + "'>" + myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()] + "</A>&nbsp;");
+									show.Append(" <A  href='" + myhref.ToString() + "'>" + HttpUtility.HtmlEncode(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()) + "</A>&nbsp;");
 									break;
 								case "href1":
 
@@ -762,7 +766,7 @@ namespace priroren
                                         myhref = linkUrl[columnIndex].ToString();
                                     }
 
-									show.Append(" <A  href='" + myhref.ToString() + "' target='_blank' >" + myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString() + "</A>&nbsp;");
+									show.Append(" <A  href='" + myhref.ToString() + "' target='_blank' >" + HttpUtility.HtmlEncode(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()) + "</A>&nbsp;");
 									break;
 								case "href3":
 									myhref = linkUrl[columnIndex].ToString();
@@ -773,7 +777,7 @@ namespace priroren
 										System.Random random = new Random();
 										myScript = "window.open('" + myhref.ToString() + mypath + "','showx" + random.Next(10) + "','width=516,height=400,scrollbars=yes,top=0,left=0');";
 										random = null; 
-										show.Append("&nbsp;<label style='cursor:hand' onclick=\"" + myScript + "\" class=\"linkdetail\" >" + myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()+ "</label>&nbsp;");
+										show.Append("&nbsp;<label style='cursor:hand' onclick=\"" + myScript + "\" class=\"linkdetail\" >" + HttpUtility.HtmlEncode(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString())+ "</label>&nbsp;");
 									}
 									else
 									{
@@ -818,7 +822,7 @@ namespace priroren
 									System.Random random3 = new Random();
 									myScript = "window.open('" + myhref.ToString() + "','showx" + random3.Next(10) + "','width=516,height=400,scrollbars=yes,top=0,left=0');";
 									random3 = null;
-									show.Append(" <A  href=# onclick=\"" + myScript + "\" class=\"linkdetail\" >" + myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString() + "</A>&nbsp;");
+									show.Append(" <A  href=# onclick=\"" + myScript + "\" class=\"linkdetail\" >" + HttpUtility.HtmlEncode(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()) + "</A>&nbsp;");
 									break;
 								case "datetime":
 									string myDate = DateTime.Parse(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()).ToString("yyyy-MM-dd HH:mm");
@@ -841,7 +845,7 @@ namespace priroren
 									}
 									if (myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()!="")
 									{
-										show.Append( myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString() + "&nbsp;");
+										show.Append( HttpUtility.HtmlEncode(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()) + "&nbsp;");
 									}
 									else
 									{
@@ -853,12 +857,12 @@ namespace priroren
 									show.Append("<img border=0 src=\"images/mail.gif\">");
 									break;
 								case "status":
-									show.Append( myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString() + "&nbsp;");
+									show.Append( HttpUtility.HtmlEncode(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()) + "&nbsp;");
 									break;
 								case "":
 									if (myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()!="")
 									{
-										show.Append( myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString() + "&nbsp;");
+										show.Append( HttpUtility.HtmlEncode(myTableData.Table.Rows[rowIndex][showFieldValue[columnIndex].ToString()].ToString()) + "&nbsp;");
 									}
 									else
 									{

@@ -120,6 +120,10 @@ namespace priroren
 					}
 				}
 			}
+			if(searchCondition!="" && !IsSearchCondition(searchCondition))
+			{
+				searchCondition="";
+			}
 
 			if(orders.ToString()=="")
 			{
@@ -155,7 +159,7 @@ namespace priroren
 			}
 
 			
-			if(orders.ToString()!="")
+			if(orders.ToString()!="" && IsOrderBy(orders))
 			{
 				IsSubStr=orders.ToString();
 			}
@@ -589,7 +593,7 @@ namespace priroren
 										linkUrl=linkUrl_[a].ToString();
 									}
 
-									sb_grid.Append(" <A  href='"+linkUrl.ToString()+"'>"+dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()]+"</A>&nbsp;");
+									sb_grid.Append(" <A  href='"+linkUrl.ToString()+"'>"+System.Web.HttpUtility.HtmlEncode(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString())+"</A>&nbsp;");
 										
 									break;
 								case "href1":	
@@ -616,7 +620,7 @@ namespace priroren
 										linkUrl=linkUrl_[a].ToString();
 									}
 
-									sb_grid.Append(" <A  href='"+linkUrl.ToString()+"' target='_blank' >"+dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()+"</A>&nbsp;");
+									sb_grid.Append(" <A  href='"+linkUrl.ToString()+"' target='_blank' >"+System.Web.HttpUtility.HtmlEncode(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString())+"</A>&nbsp;");
 										
 									break;
 								case "href2":
@@ -647,7 +651,7 @@ namespace priroren
 									string WinOpen1="window.open('"+linkUrl.ToString()+"','showx" + rand0.Next(10) + "','width=516,height=400,scrollbars=yes,top=0,left=0');";
 									rand0=null;
 									
-									sb_grid.Append(" <A  href=# onclick=\""+WinOpen1+"\" class=\"linkdetail\" >"+dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()+"</A>&nbsp;");
+									sb_grid.Append(" <A  href=# onclick=\""+WinOpen1+"\" class=\"linkdetail\" >"+System.Web.HttpUtility.HtmlEncode(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString())+"</A>&nbsp;");
 										
 									break;
 								case "href3":
@@ -663,7 +667,7 @@ namespace priroren
 										string WinOpen="window.open('"+linkUrl.ToString()+myFilexx+"','showx" + rand.Next(10) + "','width=516,height=400,scrollbars=yes,top=0,left=0');";
 										rand=null;
 										
-										sb_grid.Append("&nbsp;<label style='cursor:hand' onclick=\""+WinOpen+"\" class=\"linkdetail\" >"+dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()+"</label>&nbsp;");
+										sb_grid.Append("&nbsp;<label style='cursor:hand' onclick=\""+WinOpen+"\" class=\"linkdetail\" >"+System.Web.HttpUtility.HtmlEncode(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString())+"</label>&nbsp;");
 									}
 									else
 									{
@@ -702,7 +706,7 @@ namespace priroren
 									break;
 								case "total":
 									
-									sb_grid.Append(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()]+"&nbsp;");
+									sb_grid.Append(System.Web.HttpUtility.HtmlEncode(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString())+"&nbsp;");
 									sumValue_[a]=sumValue_[a]+double.Parse(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString());
 									break;
 								case "file" :
@@ -715,13 +719,13 @@ namespace priroren
 									sb_grid.Append("<img border=0 src=\"images/mail.gif\">");
 									break;
 								case "status" :
-									sb_grid.Append(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()+"&nbsp;");
+									sb_grid.Append(System.Web.HttpUtility.HtmlEncode(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString())+"&nbsp;");
 									break;
 									
 								case "" ://默认	
 									if(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString() !="")
 									{
-										sb_grid.Append(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString()+"&nbsp;");
+										sb_grid.Append(System.Web.HttpUtility.HtmlEncode(dvFlowList.Table.Rows[i][showFieldValue_[a].ToString()].ToString())+"&nbsp;");
 									}else{
 										sb_grid.Append("&nbsp;");
 									}

@@ -87,6 +87,10 @@ namespace priroren
 					search_con=search_con.ToString();
 				}
 			}
+			if(search_con!="" && !DataGridPager.IsSearchCondition(search_con))
+			{
+				search_con="";
+			}
 			//设置要查询的分页
 			if(thisCurpage=="")
 			{
@@ -121,7 +125,7 @@ namespace priroren
 			{ 
 				thistempSql=_mySql.ToLower().ToString();
 			}
-			if(thisOrders.ToString()!="")
+			if(thisOrders.ToString()!="" && DataGridPager.IsOrderBy(thisOrders))
 			{
 				ThisOrder=thisOrders.ToString();
 			}

@@ -106,6 +106,10 @@ namespace priroren
 					strOrders = strSearchCon.ToString();	
 				}
 			}
+			if(strOrders!="" && !IsSearchCondition(strOrders))
+			{
+				strOrders="";
+			}
 			
 			if(strCurPage == "")
 			{
@@ -136,7 +140,7 @@ namespace priroren
 			{
 				mysql_Text = _mySql.ToLower().ToString();
 			}
-			if(strSearchCon.ToString() !="")
+			if(strSearchCon.ToString() !="" && IsOrderBy(strSearchCon))
 			{
 				strWH = strSearchCon.ToString();
 			}
@@ -322,7 +326,7 @@ namespace priroren
 						sb.Append("</tr> ");
 						for (i = 0; i < ds.Table.Rows.Count; i++)
 						{
-							sb.Append("<tr onclick=\"selectRecord('"+ds.Table.Rows[i][ds.Table.Columns.Count-1].ToString()+"')\" bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#ECF4FF';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");//制作有数据列行
+							sb.Append("<tr onclick=\"selectRecord('"+HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(ds.Table.Rows[i][ds.Table.Columns.Count-1].ToString()))+"')\" bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#ECF4FF';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");//制作有数据列行
 							for (j = 0; j < ds.Table.Columns.Count; j++)
 							{
 								if(i == ds.Table.Rows.Count -1)
@@ -378,7 +382,7 @@ namespace priroren
                                                 {
                                                     UrlValue = linkUrl[j].ToString();
                                                 }
-                                                sb.Append(" <A  href='" + UrlValue.ToString() + "'>" + ds.Table.Rows[i][showFieldValue[j].ToString()] + "</A>");
+                                                sb.Append(" <A  href='" + UrlValue.ToString() + "'>" + HttpUtility.HtmlEncode(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString()) + "</A>");
                                                 break;
 
                                             case "href1":
@@ -408,7 +412,7 @@ namespace priroren
                                                 {
                                                     UrlValue = linkUrl[j].ToString();
                                                 }
-                                                sb.Append(" <A  href='" + UrlValue.ToString() + "' target='_blank' >" + ds.Table.Rows[i][showFieldValue[j].ToString()].ToString() + "</A>");
+                                                sb.Append(" <A  href='" + UrlValue.ToString() + "' target='_blank' >" + HttpUtility.HtmlEncode(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString()) + "</A>");
                                                 break;
 
                                             case "datetime":
@@ -439,13 +443,13 @@ namespace priroren
                                                 break;
 
                                             case "status":
-                                                sb.Append(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString());
+                                                sb.Append(HttpUtility.HtmlEncode(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString()));
                                                 break;
 
                                             case "":
                                                 if (ds.Table.Rows[i][showFieldValue[j].ToString()].ToString() != "")
                                                 {
-                                                    sb.Append(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString());
+                                                    sb.Append(HttpUtility.HtmlEncode(ds.Table.Rows[i][showFieldValue[j].ToString()].ToString()));
                                                 }
                                                 else
                                                 {

@@ -137,6 +137,10 @@ namespace priroren
                         }
                     }
                 }
+                if (sqlConditionsSkin != "" && !DataGridPager.IsSearchCondition(sqlConditionsSkin))
+                {
+                    sqlConditionsSkin = "";
+                }
                 if (pageCurrentText == "")
                 {
                     pageCurrent = 1;
@@ -719,7 +723,7 @@ namespace priroren
                                         {
                                             newURL = htItemsTablinkUrl[htItemsIndex].ToString();
                                         }
-                                        sbBuilder.Append(" <A  href='" + newURL.ToString() + "'>" + MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()] + "</A>&nbsp;");
+                                        sbBuilder.Append(" <A  href='" + newURL.ToString() + "'>" + System.Web.HttpUtility.HtmlEncode(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString()) + "</A>&nbsp;");
                                         break;
                                     case "href1":
                                         //判断链接时候存在连接字段,添加当前的链接值到当前连接后,连接字段可以有多个
@@ -746,7 +750,7 @@ namespace priroren
                                             newURL = htItemsTablinkUrl[htItemsIndex].ToString();
                                         }
                                         //打开窗口类型为新窗口
-                                        sbBuilder.Append(" <A  href='" + newURL.ToString() + "' target='_blank' >" + MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() + "</A>&nbsp;");
+                                        sbBuilder.Append(" <A  href='" + newURL.ToString() + "' target='_blank' >" + System.Web.HttpUtility.HtmlEncode(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString()) + "</A>&nbsp;");
                                         break;
                                     case "href3":
                                         newURL = htItemsTablinkUrl[htItemsIndex].ToString();
@@ -758,7 +762,7 @@ namespace priroren
                                             Random walkRad = new Random();
                                             string walkOpen = "window.open('" + newURL.ToString() + walk + "','showx" + walkRad.Next(10) + "','width=516,height=400,scrollbars=yes,top=0,left=0');";
                                             walkRad = null;
-                                            sbBuilder.Append("&nbsp;<label style='cursor:hand' onclick=\"" + walkOpen + "\" class=\"linkdetail\" >" + MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() + "</label>&nbsp;");
+                                            sbBuilder.Append("&nbsp;<label style='cursor:hand' onclick=\"" + walkOpen + "\" class=\"linkdetail\" >" + System.Web.HttpUtility.HtmlEncode(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString()) + "</label>&nbsp;");
                                         }
                                         else
                                         {
@@ -807,7 +811,7 @@ namespace priroren
                                         string newOpen3 = "window.open('" + newURL.ToString() + "','showx" + rad3.Next(10) + "','width=516,height=400,scrollbars=yes,top=0,left=0');";
                                         rad3 = null;
 
-                                        sbBuilder.Append(" <A  href=# onclick=\"" + newOpen3 + "\" class=\"linkdetail\" >" + MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() + "</A>&nbsp;");
+                                        sbBuilder.Append(" <A  href=# onclick=\"" + newOpen3 + "\" class=\"linkdetail\" >" + System.Web.HttpUtility.HtmlEncode(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString()) + "</A>&nbsp;");
                                         break;
                                     case "datetime":
                                         newURL = (DateTime.Parse(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString())).ToString("yyyy-MM-dd HH:mm");
@@ -832,7 +836,7 @@ namespace priroren
                                         }
                                         if (MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() != "")
                                         {
-                                            sbBuilder.Append(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() + "&nbsp;");
+                                            sbBuilder.Append(System.Web.HttpUtility.HtmlEncode(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString()) + "&nbsp;");
                                         }
                                         else
                                         {
@@ -843,12 +847,12 @@ namespace priroren
                                         sbBuilder.Append("<img border=0 src=\"images/mail.gif\">");//邮件中附件显示
                                         break;
                                     case "status":
-                                        sbBuilder.Append(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() + "&nbsp;");
+                                        sbBuilder.Append(System.Web.HttpUtility.HtmlEncode(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString()) + "&nbsp;");
                                         break;
                                     case "":
                                         if (MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() != "")
                                         {
-                                            sbBuilder.Append(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString() + "&nbsp;");
+                                            sbBuilder.Append(System.Web.HttpUtility.HtmlEncode(MyDataView.Table.Rows[temphtItemsListCount][htItemsTabfield[htItemsIndex].ToString()].ToString()) + "&nbsp;");
                                         }
                                         else
                                         {

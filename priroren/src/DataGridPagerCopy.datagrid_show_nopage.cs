@@ -133,6 +133,10 @@ namespace priroren
 					}
 				}
 			}
+			if(search_first!="" && !DataGridPager.IsSearchCondition(search_first))
+			{
+				search_first="";
+			}
 			if(orders.ToString()=="")
 			{
 				orderas="";
@@ -167,7 +171,7 @@ namespace priroren
 					sqlstr_first = _mySql.ToLower().ToString();
 				}
 			}
-			if(orders.ToString()!="")
+			if(orders.ToString()!="" && DataGridPager.IsOrderBy(orders))
 			{
 				sqlstr_last=orders.ToString();
 
@@ -606,7 +610,7 @@ namespace priroren
 									{
 										orderas=head_linkurl[j].ToString();
 									}
-									data_html.Append(" <A  href='"+orderas.ToString()+"'>"+myView.Table.Rows[i][head_order[j].ToString()]+"</A>&nbsp;");
+									data_html.Append(" <A  href='"+orderas.ToString()+"'>"+System.Web.HttpUtility.HtmlEncode(myView.Table.Rows[i][head_order[j].ToString()].ToString())+"</A>&nbsp;");
 									break;
 								}
 								case "href1" :
@@ -631,7 +635,7 @@ namespace priroren
 									{
 										orderas=head_linkurl[j].ToString();
 									}
-									data_html.Append(" <A  href='"+orderas.ToString()+"' target='_blank' >"+myView.Table.Rows[i][head_order[j].ToString()].ToString()+"</A>&nbsp;");
+									data_html.Append(" <A  href='"+orderas.ToString()+"' target='_blank' >"+System.Web.HttpUtility.HtmlEncode(myView.Table.Rows[i][head_order[j].ToString()].ToString())+"</A>&nbsp;");
 									break;
 								}
 								case "href2" :
@@ -659,7 +663,7 @@ namespace priroren
 									System.Random lh_data =new Random(); 
 									string open_string = "window.open('"+orderas.ToString()+"','showx"+lh_data.Next(10)+"','width=516,height=400,scrollbars=yes,top=0,left=0');";
 									lh_data=null;
-									data_html.Append(" <A  href=# onclick=\""+open_string+"\" class=\"linkdetail\" >"+myView.Table.Rows[i][head_order[j].ToString()].ToString()+"</A>&nbsp;");
+									data_html.Append(" <A  href=# onclick=\""+open_string+"\" class=\"linkdetail\" >"+System.Web.HttpUtility.HtmlEncode(myView.Table.Rows[i][head_order[j].ToString()].ToString())+"</A>&nbsp;");
 									break;
 								}
 								case "href3" :
@@ -672,7 +676,7 @@ namespace priroren
 										System.Random lh_data =new Random(); 
 										string open_string = "window.open('"+orderas.ToString()+document_file_list+"','showx"+lh_data.Next(10)+"','width=516,height=400,scrollbars=yes,top=0,left=0');";
 										lh_data=null;
-										data_html.Append("&nbsp;<label style='cursor:hand' onclick=\""+open_string+"\" class=\"linkdetail\" >"+myView.Table.Rows[i][head_order[j].ToString()].ToString()+"</label>&nbsp;");
+										data_html.Append("&nbsp;<label style='cursor:hand' onclick=\""+open_string+"\" class=\"linkdetail\" >"+System.Web.HttpUtility.HtmlEncode(myView.Table.Rows[i][head_order[j].ToString()].ToString())+"</label>&nbsp;");
 									}
 									else
 									{
@@ -715,7 +719,7 @@ namespace priroren
 								}
 								case "total":
 								{
-									data_html.Append(myView.Table.Rows[i][head_order[j].ToString()]+"&nbsp;");
+									data_html.Append(System.Web.HttpUtility.HtmlEncode(myView.Table.Rows[i][head_order[j].ToString()].ToString())+"&nbsp;");
 									head_total[j] =head_total[j] + double.Parse(myView.Table.Rows[i][head_order[j].ToString()].ToString());
 									break;
 								}
@@ -736,14 +740,14 @@ namespace priroren
 								}
 								case "status":
 								{
-									data_html.Append(myView.Table.Rows[i][head_order[j].ToString()].ToString()+"&nbsp;");
+									data_html.Append(System.Web.HttpUtility.HtmlEncode(myView.Table.Rows[i][head_order[j].ToString()].ToString())+"&nbsp;");
 									break;
 								}
 								case "":
 								{
 									if(myView.Table.Rows[i][head_order[j].ToString()].ToString()!="")
 									{
-										data_html.Append(myView.Table.Rows[i][head_order[j].ToString()].ToString()+"&nbsp;");										
+										data_html.Append(System.Web.HttpUtility.HtmlEncode(myView.Table.Rows[i][head_order[j].ToString()].ToString())+"&nbsp;");										
 									}
 									else
 									{

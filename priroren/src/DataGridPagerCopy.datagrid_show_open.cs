@@ -117,6 +117,10 @@ namespace priroren
                     search_con = search_con.ToString();
                 }
             }
+            if (search_con != "" && !DataGridPager.IsSearchCondition(search_con))
+            {
+                search_con = "";
+            }
 
             if (curpageText == "")
             {
@@ -148,7 +152,7 @@ namespace priroren
                 execStrOrder = _mySql.ToLower().ToString();
             }
 
-            if (order.ToString() != "")
+            if (order.ToString() != "" && DataGridPager.IsOrderBy(order))
             {
                 execMySql = order.ToString();
             }
@@ -352,7 +356,7 @@ namespace priroren
                     sb.Append("</tr> ");
                     for (int i = 0; i < dr.Table.Rows.Count; i++)
                     {
-                        sb.Append("<tr onclick=\"selectRecord('" + dr.Table.Rows[i][dr.Table.Columns.Count - 1].ToString() + "')\" bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#F0F0F0';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");
+                        sb.Append("<tr onclick=\"selectRecord('" + System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(dr.Table.Rows[i][dr.Table.Columns.Count - 1].ToString())) + "')\" bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#F0F0F0';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");
                         for (int j = 0; j < dr.Table.Columns.Count; j++)
                         {
                             if (i == dr.Table.Rows.Count - 1)
@@ -422,7 +426,7 @@ namespace priroren
                                         {
                                             urls = colLinkUrl[j].ToString();
                                         }
-                                        sb.Append(" <A  href='" + urls.ToString() + "'>" + dr.Table.Rows[i][colShowFieldValue[j].ToString()] + "</A>");
+                                        sb.Append(" <A  href='" + urls.ToString() + "'>" + System.Web.HttpUtility.HtmlEncode(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString()) + "</A>");
                                     }
                                     break;
                                 case "href1":
@@ -455,7 +459,7 @@ namespace priroren
                                         {
                                             urls = colLinkUrl[j].ToString();
                                         }
-                                        sb.Append(" <A  href='" + urls.ToString() + "' target='_blank' >" + dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString() + "</A>");
+                                        sb.Append(" <A  href='" + urls.ToString() + "' target='_blank' >" + System.Web.HttpUtility.HtmlEncode(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString()) + "</A>");
                                     }
                                     break;
                                 case "datetime":
@@ -480,11 +484,11 @@ namespace priroren
                                     sb.Append("<img border=0 src=\"images/mail.gif\">");
                                     break;
                                 case "status":
-                                    sb.Append(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString());
+                                    sb.Append(System.Web.HttpUtility.HtmlEncode(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString()));
                                     break;
                                 case "":
                                     if (dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString() != "")
-                                        sb.Append(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString());
+                                        sb.Append(System.Web.HttpUtility.HtmlEncode(dr.Table.Rows[i][colShowFieldValue[j].ToString()].ToString()));
                                     else
                                         sb.Append("&nbsp;");
                                     break;

@@ -585,7 +585,7 @@ public class DataGridPager_v2
 		str_search.Append("<input type=\"hidden\" name=\"s_field\" value=\"\"> ");
 		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(strSearch_con.ToString()) + "\">");
 		str_search.Append("<input type=\"hidden\" name=\"issubmit\" value=\"\">");
-		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + strOrders.ToString() + "\">");
+		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + HttpUtility.HtmlAttributeEncode(strOrders.ToString()) + "\">");
 		str_search.Append("</table></form> ");
 		
 		//使查询字符串变成中文选择的名称
@@ -1047,7 +1047,7 @@ public class DataGridPager_v2
 		str_search.Append("<input type=\"hidden\" name=\"s_field\" value=\"\"> ");
 		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(strSearch_con.ToString()) + "\">");
 		str_search.Append("<input type=\"hidden\" name=\"issubmit\" value=\"\">");
-		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + strOrders.ToString() + "\">");
+		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + HttpUtility.HtmlAttributeEncode(strOrders.ToString()) + "\">");
 		str_search.Append("</table></form> ");
 		
 		//使查询字符串变成中文选择的名称
@@ -1222,7 +1222,7 @@ public class DataGridPager_v2
 		/*********进行查询参数变量显示开始******=============*/
 		str_search.Append("<input type=\"hidden\" name=\"flag_date\" value=\"\"> ");
 		str_search.Append("<input type=\"hidden\" name=\"search_con\" value=\"" + HttpUtility.HtmlAttributeEncode(strSearch_con.ToString()) + "\">");
-		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + strOrders.ToString() + "\">");
+		str_search.Append("<input type=\"hidden\" name=\"orders\" value=\"" + HttpUtility.HtmlAttributeEncode(strOrders.ToString()) + "\">");
 		str_search.Append("</td> </tr> </table> </form> ");
 		/*********查询参数变量显示结束******=============*/
 		return  str_search.ToString();
@@ -1350,6 +1350,10 @@ public class DataGridPager_v2
 				}
 			}
 		}
+		if (mySql!="" && !DataGridPager.IsSearchCondition(mySql))
+		{
+			mySql="";
+		}
 		
 		//当前位置
 		if (strCurpage.ToString()=="")
@@ -1393,7 +1397,7 @@ public class DataGridPager_v2
 				orderSql=_mySql.ToLower().ToString();
 		}
 		//重写order by的语句
-		if (strOrderBy.ToString()!="")
+		if (strOrderBy.ToString()!="" && DataGridPager.IsOrderBy(strOrderBy))
 		{
 			baseSql=strOrderBy.ToString();
 		}

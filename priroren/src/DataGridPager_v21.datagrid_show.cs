@@ -152,6 +152,10 @@ namespace priroren
 					}
 				}
 			}
+			if (search_con!="" && !DataGridPager.IsSearchCondition(search_con))
+			{
+				search_con="";
+			}
 
 			if (curpageStr=="")
 			{
@@ -200,7 +204,7 @@ namespace priroren
 				}
 			}
 
-			if (orders.ToString()!="")
+			if (orders.ToString()!="" && DataGridPager.IsOrderBy(orders))
 			{
 				orderStr=orders.ToString();
 			}

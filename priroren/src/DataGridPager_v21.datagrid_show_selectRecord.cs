@@ -151,6 +151,10 @@ namespace priroren
                         }
                     }
                 }
+                if (searchCon != "" && !DataGridPager.IsSearchCondition(searchCon))
+                {
+                    searchCon = "";
+                }
 
 
                 if (curPage == "")
@@ -203,7 +207,7 @@ namespace priroren
                     }
                 }
 
-                if (orders.ToString() != "")
+                if (orders.ToString() != "" && DataGridPager.IsOrderBy(orders))
                 {
                     Order = orders.ToString();
                 }
@@ -445,7 +449,7 @@ namespace priroren
                     if (searchText != "")
                     {
                         Sb_html.Append(" <tr>");
-                        Sb_html.Append("<td width=\"99%\" height=\"22\"><div align=\"left\" class=head_info >&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;查询条件：&nbsp;" + searchText + "</div></td>");
+                        Sb_html.Append("<td width=\"99%\" height=\"22\"><div align=\"left\" class=head_info >&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;查询条件：&nbsp;" + HttpUtility.HtmlEncode(searchText) + "</div></td>");
                         Sb_html.Append("\t<td height=\"22\"  valign=\"middle\" width=\"1%\"></TD>");
                         Sb_html.Append(" </tr>");
                     }

@@ -131,6 +131,10 @@ namespace priroren
 					}
 				}
 			}
+			if (whereSearch!="" && !DataGridPager.IsSearchCondition(whereSearch))
+			{
+				whereSearch = "";
+			}
 
 			if (pageText=="")
 			{	
@@ -167,7 +171,7 @@ namespace priroren
 			{ 
 				if (sqlGroupby ==""){sqlGroupby = _mySql.ToLower ().ToString(); };					
 			}
-			if (myOrders.ToString() !=""){sqlOrder=myOrders.ToString(); };
+			if (myOrders.ToString() !="" && DataGridPager.IsOrderBy(myOrders)){sqlOrder=myOrders.ToString(); };
 
 			seacl = sqlGroupby.IndexOf("where ");
 			string sql1="";

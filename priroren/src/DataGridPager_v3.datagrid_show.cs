@@ -146,6 +146,10 @@ namespace priroren
                     }
                 }
             }
+            if (strWhere != "" && !DataGridPager.IsSearchCondition(strWhere))
+            {
+                strWhere = "";
+            }
 
             //建立sql语句
             int qStart = _mySql.ToLower().IndexOf("group by ");
@@ -174,7 +178,7 @@ namespace priroren
                 }
             }
 
-            if (order.ToString() != "")
+            if (order.ToString() != "" && DataGridPager.IsOrderBy(order))
             {
                 orderString = order.ToString();
             }

@@ -139,6 +139,10 @@ namespace priroren
 					}
 				}
 			}
+			if(curCondition!="" && !DataGridPager.IsSearchCondition(curCondition))
+			{
+				curCondition="";
+			}
             			
 			//设置当前页
 			if(condition=="")
@@ -187,7 +191,7 @@ namespace priroren
 				}
 			}     
 			//合并order语句
-			if(order.ToString()!="")
+			if(order.ToString()!="" && DataGridPager.IsOrderBy(order))
 			{
 				str_orderby =order.ToString() ;
 			}

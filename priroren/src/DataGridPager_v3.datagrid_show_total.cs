@@ -150,6 +150,10 @@ namespace priroren
                    }
                }
            }
+           if (search_condition != "" && !DataGridPager.IsSearchCondition(search_condition))
+           {
+               search_condition = "";
+           }
 
 
 
@@ -213,7 +217,7 @@ namespace priroren
 
            }
 
-           if (orders_limited.ToString() != "")
+           if (orders_limited.ToString() != "" && DataGridPager.IsOrderBy(orders_limited))
            {
                mySql_orders = orders_limited.ToString();
 

@@ -665,18 +665,24 @@ namespace ixrefen
 
             string search_condition = "";
 
-            if (Request["search_con"] != null && !Request["search_con"].Equals(""))
+            // 翻页链接带来的 search_con 只表示沿用本会话上一次的检索条件，条件本身留在服务器上
+            if (Request["search_con"] != null && !Request["search_con"].Equals("") && Session["search_con"] != null)
             {
-                search_condition = Request["search_con"].ToString();
+                search_condition = Session["search_con"].ToString();
             }
             if (Request["s_field"] != null && !Request["s_field"].Equals(""))
             {
                 search_condition = Request["s_field"].ToString().Replace("'", "]");
                 search_condition = search_condition.Replace("%", "[");
+                if (!priroren.DataGridPager.IsSearchCondition(search_condition)) search_condition = "";
             }
             if (keyIncludeSQL_search == "")
             {
                 keyIncludeSQL_search = search_condition;
+            }
+            else
+            {
+                Session["search_con"] = keyIncludeSQL_search;
             }
             if (keyIncludeSQL_search.Trim() == "") keyIncludeSQL_search = " 1=1 "; else if (keyIncludeSQL_search.TrimStart().StartsWith("and ")) keyIncludeSQL_search = " 1=1 " + keyIncludeSQL_search;
             int page_size = int.Parse(ConfigurationManager.AppSettings["PageSize"]);

@@ -607,20 +607,26 @@ namespace ixrefen
 
 
 
-            if (Request["search_con"] != null && !Request["search_con"].Equals(""))
+            // 翻页链接带来的 search_con 只表示沿用本会话上一次的检索条件，条件本身留在服务器上
+            if (Request["search_con"] != null && !Request["search_con"].Equals("") && Session["search_con"] != null)
             {
-                search_con = Request["search_con"].ToString();
+                search_con = Session["search_con"].ToString();
             }
             if (Request["s_field"] != null && !Request["s_field"].Equals(""))
             {
                 search_con = Request["s_field"].ToString();
                 search_con = search_con.Replace("'", "]");
                 search_con = search_con.Replace("%", "[");
+                if (!priroren.DataGridPager.IsSearchCondition(search_con)) search_con = "";
             }
 
             if (strTempSearchWhere == "")
             {
                 strTempSearchWhere = search_con;
+            }
+            else
+            {
+                Session["search_con"] = strTempSearchWhere;
             }
             if (strTempSearchWhere.Trim() == "" || strTempSearchWhere.TrimStart().StartsWith("and "))
             {
