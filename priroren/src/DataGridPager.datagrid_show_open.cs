@@ -117,7 +117,7 @@ namespace priroren
 			}
 			else
 			{
-				StartPageIndex = int.Parse(strCurPage);
+				if (!int.TryParse(strCurPage, out StartPageIndex)) StartPageIndex = 1;
 			}
 			if(strOrder.ToString() == "")
 			{

@@ -128,7 +128,7 @@ namespace priroren
             }
             else
             {
-                curpage = System.Int32.Parse(curpageText);
+                if (!int.TryParse(curpageText, out curpage)) curpage = 1;
             }
             if (orders.ToString() == "")
             {

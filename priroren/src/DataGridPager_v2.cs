@@ -1361,7 +1361,7 @@ public class DataGridPager_v2
 			pageNumberCurrent=1;
 		}else
 		{
-			pageNumberCurrent=int.Parse(strCurpage.ToString());
+			if (!int.TryParse(strCurpage.ToString(), out pageNumberCurrent)) pageNumberCurrent=1;
 		}
 		
 		//排序字段

@@ -163,7 +163,7 @@ namespace priroren
                 }
                 else
                 {
-                    mydatacount = int.Parse(curPage);
+                    if (!int.TryParse(curPage, out mydatacount)) mydatacount = 1;
                 }
 
                 if (strOrders.ToString() == "")

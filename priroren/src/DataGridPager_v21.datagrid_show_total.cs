@@ -142,7 +142,7 @@ namespace priroren
 			}
 			else
 			{	
-				curPage = int.Parse(pageText);
+				if (!int.TryParse(pageText, out curPage)) curPage = 1;
 			}
 			if (myOrders.ToString()=="")
 			{

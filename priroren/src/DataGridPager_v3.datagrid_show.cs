@@ -88,7 +88,7 @@ namespace priroren
                         orderit = o_key.Value.ToString();
                         break;
                     case "curpage":
-                        curpage = o_key.Value.ToString() == "" ? 1 : int.Parse(o_key.Value.ToString());
+                        if (!int.TryParse(o_key.Value.ToString(), out curpage)) curpage = 1;
                         break;
                     case "orders":
                         if (o_key.Value.ToString() == "")

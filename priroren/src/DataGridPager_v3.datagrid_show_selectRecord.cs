@@ -151,7 +151,7 @@ namespace priroren
 			}
 			else
 			{
-				cur_Page=int.Parse(condition);
+				if(!int.TryParse(condition, out cur_Page)) cur_Page=1;
 			}
           			
 			//设置排序字段

@@ -167,7 +167,7 @@ namespace priroren
            }
            else
            {
-               cur_page = int.Parse(curpage);
+               if (!int.TryParse(curpage, out cur_page)) cur_page = 1;
            }
 
            //-----------------------
