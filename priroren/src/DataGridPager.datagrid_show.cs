@@ -191,7 +191,7 @@ namespace priroren
 					mywherex = _mySql.ToLower().ToString();
 				}
 			}
-			if (myOrder.ToString()!="" && System.Text.RegularExpressions.Regex.IsMatch(myOrder.ToString(), @"^\s*order\s+by\s+[\w\.\[\]]+(\s+(asc|desc))?(\s*,\s*[\w\.\[\]]+(\s+(asc|desc))?)*\s*$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+			if (myOrder.ToString()!="" && IsOrderBy(myOrder))
 			{
 				myorderby = myOrder.ToString();
 			}

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Web;
 using System.Data.SqlClient;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Xml.XPath;
 /// <summary>
 /// 	
@@ -197,7 +196,7 @@ namespace priroren
                     }
                 }
 
-                if (sqlOrders.ToString() != "" && Regex.IsMatch(sqlOrders.ToString(), @"^\s*order\s+by\s+[\w\.\[\]]+(\s+(asc|desc))?(\s*,\s*[\w\.\[\]]+(\s+(asc|desc))?)*\s*$", RegexOptions.IgnoreCase))
+                if (sqlOrders.ToString() != "" && DataGridPager.IsOrderBy(sqlOrders))
                 {
                     tempSqlOrderby = sqlOrders.ToString();
                 }
