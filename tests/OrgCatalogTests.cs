@@ -15,6 +15,9 @@ namespace Eip.Tests
             Assert.Equal("P002", new EipProduct().FindByProductID("2").code);
             EipProducts byCode = EipProduct.FindByKey(ProductKeyField.code, FindType.CompleteMatch, "P003", FindScope.All);
             Assert.Equal(5, byCode[0].ptid);
+            Assert.Equal("笔记本电脑", EipProduct.FindByKey(ProductKeyField.price, FindType.CompleteMatch, 5000, FindScope.All)[0].name);
+            EipProducts byPrice = EipProduct.FindByKey(ProductKeyField.companyid, FindType.CompleteMatch, 1, FindScope.All, ProductKeyField.price);
+            Assert.Equal(new[] { "A4纸", "笔记本电脑" }, new[] { byPrice[0].name, byPrice[byPrice.Count - 1].name });
             Assert.Equal("笔记本电脑", EipProduct.FindByClause("barcode = '6900000000028'")[0].name);
         }
 

@@ -62,6 +62,24 @@ namespace Eip.Tests
         public void User_CountsByKeyWithoutTheLicenceCheck()
         {
             Assert.Equal(1, EipUser.HasFindTotal(UserKeyField.LoginName, "DOMAIN\\super", FindType.CompleteMatch));
+            Assert.Equal(Portal.Count("select count(*) from eip_united_employee_view where employee_status = 1"), EipUser.HasFindTotal(UserKeyField.Status, 1, FindType.CompleteMatch));
+            Assert.Equal(1, EipUser.HasFindTotal(UserKeyField.Order, 2, FindType.CompleteMatch));
+        }
+
+        [Fact]
+        public void UnreachableDatabase_IsReportedWithoutTheConnectionString()
+        {
+            string saved = Configuration.ConnectionString;
+            Configuration.ConnectionString = "server=127.0.0.1,1;database=eip;uid=eip;pwd=secret-pwd;Connect Timeout=2";
+            try
+            {
+                foreach (Action find in new Action[] { () => EipUser.FindByClause("1=1"), () => EipDepartment.FindByKey(DeptKeyField.DeptNo, FindType.CompleteMatch, 1, FindScope.LevelDept), () => EipProductType.FindByCode("1") })
+                    Assert.DoesNotContain("secret-pwd", Assert.Throws<OrgnizeException>(find).Message);
+            }
+            finally
+            {
+                Configuration.ConnectionString = saved;
+            }
         }
 
         [Fact]
@@ -75,7 +93,7 @@ namespace Eip.Tests
         public void Group_AddFindUpdate()
         {
             string name = Key("群组");
-            EipGroup g = new EipGroup { GroupName = name, DepartmentNo = 4, GroupOrder = 7 };
+            EipGroup g = new EipGroup { GroupName = name, DepartmentNo = 4, GroupOrder = 7, AutoAttribute = true };
             g.Add();
             Assert.True(g.GroupID > 0);
             EipGroup f = EipGroup.FindByKey(GroupKeyField.GroupName, name)[0];
@@ -87,7 +105,7 @@ namespace Eip.Tests
             Assert.Equal(name + "改", EipGroup.FindByClause("department_no = 4 and group_order = 3 and static_group_no = " + g.GroupID)[0].GroupName);
             EipGroup auto = new EipGroup { GroupID = g.GroupID, AutoAttribute = true };
             Assert.Equal(g.GroupID, auto.Groups[0].GroupID);
-            Assert.Null(auto.Users);
+            Assert.Equal(0, auto.Users.Count);
         }
 
         [Fact]
@@ -132,6 +150,8 @@ namespace Eip.Tests
             EipApplication app = new EipApplication { ApplicationName = name, Assembly = "x.aspx", Order = 9, Provider = "p" };
             app.Add();
             Assert.True(app.ApplicationID > 5);
+            new EipApplicationMod { ApplicationModName = "m", Remark = name, ApplicationID = app.ApplicationID }.Add();
+            Assert.Equal(1, EipApplicationMod.FindByKey(AppModKeyField.Remark, FindType.CompleteMatch, name).Count);
             EipApplication f = EipApplication.FindByKey(AppKeyField.AppName, FindType.InCompleteMatch, name.Substring(2))[0];
             Assert.Equal("x.aspx", f.Assembly);
             f.Order = 8; f.Assembly = "";

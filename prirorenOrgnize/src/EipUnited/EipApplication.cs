@@ -252,7 +252,7 @@ namespace priroren.Orgnize.EipUnited
 			catch
 			{
 				throw new OrgnizeException(-100000
-					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.Configuration.ConnectionString
+					,"数据库连接字符串有错误,不能打开数据库."
 					,"FindByID()");
 			}
 			try
@@ -311,7 +311,7 @@ namespace priroren.Orgnize.EipUnited
 			catch
 			{
 				throw new OrgnizeException(-100000
-					,"数据库连接字符串有错误,不能打开数据库." + priroren.Orgnize.Configuration.ConnectionString
+					,"数据库连接字符串有错误,不能打开数据库."
 					,"FindByID()");
 			}
 			try

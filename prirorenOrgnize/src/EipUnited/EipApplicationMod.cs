@@ -321,6 +321,12 @@ namespace priroren.Orgnize.EipUnited {
 				case AppModKeyField.Order:
 					sRet+="mod_order = @KeyValue";
 					break;
+				case AppModKeyField.Remark:
+					if(fType==FindType.CompleteMatch)
+						sRet+="remark = @KeyValue";
+					else
+						sRet+="remark like @KeyValue";
+					break;
 
 			}
 			return sRet;

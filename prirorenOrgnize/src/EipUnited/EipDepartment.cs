@@ -28,6 +28,7 @@ namespace priroren.Orgnize.EipUnited
         private bool m_AutoFindHidden;
         private EipUsers m_Users;
         private bool m_HasFindUsers;
+        private bool m_HasFindGroups;
         private bool m_AutoGetAttribute;
         private bool m_bCompany;
         private SqlConnection m_Conn;
@@ -74,12 +75,13 @@ namespace priroren.Orgnize.EipUnited
         {
             get
             {
-                if(this.m_Groups.Count==0 && !this.m_HasFindUsers && this.m_AutoGetAttribute)
+                if(this.m_Groups.Count==0 && !this.m_HasFindGroups && this.m_AutoGetAttribute)
                 {
                     if(this.DepartmentID<=0)
                         throw new OrgnizeException(-100014,"根据部门编号获取部门员工错误","Users");
 
                     this.m_Groups=EipGroup.FindByKey(GroupKeyField.DepartmentNo,this.DepartmentID);
+                    this.m_HasFindGroups=true;
                 }
                 return this.m_Groups;
             }
@@ -469,7 +471,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000 , "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString,"FindByID()");
+                throw new OrgnizeException(-100000 , "数据库连接字符串有错误,不能打开数据库.","FindByID()");
             }
             try
             {
@@ -540,7 +542,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000 , "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString,"FindByID()");
+                throw new OrgnizeException(-100000 , "数据库连接字符串有错误,不能打开数据库.","FindByID()");
             }
             try
             {
@@ -570,7 +572,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch(Exception ex)
             {
-                throw new OrgnizeException(-10000 , "数据库联接出错."+Configuration.ConnectionString+"."+ex.Message,"FindByClause('"+Clause+"',props)");
+                throw new OrgnizeException(-10000 , "数据库联接出错."+ex.Message,"FindByClause('"+Clause+"',props)");
             }
             try
             {
@@ -1084,7 +1086,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000 , "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString,"FindByCode()");
+                throw new OrgnizeException(-100000 , "数据库连接字符串有错误,不能打开数据库.","FindByCode()");
             }
             try
             {

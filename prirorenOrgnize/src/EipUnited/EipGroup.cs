@@ -121,7 +121,7 @@ namespace priroren.Orgnize.EipUnited
 					if(eus.Count > 0)
 						m_Users = eus;
 					else
-						m_Users = null;
+						m_Users = new EipUsers();
 				}
 				return m_Users;
 			

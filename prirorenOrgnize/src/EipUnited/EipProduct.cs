@@ -547,6 +547,20 @@ namespace priroren.Orgnize.EipUnited
                     else
                         tmpSqlText += "units is null";
                     break;
+                case ProductKeyField.cost:
+                case ProductKeyField.price:
+                case ProductKeyField.ref_price:
+                case ProductKeyField.remark:
+                    if (objValue != null)
+                    {
+                        if (fType.Equals(FindType.CompleteMatch))
+                            tmpSqlText += field.ToString() + " = @KeyValue";
+                        else
+                            tmpSqlText += field.ToString() + " like @KeyValue";
+                    }
+                    else
+                        tmpSqlText += field.ToString() + " is null";
+                    break;
             }
 
             return tmpSqlText;
@@ -556,9 +570,12 @@ namespace priroren.Orgnize.EipUnited
                                               ProductKeyField field,
                                               FindType fType,
                                               object keyValue,
-                                              FindScope scope)
+                                              FindScope scope,
+                                              ProductKeyField? orderfield = null)
         {
             string tmpSqlText = GetCommandText(field, fType, false, keyValue);
+            if (orderfield != null)
+                tmpSqlText += " order by " + orderfield.ToString();
 
             EipProducts outProducts = new EipProducts();
             try
@@ -624,7 +641,7 @@ namespace priroren.Orgnize.EipUnited
 
             try
             {
-                tmpProducts = FindByKey(conn, field, fType, keyValue, scope);
+                tmpProducts = FindByKey(conn, field, fType, keyValue, scope, orderfield);
             }
             catch (Exception err)
             {

@@ -215,7 +215,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByCode()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByCode()");
             }
 
             try
@@ -283,7 +283,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
 
             try
@@ -491,7 +491,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
 
             try
@@ -551,7 +551,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
 
             try

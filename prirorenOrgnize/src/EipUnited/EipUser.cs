@@ -632,7 +632,10 @@ namespace priroren.Orgnize.EipUnited
             user1.WorkNo = WorkNo;
             user1.employee_department = employee_department;
             user1.employee_duty = employee_duty;
+            user1.AreaCode = AreaCode;
             user1.Connection = Connection;
+            // The clone shares this user's connection, so only this user's finalizer may close it.
+            GC.SuppressFinalize(user1);
             return user1;
         }
         ~EipUser()
@@ -924,6 +927,12 @@ namespace priroren.Orgnize.EipUnited
                 case UserKeyField.Type:
                     strSql += "Employee_Type_No = @KeyValue";
                     break;
+                case UserKeyField.Status:
+                    strSql += "Employee_Status = @KeyValue";
+                    break;
+                case UserKeyField.Order:
+                    strSql += "Employee_Order = @KeyValue";
+                    break;
                 case UserKeyField.DepartmentNo:
                     strSql += "  Department_No = @KeyValue";
                     break;
@@ -954,7 +963,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
@@ -984,7 +993,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
@@ -1042,6 +1051,7 @@ namespace priroren.Orgnize.EipUnited
             user.Sign_Date = sr["sign_date"] != System.DBNull.Value ? sr["sign_date"].ToString() : "";
             user.DepartmentNo = sr["department_no"] != System.DBNull.Value ? sr["department_no"].ToString() : "";
             user.DepartmentName = sr["department_name"] != System.DBNull.Value ? sr["department_name"].ToString() : "";
+            user.AreaCode = sr["area_code"] != System.DBNull.Value ? sr["area_code"].ToString() : "";
             if (props != null && props.Length > 0)
             {
                 user.Properties = props.Clone();
@@ -1101,7 +1111,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
@@ -1130,7 +1140,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID(" + id + ",props");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID(" + id + ",props");
             }
             try
             {
@@ -1182,7 +1192,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
@@ -1213,7 +1223,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
@@ -1288,7 +1298,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByKey()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByKey()");
             }
             try
             {
@@ -1379,7 +1389,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
@@ -1422,7 +1432,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
@@ -1466,7 +1476,7 @@ namespace priroren.Orgnize.EipUnited
             }
             catch
             {
-                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库." + Configuration.ConnectionString, "FindByID()");
+                throw new OrgnizeException(-100000, "数据库连接字符串有错误,不能打开数据库.", "FindByID()");
             }
             try
             {
