@@ -172,9 +172,9 @@ create function dbo.eip_doc_info_filesInsProc(edid int, filename varchar, mime v
   insert into dbo.eip_doc_info_files_content (difid, content) select difid, coalesce($6, $8) from f;
   update dbo.eip_doc_temp_files set flag = 1 where dtfid = $7 $$;
 
--- 待传附件：返回新 difid（km_info_upload 以输入参数 dtfid 调用，不取回）
+-- 待传附件：新 dtfid 由输出参数 difid 送回（upload.aspx、km_info_upload 都取回）
 create function dbo.eip_doc_temp_filesInsProc(filename varchar, mime varchar, content bytea, ue_id int,
-  mod_name varchar, filesize int, inout difid bigint default null, dtfid bigint default 0) language sql as $$
+  mod_name varchar, filesize int, inout difid bigint default null) language sql as $$
   insert into dbo.eip_doc_temp_files (filename, mime, content, ue_id, mod_name, filesize)
   values ($1, $2, $3, $4, $5, $6) returning eip_doc_temp_files.dtfid::bigint $$;
 

@@ -79,8 +79,9 @@ namespace Eip.Tests
             int edid = AddDocument(p, s, "33|super;34|zhang", s + ".txt");
             string edit = Add + "&flag=update&edid=" + edid;
             Assert.Contains(s + ".txt", p.Get(edit));
-            p.Post(edit, Form("subject", s + "b", "km_typesid", "22", "safe_level", "111", "reader_listid", "33|super", "content", "x"));
+            p.Post(edit, Form("subject", s + "b", "km_typesid", "22", "safe_level", "111", "reader_listid", "33|super", "content", "<img src=\"http://h/UploadImage/ShowImgFromDatabase.aspx?id=1\"><img src=\"b.png\">"));
             Assert.Equal(new object[] { s + "b", ",软件开发,", ",33," }, new[] { Doc("subject", edid), Doc("typelistname", edid), Doc("readerlist", edid) });
+            Assert.Equal("&lt;img src=&quot;UploadImage/ShowImgFromDatabase.aspx?id=1&quot;&gt;&lt;img src=&quot;b.png&quot;&gt;", Doc("doc_text", edid));
             Assert.Equal(1, History(edid, "修改"));
         }
 
@@ -145,6 +146,8 @@ namespace Eip.Tests
             Assert.Equal(new byte[] { 7, 8 }, Content(edid, f));
             p.Post("km_info_upload.aspx?mod_name=km_mypubinfo&flag=&edid=" + edid, Form(), "file1", z, new byte[100]);
             Assert.Equal("PK", Encoding.ASCII.GetString((byte[])Content(edid, z), 0, 2));
+            string page = p.Post("km_info_upload.aspx?mod_name=km_mypubinfo&flag=&edid=", Form(), "file1", f, new byte[10]);
+            Assert.Contains("window.returnValue=\"" + Portal.Count("select max(dtfid) from eip_doc_temp_files where filename=@f", "@f", f) + "\"", page);
         }
 
         [Fact]

@@ -69,8 +69,8 @@ namespace Eip.Tests
             int edid = Add(p, subject);
             string url = "km_note_add.aspx?" + Q + "&flag=update&edid=" + edid;
             Assert.Contains(subject, p.Get(url));
-            Assert.Contains("self.close()", p.Post(url, new Dictionary<string, string> { { "subject", subject + "改" }, { "content", "<p>New</p>" }, { "safe_level", "111" }, { "reader_listid", "" } }));
-            Assert.Equal(1, Portal.Count("select count(*) from eip_news_info where edid=@e and subject=@s and safe_level=111 and doc_text like '%New%'", "@e", edid, "@s", subject + "改"));
+            Assert.Contains("self.close()", p.Post(url, new Dictionary<string, string> { { "subject", subject + "改" }, { "content", "<p>New<img src=\"a.png\"></p>" }, { "safe_level", "111" }, { "reader_listid", "" } }));
+            Assert.Equal(1, Portal.Count("select count(*) from eip_news_info where edid=@e and subject=@s and safe_level=111 and doc_text like '%New&lt;img src=&quot;a.png&quot;%'", "@e", edid, "@s", subject + "改"));
             Assert.Equal(0, Portal.Count("select count(*) from eip_news_info_reader where edid=@e", "@e", edid));
             Assert.Equal(1, History(edid, "修改"));
         }
@@ -103,6 +103,9 @@ namespace Eip.Tests
             Assert.NotEqual("", publisher);
             Assert.Contains("self.close()", p.Post("km_note_add.aspx?" + Q + "&flag=update&edid=" + edid, new Dictionary<string, string> { { "subject", "改" + edid }, { "content", "<p>New</p>" }, { "safe_level", "111" }, { "checkflag", "1" } }));
             Assert.Equal(publisher, Portal.Scalar("select publisher from eip_news_info where edid=@e and subject=@s", "@e", edid, "@s", "改" + edid));
+            // 有修改权的普通员工改已审核的通知：被拒
+            Assert.Contains("已经审核的不能修改！", Portal.SignIn("zhang", "zhang").Post("km_note_add.aspx?" + Q + "&flag=update&edid=" + edid, new Dictionary<string, string> { { "subject", "张改" + edid }, { "content", "x" }, { "safe_level", "111" } }));
+            Assert.Equal(0, Portal.Count("select count(*) from eip_news_info where subject=@s", "@s", "张改" + edid));
         }
 
         [Fact]

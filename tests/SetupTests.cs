@@ -107,6 +107,10 @@ namespace Eip.Tests
             int meid = Id("select min(meid) from eip_united_manager_employees where ue_id=@n", ids[0].ToString());
             int last = Id("select max(meid) from eip_united_manager_employees where ue_id=@n", ids[0].ToString());
             Assert.Contains(ids[1] + ";" + ids[2], p.Get("manager_employee_add.aspx?id=" + meid));
+            Assert.Contains("self.close()", p.Post("manager_employee_add.aspx?id=" + meid, F("employeeid", ids[0].ToString(), "employeelistid", ids[2].ToString())));
+            Assert.Equal(ids[2], Id("select child_ue_id from eip_united_manager_employees where ue_id=@n", ids[0].ToString()));
+            Assert.DoesNotContain("self.close()", p.Post("manager_employee_add.aspx", F("employeeid", "", "employeelistid", ids[1].ToString())));
+            last = Id("select max(meid) from eip_united_manager_employees where ue_id=@n", ids[0].ToString());
             p.Get("manager_employee_delete.aspx?id=" + meid + "," + last);
             Assert.Equal(0, Portal.Count("select count(*) from eip_united_manager_employees where ue_id=@n", "@n", ids[0]));
         }

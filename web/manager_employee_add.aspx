@@ -7,7 +7,7 @@
 <tr><td>下级</td><td><input type="text" name="employeelist" value="<%= HttpUtility.HtmlAttributeEncode(employeelist) %>" /> 编号(以;分隔) <input type="text" name="employeelistid" value="<%= HttpUtility.HtmlAttributeEncode(employeelistid) %>" /></td></tr>
 </table>
 <input type="hidden" name="meid" id="meid" value="<%= HttpUtility.HtmlAttributeEncode(meid) %>" />
-<input type="hidden" name="flag" id="flag" value="<%= HttpUtility.HtmlAttributeEncode(flag) %>" />
+<input type="hidden" name="flag" id="flag" value="<%= meid != "" ? "update" : HttpUtility.HtmlAttributeEncode(flag) %>" />
 <input type="submit" value="保存" />
 </form>
 </body></html>

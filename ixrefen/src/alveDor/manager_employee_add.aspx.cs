@@ -65,7 +65,7 @@ namespace alveDor {
                 if (Request["employeeid"] != null && !Request["employeeid"].Equals("")) {
                     employeeid = Request["employeeid"].ToString();
                 }
-                // meid is read but not used when building the SQL below.
+                // meid names the row being edited; an update first removes its manager's old list.
                 if (Request["meid"] != null && !Request["meid"].Equals("")) {
                     meid = Request["meid"].ToString();
                 }
@@ -87,6 +87,14 @@ namespace alveDor {
                         }
                         else {
                             ssql = ssql + " \n execute eip_united_manager_employeesInsProc " + SqlNumber(employeeid) + "," + SqlNumber(employeeidlist[i].ToString())+"";
+                        }
+                    }
+                    if (flag == "update") {
+                        using (SqlConnection dconn = new SqlConnection(ConfigurationManager.AppSettings["ConnectionString"])) {
+                            SqlCommand dcmd = new SqlCommand("delete from eip_united_manager_employees where ue_id in (select ue_id from eip_united_manager_employees where meid = @meid)", dconn);
+                            dcmd.Parameters.AddWithValue("@meid", int.Parse(meid));
+                            dconn.Open();
+                            dcmd.ExecuteNonQuery();
                         }
                     }
                     kmdb.tmpSQL = ssql;

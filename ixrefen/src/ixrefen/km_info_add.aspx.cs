@@ -34,8 +34,10 @@ namespace ixrefen
 			else
 			{
 				
+				int n=0;
 				foreach(string a in b)
 				{
+					n=n+1;
 					string c=a.ToString();
 					string[] f=System.Text.RegularExpressions.Regex.Split(c,"&lt;img src=&quot;",RegexOptions.IgnoreCase);
 					int d=0;
@@ -44,8 +46,8 @@ namespace ixrefen
 						d=d+1;
 					}
 					
-					//截尾后加上url路径
-					if(d>1)//有图片地址
+					//截尾后加上url路径（只有其后跟着上传页路径的一段）
+					if(d>1 && n<b.Length)//有图片地址
 					{
 						int i=f[d-1].ToString().Length;
 						//去除域名，有域名则只保留路径

@@ -23,8 +23,10 @@ namespace ixrefen
 			string s = tmpstr;
 			string[] a = System.Text.RegularExpressions.Regex.Split(s, "/uploadimage/showimgfromdatabase.aspx", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 			//按照图片入库的规则截取URL地址
+			int duanshu=0;
 			foreach(string as1 in a)
 			{
+				duanshu+=1;
 				string as2=as1.ToString();
 				string[] ab = System.Text.RegularExpressions.Regex.Split(as2,"&lt;img src=&quot;",System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 				int fuzegeshu=0;				
@@ -33,7 +35,7 @@ namespace ixrefen
 					fuzegeshu+=1;
 				}
 				
-				if(fuzegeshu>1)
+				if(fuzegeshu>1 && duanshu<a.Length)
 				{
 					int zhuyedizhichang;
 					zhuyedizhichang=ab[(fuzegeshu-1)].ToString().Length;	

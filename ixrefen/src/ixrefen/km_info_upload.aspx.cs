@@ -105,8 +105,8 @@ namespace ixrefen {
 					myCommand.Parameters["@mod_name"].Value = mod_name; 
 					myCommand.Parameters.Add("@filesize",SqlDbType.Int);
 					myCommand.Parameters["@filesize"].Value = fileSize; 
-					myCommand.Parameters.Add("@dtfid",SqlDbType.BigInt);
-					myCommand.Parameters["@dtfid"].Value = dtfid; 
+					myCommand.Parameters.Add("@difid",SqlDbType.BigInt);
+					myCommand.Parameters["@difid"].Direction = ParameterDirection.Output;
 				}else{	
 					sql_name="eip_doc_info_filesInsProc";
 					myCommand.CommandText = sql_name;  //SQL 语句
@@ -129,6 +129,9 @@ namespace ixrefen {
 					myCommand.Parameters["@content"].Value = zip_bytes;
 				}		
 				myCommand.ExecuteNonQuery();
+				if (edid==""){
+					dtfid=int.Parse(myCommand.Parameters["@difid"].Value.ToString());
+				}
 				//释放资源
 				myCommand.Parameters.Clear();
 				myCommand.Dispose();

@@ -49,8 +49,10 @@ namespace ixrefen
             string strSrc = "";
             string str = tmpstr;
             string[] newSplitArr = System.Text.RegularExpressions.Regex.Split(str, "/uploadimage/showimgfromdatabase.aspx", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            int seg = 0;
             foreach (string item in newSplitArr)
             {
+                seg = seg + 1;
 
                 string strs = item.ToString();
                 string[] newSplitArr1 = System.Text.RegularExpressions.Regex.Split(strs, "&lt;img src=&quot;", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
@@ -59,7 +61,8 @@ namespace ixrefen
                 {
                     int1 = int1 + 1;
                 }
-                if (int1 > 1)
+                // Only a segment that the upload page's path follows ends in that image's address.
+                if (int1 > 1 && seg < newSplitArr.Length)
                 {
                     int int2 = newSplitArr1[int1 - 1].ToString().Length;
                     if (item.Length - int2 > 0)
