@@ -711,6 +711,8 @@ public class DataGridPager_v2
 				string connStr=System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 				conn.ConnectionString=connStr;
 				conn.Open();	
+				try
+				{
 				//得到显示列表
 				string querystrs="";
 				querystrs=showFieldLinkUrl[t].ToString();
@@ -731,8 +733,12 @@ public class DataGridPager_v2
 					myreader.Close();myreader=null;
 					adpCmd.Dispose();adpCmd=null;
 				}
+				}
+				finally
+				{
 				conn.Close();
 				conn.Dispose();
+				}
 				conn=null;
 			}
 		
@@ -951,6 +957,8 @@ public class DataGridPager_v2
 				string connStr=System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 				conn.ConnectionString=connStr;
 				conn.Open();	
+				try
+				{
 				//得到显示列表
 				string querystrs="";
 				querystrs=showFieldLinkUrl[t].ToString();
@@ -971,8 +979,12 @@ public class DataGridPager_v2
 					myreader.Close();myreader=null;
 					adpCmd.Dispose();adpCmd=null;
 				}
+				}
+				finally
+				{
 				conn.Close();
 				conn.Dispose();
+				}
 				conn=null;
 			}
 			

@@ -253,13 +253,14 @@ namespace priroren
 
                 string nextPageUrl1 = "";
                 StringBuilder Sb_html = new StringBuilder();
+                SqlConnection MyConnection = null;
                 try
                 {
                     #region "C#写的连接数据库的类库"
 
                     // ***** Configuration Settings.
                     string cnStr = ConfigurationManager.AppSettings["ConnectionString"];
-                    SqlConnection MyConnection = new SqlConnection();
+                    MyConnection = new SqlConnection();
                     MyConnection.ConnectionString = cnStr;
                     MyConnection.Open();
 
@@ -1249,6 +1250,13 @@ namespace priroren
                 {
                     string fom = "显示数据列表";
                     Log.addErrLog(fom, "显示数据列表出错![" + ex.Source + "][" + ex.Message + "]sql语句:" + _mySql.ToString() + "");
+                }
+                finally
+                {
+                    if (MyConnection != null)
+                    {
+                        MyConnection.Close();
+                    }
                 }
                 return Sb_html.ToString();
 

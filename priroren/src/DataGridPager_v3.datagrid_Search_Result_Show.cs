@@ -186,13 +186,14 @@ namespace priroren
 				txtOrderField[i]="";
 			}
 			StringBuilder txtBuilder=new StringBuilder();
+			SqlConnection conn = null;
 			try
 			{
 
 				string connStrMsg =System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 			
 		
-				SqlConnection conn = new SqlConnection();
+				conn = new SqlConnection();
 				conn.ConnectionString =connStrMsg;
 				conn.Open();
 		
@@ -519,6 +520,13 @@ namespace priroren
 			{
 				string reason="显示数据列表";
 				Log.addErrLog(reason,"显示数据列表出错!["+e.Source+"]["+e.Message+"]"+"sql语句:"+_mySql.ToString()+"");
+			}
+			finally
+			{
+				if (conn!=null)
+				{
+					conn.Close();
+				}
 			}
 
 			return txtBuilder.ToString();

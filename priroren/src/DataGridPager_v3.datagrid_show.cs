@@ -226,11 +226,12 @@ namespace priroren
             string webPath = "";
             string tmpStr = "";
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
+            System.Data.SqlClient.SqlConnection cnn = null;
             try
             {
                 string connectionString = System.Configuration.ConfigurationManager.AppSettings["ConnectionString"];
 
-                System.Data.SqlClient.SqlConnection cnn = new System.Data.SqlClient.SqlConnection();
+                cnn = new System.Data.SqlClient.SqlConnection();
                 cnn.ConnectionString = connectionString;
                 cnn.Open();
 
@@ -1320,6 +1321,13 @@ namespace priroren
             {
                 string LogTitle = "显示数据列表";
                 Log.addErrLog(LogTitle, "显示数据列表出错![" + ex.Source + "][" + ex.Message + "]sql语句:" + _mySql.ToString() + "");
+            }
+            finally
+            {
+                if (cnn != null)
+                {
+                    cnn.Close();
+                }
             }
             return (builder.ToString());
         }//end of datagrid_show

@@ -241,11 +241,12 @@ namespace priroren
 			//连接数据库
 			string newUrl="";
 			StringBuilder sbTableData=new StringBuilder() ;	
+			SqlConnection myConn=null ;
 			try
 			{																				    
 				//建立数据库连接
 				string strConn=System.Configuration.ConfigurationManager.AppSettings["ConnectionString"] ;
-				SqlConnection myConn=new SqlConnection(strConn) ;			
+				myConn=new SqlConnection(strConn) ;			
 				myConn.Open();
 				SqlCommand myCommand=new SqlCommand() ;
 				myCommand.Connection=myConn ;
@@ -1238,6 +1239,13 @@ namespace priroren
 			{				
 				string ModuleName="显示数据列表";
 				Log.addErrLog(ModuleName,"显示数据列表出错!["+eSystemError.Source+"]["+eSystemError.Message+"]"+"sql语句:"+_mySql.ToString()+"");
+			}
+			finally
+			{
+				if (myConn!=null)
+				{
+					myConn.Close() ;
+				}
 			}
 			return sbTableData.ToString() ;
 		}

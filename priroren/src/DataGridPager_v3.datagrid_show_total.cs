@@ -282,11 +282,12 @@ namespace priroren
            Hashtable htItem;
 
            StringBuilder sb = new StringBuilder();
+           SqlConnection myConnection = null;
 
            try
            {
                String ConnectionString = ConfigurationManager.AppSettings["ConnectionString"];
-               SqlConnection myConnection = new SqlConnection();
+               myConnection = new SqlConnection();
                myConnection.ConnectionString = ConnectionString;
                myConnection.Open();
                SqlCommand myCommand = new SqlCommand();
@@ -1381,6 +1382,13 @@ namespace priroren
            {
                String _pagecode = "显示数据列表";
                Log.addErrLog(_pagecode, "显示数据列表出错![" + ex.Source + "][" + ex.Message + "]sql语句:" + _mySql.ToString() + "");
+           }
+           finally
+           {
+               if (myConnection != null)
+               {
+                   myConnection.Close();
+               }
            }
 
            return sb.ToString();
