@@ -19,15 +19,21 @@ namespace Eip.Tests
         // 如 GetNodeFromRequest 建提供者并取节点；id 为 LoadTreeNode 的 ID（SpanDT_<key>），null 为根
         static string Html(string treeType, string id = null)
         {
+            RequestConfig conf;
+            INode node = Node(treeType, out conf).SearchSpecalNode(id == null ? NodeType.ALL : id.StartsWith("SpanGP_") ? NodeType.Group : NodeType.Department, id == null ? null : id.Substring(7));
+            return HtmlCreator.CreateTreeHtml(node, "", conf);
+        }
+
+        static INode Node(string treeType, out RequestConfig conf)
+        {
             XmlDocument doc = new XmlDocument();
             doc.Load(Path.Combine(Web, "web.config"));
             Hashtable ht = (Hashtable)new RequestConfiguration().Create(null, null, doc.SelectSingleNode("/configuration/TreeType"));
-            RequestConfig conf = (RequestConfig)ht[treeType];
+            conf = (RequestConfig)ht[treeType];
             INode node = (INode)Assembly.LoadFrom(Path.Combine(Web, conf.Assembly)).CreateInstance(conf.Type);
             node.SetExtraInfo("");
             node.SetProvider(conf.Provider);
-            node = node.SearchSpecalNode(id == null ? NodeType.ALL : id.StartsWith("SpanGP_") ? NodeType.Group : NodeType.Department, id == null ? null : id.Substring(7));
-            return HtmlCreator.CreateTreeHtml(node, "", conf);
+            return node;
         }
 
         // 节点文字如 HtmlCreator 所写（Mono 把汉字编为 &#NNNNN;）
@@ -88,6 +94,21 @@ namespace Eip.Tests
             Assert.Contains(",SpanDT_02,this)>", root);
             Assert.Contains(T("住宿费"), sub);
             Assert.DoesNotContain(T("办公用品"), sub);
+        }
+
+        // 根节点：级别 -1，子节点数与 GetChildren 相同；找不到的编号给出空节点
+        [Fact]
+        public void RootAndUnknownCode_GiveTheRootLevelItsChildrenAndAnEmptyNode()
+        {
+            RequestConfig conf;
+            foreach (string t in new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "11" })
+            {
+                INode root = Node(t, out conf);
+                Assert.Equal(-1, root.CurrentLevel());
+                if (t != "1" && t != "2") Assert.Equal(root.GetChildren().Count, root.GetChildCount());
+                foreach (NodeType type in new[] { NodeType.Node, NodeType.Department })
+                    Assert.Null(root.SearchSpecalNode(type, "999999").GetKey());
+            }
         }
 
         [Fact]

@@ -34,11 +34,13 @@ namespace priroren.Tree.SqlNode
 
         /// <summary>
         /// A user sits one level below its first department, so a user in a level-4 department
-        /// reports 5. Other types give -1, and a null wrapped object throws.
+        /// reports 5. Other types, and the root, give -1.
         /// </summary>
         public int CurrentLevel()
         {
             const int result = -1;
+            if (this.m_Orgnize == null)
+                return result;
             string type = this.m_Orgnize.GetType().Name.ToLower();
             if (null == type)
                 return result;
@@ -241,11 +243,12 @@ namespace priroren.Tree.SqlNode
                 case NodeType.Department:
                     if (Key != null)
                     {
-                        // Takes the first enabled match; the indexer throws when no enabled
+                        // Takes the first enabled match; the node stays empty when no enabled
                         // department has this ID. A null Key, or NodeType.Company, returns an
                         // empty root-like node.
                         EipDepartments departments = EipDepartment.FindByKey(DeptKeyField.DepartmentID, FindType.Equal, Key, FindScope.Enabled);
-                        member.Orgnize = departments[0];
+                        if (departments.Count > 0)
+                            member.Orgnize = departments[0];
                     }
                     return member;
                 case NodeType.Company:

@@ -34,7 +34,8 @@ namespace priroren.Tree.SqlNode
         public int CurrentLevel()
         {
             int index=-1;
-            // Throws on a node with no record, so the root has no level.
+            if(m_Orgnize==null)
+                return index;
             string typeName=m_Orgnize.GetType().Name.ToLower();
             if(typeName!=null)
             {
@@ -254,8 +255,9 @@ namespace priroren.Tree.SqlNode
                     if(Key!=null)
                     {
                         EipDepartments myDepartments =EipDepartment.FindByKey(DeptKeyField.DepartmentID,FindType.Equal,Key,FindScope.ThisAndSublevels);
-                        // An ID with no match throws on the first-item index.
-                        node.Orgnize=myDepartments[0];
+                        // An ID with no match leaves the node empty.
+                        if(myDepartments.Count>0)
+                            node.Orgnize=myDepartments[0];
                     }
                     return node;
                 case NodeType.Buffer:

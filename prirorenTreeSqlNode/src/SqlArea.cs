@@ -62,8 +62,8 @@ namespace priroren.Tree.SqlNode
                     if (Key != null)
                     {
                         EipAreas eipAreaColl = EipArea.FindByKey(AreaKeyField.AreaCode, FindType.Equal, Key, FindScope.CurrentLevel);
-                        // Takes the first area with that code.
-                        nExample.Orgnize = (EipArea)eipAreaColl[0];
+                        // Takes the first area with that code; an unknown code leaves the node empty.
+                        if (eipAreaColl.Count > 0) nExample.Orgnize = (EipArea)eipAreaColl[0];
                     }
                     break;
             }
@@ -74,7 +74,7 @@ namespace priroren.Tree.SqlNode
         public int CurrentLevel()
         {
             int Level = -1;
-            // m_Orgnize must not be null here, because GetType is called on it.
+            if (m_Orgnize == null) return Level;
             string LowerTypeName = m_Orgnize.GetType().Name.ToLower();
 
             if (LowerTypeName == null) return Level;
@@ -112,6 +112,8 @@ namespace priroren.Tree.SqlNode
 
         public int GetChildCount()
         {
+            if (m_Orgnize == null) return EipArea.FindByKey(AreaKeyField.AreaParent, FindType.Equal, null, FindScope.CurrentLevel).Count;
+
             if (m_Orgnize.GetType().Equals(typeof(EipArea)))
             {
                 ((EipArea)m_Orgnize).AutomaticAttribute = true;

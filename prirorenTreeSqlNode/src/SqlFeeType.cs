@@ -64,10 +64,10 @@ namespace priroren.Tree.SqlNode
              SqlFeeType node=new SqlFeeType( );
             if(nodeType==NodeType.Node && Key!=null)
             {
-                // Indexing the first result means a code with no match throws rather than
-                // returning an empty node.
+                // A code with no match leaves the node empty.
                 EipFeeTypes myFeeTypes =EipFeeType.FindByKey(FeeTypeKeyField.FeeTypeCode,FindType.Equal,Key,FindScope.This);
-                node.Orgnize=myFeeTypes[0];                
+                if(myFeeTypes.Count>0)
+                    node.Orgnize=myFeeTypes[0];                
             }
             return node;
         }
@@ -78,7 +78,8 @@ namespace priroren.Tree.SqlNode
         public int CurrentLevel()
         {
             int index=-1;
-            // Throws on a node with no record, so this is only valid after a record is set.
+            if(m_Orgnize==null)
+                return index;
             string typeName=m_Orgnize.GetType().Name.ToLower();
             if(typeName!=null)
             {
@@ -112,7 +113,8 @@ namespace priroren.Tree.SqlNode
 
         public int GetChildCount()
         {                            
-            // No null check, unlike GetValue; calling this on the root node throws.
+            if(this.m_Orgnize==null)
+                return EipFeeType.FindByKey(FeeTypeKeyField.FeeTypeLevel,FindType.Equal,null,FindScope.This).Count;
             if(this.m_Orgnize.GetType().Equals(typeof(EipFeeType)))
             {
                 ((EipFeeType)this.m_Orgnize).AutomaticAttribute=true;

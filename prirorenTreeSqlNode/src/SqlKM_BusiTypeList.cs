@@ -65,8 +65,8 @@ namespace priroren.Tree.SqlNode
                     if (Key != null)
                     {
                         EipProductTypes eTypeColl = EipProductType.FindByKey(ProductTypeKeyField.PTCode, FindType.Equal, Key, FindScope.CurrentLevel);
-                        // Takes the first match for the code.
-                        nExample.Orgnize = (EipProductType)eTypeColl[0];
+                        // Takes the first match for the code; an unknown code leaves the node empty.
+                        if (eTypeColl.Count > 0) nExample.Orgnize = (EipProductType)eTypeColl[0];
                     }
                     break;
             }
@@ -77,7 +77,7 @@ namespace priroren.Tree.SqlNode
         public int CurrentLevel()
         {
             int Level = -1;
-            // m_Orgnize must not be null here, because GetType is called on it.
+            if (m_Orgnize == null) return Level;
             string LowerTypeName = m_Orgnize.GetType().Name.ToLower();
 
             if (LowerTypeName == null) return Level;

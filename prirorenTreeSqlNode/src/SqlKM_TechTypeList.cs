@@ -75,9 +75,10 @@ namespace priroren.Tree.SqlNode
                     if (Key != null)
                     {
                         EipProductTypes productTypes = EipProductType.FindByKey(ProductTypeKeyField.Code, FindType.Equal,  Key, FindScope.Enabled);
-                        // Takes the first match; the indexer throws when no enabled type has this
+                        // Takes the first match; the node stays empty when no enabled type has this
                         // code.
-                        member.Orgnize = productTypes[0];
+                        if (productTypes.Count > 0)
+                            member.Orgnize = productTypes[0];
                     }
                     return member;
             }
@@ -90,8 +91,9 @@ namespace priroren.Tree.SqlNode
         /// <returns>ѯķΣ</returns>
         public int CurrentLevel()
         {
-            // A null wrapped object throws.
             const int result=-1;
+            if (this.m_Orgnize == null)
+                return result;
             string type = this.m_Orgnize.GetType().Name.ToLower();
             if (null == type)
                 return result;

@@ -29,11 +29,13 @@ namespace priroren.Tree.SqlNode
 
         /// <summary>
         /// Products sit one level below their first product type, so a product under a level-2 type
-        /// reports 3. Any other wrapped type gives -1, and a null wrapped object throws here.
+        /// reports 3. Any other wrapped type, and the root, give -1.
         /// </summary>
         public int CurrentLevel()
         {
             const int result=-1;
+            if (this.m_Orgnize == null)
+                return result;
             string type = this.m_Orgnize.GetType().Name.ToLower();
             if (null == type)
                 return result;
@@ -55,6 +57,8 @@ namespace priroren.Tree.SqlNode
         /// </summary>
         public int GetChildCount()
         {
+            if (this.m_Orgnize == null)
+                return EipProductType.FindByKey(ProductTypeKeyField.Level, FindType.Equal, null, FindScope.All).Count;
             if ( !this.m_Orgnize.GetType().Equals(typeof(EipProductType)))
                 return 0;
             (this.m_Orgnize as EipProductType).AutomaticAttribute = true;
@@ -214,8 +218,9 @@ namespace priroren.Tree.SqlNode
                     if (Key != null)
                     {
                         EipProductTypes productTypes = EipProductType.FindByKey(ProductTypeKeyField.Code, FindType.Equal, Key, FindScope.All);
-                        // Takes the first match; if no type has this code the indexer throws.
-                        member.Orgnize = productTypes[0];
+                        // Takes the first match; if no type has this code the node stays empty.
+                        if (productTypes.Count > 0)
+                            member.Orgnize = productTypes[0];
                     
                     }
                         return member;

@@ -62,8 +62,9 @@ namespace priroren.Tree.SqlNode
             if(nodeType==NodeType.Node && Key!=null)
             {
                 EipProductTypes myProductTypes =EipProductType.FindByKey(ProductTypeKeyField.ProductTypeCode,FindType.Equal,Key,FindScope.This);
-                // A code with no match throws on the first-item index.
-                node.Orgnize=myProductTypes[0];                
+                // A code with no match leaves the node empty.
+                if(myProductTypes.Count>0)
+                    node.Orgnize=myProductTypes[0];                
             }
             return node;
         }
@@ -74,7 +75,8 @@ namespace priroren.Tree.SqlNode
         public int CurrentLevel()
         {
             int index=-1;
-            // Throws on a node with no record.
+            if(m_Orgnize==null)
+                return index;
             string typeName=m_Orgnize.GetType().Name.ToLower();
             if(typeName!=null)
             {
@@ -106,7 +108,8 @@ namespace priroren.Tree.SqlNode
 
         public int GetChildCount()
         {                            
-            // Throws on the root because there is no null check.
+            if(this.m_Orgnize==null)
+                return EipProductType.FindByKey(ProductTypeKeyField.ProductTypeLevel,FindType.Equal,null,FindScope.This).Count;
             if(this.m_Orgnize.GetType().Equals(typeof(EipProductType)))
             {
                 ((EipProductType)this.m_Orgnize).AutomaticAttribute=true;

@@ -58,10 +58,10 @@ namespace priroren.Tree.SqlNode
              SqlProductTypeList node=new SqlProductTypeList( );
             if(nodeType==NodeType.Node && Key!=null)
             {
-                // The lookup uses scope This only, and a code with no match throws on the
-                // first-item index.
+                // The lookup uses scope This only; a code with no match leaves the node empty.
                 EipProductTypes myProductTypes =EipProductType.FindByKey(ProductTypeKeyField.ProductTypeCode,FindType.Equal,Key,FindScope.This);
-                node.Orgnize=myProductTypes[0];                
+                if(myProductTypes.Count>0)
+                    node.Orgnize=myProductTypes[0];                
             }
             return node;
         }
@@ -72,7 +72,8 @@ namespace priroren.Tree.SqlNode
         public int CurrentLevel()
         {
             int index=-1;
-            // Throws on a node with no record.
+            if(m_Orgnize==null)
+                return index;
             string typeName=m_Orgnize.GetType().Name.ToLower();
             if(typeName!=null)
             {
@@ -104,7 +105,8 @@ namespace priroren.Tree.SqlNode
 
         public int GetChildCount()
         {                            
-            // No null check, so the root throws here.
+            if(this.m_Orgnize==null)
+                return EipProductType.FindByKey(ProductTypeKeyField.ProductTypeLevel,FindType.Equal,null,FindScope.This).Count;
             if(this.m_Orgnize.GetType().Equals(typeof(EipProductType)))
             {
                 ((EipProductType)this.m_Orgnize).AutomaticAttribute=true;
