@@ -106,6 +106,14 @@ namespace Eip.Tests
             EipGroup auto = new EipGroup { GroupID = g.GroupID, AutoAttribute = true };
             Assert.Equal(g.GroupID, auto.Groups[0].GroupID);
             Assert.Equal(0, auto.Users.Count);
+            using (SqlConnection conn = new SqlConnection(Configuration.ConnectionString))
+            {
+                conn.Open();
+                for (int i = 0; i < 100; i++) new Action(() => new EipGroup { Connection = conn })();
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                Assert.Equal(System.Data.ConnectionState.Open, conn.State);
+            }
         }
 
         [Fact]

@@ -473,9 +473,9 @@ namespace priroren
                         }
                         switch (tmp_type)
                         {
-                            // Only the listed types are stored with their own type (booleans as
-                            // "1"/"0"); columns of any other type, such as double or Guid, are
-                            // left out of the result.
+                            // The listed types are read with their own getter (booleans as
+                            // "1"/"0"); columns of any other type, such as double or Guid, keep
+                            // the value the reader gives.
                             case "System.Byte[]":
                                 itemset.Add(reader.GetName(i), (byte[])reader.GetValue(i));
                                 break;
@@ -508,6 +508,7 @@ namespace priroren
                                 }
                                 break;
                             default:
+                                itemset.Add(reader.GetName(i), reader.GetValue(i));
                                 break;
                         }
                     }

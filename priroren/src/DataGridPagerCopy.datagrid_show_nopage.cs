@@ -576,9 +576,9 @@ namespace priroren
 					for(int i=0;i<myView.Table.Rows.Count;i++)
 					{
 						data_html.Append("<tr bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#F0F0F0';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");
-						for(int j=0;j<myView.Table.Columns.Count;j++)
+						for(int j=0;j<_htItems.Count;j++)
 						{
-							if(j==myView.Table.Columns.Count-1)
+							if(j==_htItems.Count-1)
 							{
 								data_html.Append("<td width=\""+ head_width[j].ToString() +"\" class='trwhiteend'  align='center' height='20' >");	
 							}

@@ -357,11 +357,11 @@ namespace priroren
                     for (int i = 0; i < dr.Table.Rows.Count; i++)
                     {
                         sb.Append("<tr onclick=\"selectRecord('" + System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.JavaScriptStringEncode(dr.Table.Rows[i][dr.Table.Columns.Count - 1].ToString())) + "')\" bgcolor=\"#FFFFFF\" onmouseover=\"this.style.backgroundColor='#F0F0F0';return true;\" onmouseout=\"this.style.backgroundColor='#FFFFFF';return true;\">");
-                        for (int j = 0; j < dr.Table.Columns.Count; j++)
+                        for (int j = 0; j < _htItems.Count; j++)
                         {
                             if (i == dr.Table.Rows.Count - 1)
                             {
-                                if (j == dr.Table.Columns.Count - 1)
+                                if (j == _htItems.Count - 1)
                                 {
                                     sb.Append("<td width=\"" + cellWidth[j].ToString() + "\" class='trlineback'  align=center height=20 >");
                                 }
@@ -372,7 +372,7 @@ namespace priroren
                             }
                             else
                             {
-                                if (j == dr.Table.Columns.Count - 1)
+                                if (j == _htItems.Count - 1)
                                 {
                                     sb.Append("<td width=\"" + cellWidth[j].ToString() + "\" class='trwhiteend'  align=center height=20 >");
                                 }

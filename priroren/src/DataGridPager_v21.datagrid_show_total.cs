@@ -803,13 +803,13 @@ namespace priroren
 										for(int hh=1;hh<myArray.Length ;hh++)
 										{
 											linkArray = myArray[hh].Split ('*');
-											if (myArray[0].IndexOf ("?",0,myArray[0].Length -1) >0)
+											if (hh > 1 || myArray[0].IndexOf ("?",0,myArray[0].Length -1) >0)
 											{
-												myLink= myArray[0].ToString () +"&"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= (hh > 1 ? myLink : myArray[0].ToString ()) +"&"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 											else
 											{
-												myLink= myArray[0].ToString () +"?"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= myArray[0].ToString () +"?"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 
 										}
@@ -829,13 +829,13 @@ namespace priroren
 										for(int hh=1;hh<myArray.Length ;hh++)
 										{
 											linkArray = myArray[hh].Split ('*');
-											if (myArray[0].IndexOf ("?",0,myArray[0].Length -1) > 0)
+											if (hh > 1 || myArray[0].IndexOf ("?",0,myArray[0].Length -1) >0)
 											{
-												myLink= myArray[0].ToString() +"&"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= (hh > 1 ? myLink : myArray[0].ToString ()) +"&"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 											else
 											{
-												myLink= myArray[0].ToString () +"?"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= myArray[0].ToString () +"?"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 										}
 									}
@@ -882,13 +882,13 @@ namespace priroren
 										for(int hh=1;hh<myArray.Length ;hh++)
 										{
 											linkArray = myArray[hh].Split ('*');
-											if (myArray[0].IndexOf ("?",0,myArray[0].Length -1) >0)
+											if (hh > 1 || myArray[0].IndexOf ("?",0,myArray[0].Length -1) >0)
 											{
-												myLink= myArray[0].ToString () +"&"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= (hh > 1 ? myLink : myArray[0].ToString ()) +"&"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 											else
 											{
-												myLink= myArray[0].ToString () +"?"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= myArray[0].ToString () +"?"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 										}
 									}
@@ -909,13 +909,13 @@ namespace priroren
 										for(int hh=1;hh<myArray.Length ;hh++)
 										{
 											linkArray = myArray[hh].Split ('*');
-											if (myArray[0].IndexOf ("?",0,myArray[0].Length -1) >0)
+											if (hh > 1 || myArray[0].IndexOf ("?",0,myArray[0].Length -1) >0)
 											{
-												myLink= myArray[0].ToString () +"&"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= (hh > 1 ? myLink : myArray[0].ToString ()) +"&"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 											else
 											{
-												myLink= myArray[0].ToString () +"?"+linkArray[hh].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
+												myLink= myArray[0].ToString () +"?"+linkArray[0].ToString ()+"="+  HttpUtility.UrlEncode(Readers[linkArray[1]].ToString());
 											}
 										}
 									}

@@ -338,7 +338,7 @@ namespace priroren
 				txtBuilder.Append("<table width=\""+_tableWidth.ToString()+"\" border=\"0\" cellspacing=\"0\" cellpadding=\"0\" align=\"center\">");
 
 				txtBuilder.Append(" <tr>");
-				txtBuilder.Append("<td width=\"20%\" height=\"22\"><div align=\"left\"  class=head_info >&nbsp;&nbsp;&nbsp;&nbsp;约有<font color=red>"+shuliang.ToString()+"</font>项符合"+_search_Text.Replace(_search_Text,"<font color=red>"+HttpUtility.HtmlEncode(_search_Text)+"</font>")+"的查询结果</div></td>");
+				txtBuilder.Append("<td width=\"20%\" height=\"22\"><div align=\"left\"  class=head_info >&nbsp;&nbsp;&nbsp;&nbsp;约有<font color=red>"+shuliang.ToString()+"</font>项符合<font color=red>"+HttpUtility.HtmlEncode(_search_Text)+"</font>的查询结果</div></td>");
 				txtBuilder.Append("\t<td height=\"20\"  valign=\"middle\" width=\"80%\" align=\"right\">"+_btnText+"</TD>");
 				txtBuilder.Append(" </tr>");
 				txtBuilder.Append("</table>");

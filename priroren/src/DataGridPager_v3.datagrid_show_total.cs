@@ -207,6 +207,7 @@ namespace priroren
                }
 
                mySql_orders = _mySql.Substring(b, _mySql.Length - b);
+               mySql_group = mySql_group.Replace(mySql_orders, "");
            }
            else
            {
@@ -1040,13 +1041,13 @@ namespace priroren
                                        for (int srIndex = 1; srIndex < _str_field.Length; srIndex++)
                                        {
                                            values = _str_field[srIndex].Split('*');
-                                           if (_str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
+                                           if (srIndex > 1 || _str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "&" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = (srIndex > 1 ? myLinkStr : _str_field[0].ToString()) + "&" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
                                            }
                                            else
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "?" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = _str_field[0].ToString() + "?" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
 
                                            }
                                        }
@@ -1078,13 +1079,13 @@ namespace priroren
                                        for (int srIndex = 1; srIndex < _str_field.Length; srIndex++)
                                        {
                                            values = _str_field[srIndex].Split('*');
-                                           if (_str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
+                                           if (srIndex > 1 || _str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "&" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = (srIndex > 1 ? myLinkStr : _str_field[0].ToString()) + "&" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
                                            }
                                            else
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "?" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = _str_field[0].ToString() + "?" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
 
                                            }
 
@@ -1155,13 +1156,13 @@ namespace priroren
                                        for (int srIndex = 1; srIndex < _str_field.Length; srIndex++)
                                        {
                                            values = _str_field[srIndex].Split('*');
-                                           if (_str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
+                                           if (srIndex > 1 || _str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "&" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = (srIndex > 1 ? myLinkStr : _str_field[0].ToString()) + "&" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
                                            }
                                            else
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "?" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = _str_field[0].ToString() + "?" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
 
                                            }
 
@@ -1194,13 +1195,13 @@ namespace priroren
                                        for (int srIndex = 1; srIndex < _str_field.Length; srIndex++)
                                        {
                                            values = _str_field[srIndex].Split('*');
-                                           if (_str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
+                                           if (srIndex > 1 || _str_field[0].IndexOf("?", 0, _str_field[0].Length - 1) > 0)
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "&" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = (srIndex > 1 ? myLinkStr : _str_field[0].ToString()) + "&" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
                                            }
                                            else
                                            {
-                                               myLinkStr = _str_field[0].ToString() + "?" + values[srIndex].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
+                                               myLinkStr = _str_field[0].ToString() + "?" + values[0].ToString() + "=" + HttpUtility.UrlEncode(myReader[values[1]].ToString());
 
                                            }
 

@@ -60,6 +60,7 @@ namespace priroren.Orgnize.EipUnited {
             set
             {
                 this.m_Conn = value;
+                GC.SuppressFinalize(this);
             }
         }
 		#endregion

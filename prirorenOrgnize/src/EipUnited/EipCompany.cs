@@ -460,7 +460,7 @@ namespace priroren.Orgnize.EipUnited
 		public System.Data.SqlClient.SqlConnection Connection
 		{
 			get {return this.m_Conn;}
-			set{this.m_Conn=value;}
+			set{this.m_Conn=value; GC.SuppressFinalize(this);}
 		}
 
 		#endregion

@@ -874,6 +874,7 @@ namespace priroren.Orgnize.EipUnited
             set
             {
                 this.m_Conn=value;
+                GC.SuppressFinalize(this);
             }
         }
 
@@ -1113,6 +1114,7 @@ namespace priroren.Orgnize.EipUnited
                 {
                     dpt = LoadDept(rd,null);
                 }
+                rd.Close();
             }
             catch(Exception ex)
             {

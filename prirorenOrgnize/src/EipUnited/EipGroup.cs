@@ -55,12 +55,12 @@ namespace priroren.Orgnize.EipUnited
 			this.Dispose();
 		}
 		/// <summary>
-		///  数据库连接对象
+		///  数据库连接对象；给定的连接归调用者所有，终结器不再关闭它
 		/// </summary>
 		public SqlConnection Connection
 		{
 			get{return m_Conn;}
-			set{m_Conn = value;}
+			set{m_Conn = value; GC.SuppressFinalize(this);}
 		}
 		/// <summary>
 		/// 隶属下面的群组

@@ -49,7 +49,7 @@ namespace priroren.Orgnize.EipUnited
         public SqlConnection Connection
         {
             get { return m_Conn; }
-            set { m_Conn = value; }
+            set { m_Conn = value; GC.SuppressFinalize(this); }
         }
 
 

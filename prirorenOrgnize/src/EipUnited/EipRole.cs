@@ -94,7 +94,7 @@ namespace priroren.Orgnize.EipUnited
 		public SqlConnection Connection
 		{
 			get{return m_Conn;}
-			set{m_Conn = value;}
+			set{m_Conn = value; GC.SuppressFinalize(this);}
 		}
         /// <summary>
         /// 数据库连接事务

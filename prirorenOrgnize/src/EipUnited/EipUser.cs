@@ -568,7 +568,7 @@ namespace priroren.Orgnize.EipUnited
         public SqlConnection Connection
         {
             get { return this.m_Conn; }
-            set { this.m_Conn = value; }
+            set { this.m_Conn = value; GC.SuppressFinalize(this); }
         }
         /// <summary>
         /// 获取或设置员工所在的部门名称
@@ -634,8 +634,6 @@ namespace priroren.Orgnize.EipUnited
             user1.employee_duty = employee_duty;
             user1.AreaCode = AreaCode;
             user1.Connection = Connection;
-            // The clone shares this user's connection, so only this user's finalizer may close it.
-            GC.SuppressFinalize(user1);
             return user1;
         }
         ~EipUser()
@@ -714,6 +712,7 @@ namespace priroren.Orgnize.EipUnited
             {
                 SqlCommand CmdOper = new SqlCommand("eip_united_employeeDelProc", this.m_Conn);
                 CmdOper.CommandType = CommandType.StoredProcedure;
+                if (this.m_Tran != null) CmdOper.Transaction = m_Tran;
                 CmdOper.Parameters.AddWithValue("@ue_id", Identity);
                 CmdOper.ExecuteNonQuery();
             }
@@ -1591,6 +1590,7 @@ namespace priroren.Orgnize.EipUnited
                     throw new Exception("用户id没有赋植");
                 SqlCommand CmdOper = new SqlCommand();
                 CmdOper.Connection =m_Conn;
+                if (this.m_Tran != null) CmdOper.Transaction = m_Tran;
                 CmdOper.CommandText = "exec eip_united_employeeDelBatchProc @ueid";
                 CmdOper.Parameters.AddWithValue("@ueid", ueid.ToString());
                 CmdOper.CommandType =CommandType.Text;
